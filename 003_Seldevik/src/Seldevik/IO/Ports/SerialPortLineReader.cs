@@ -1,0 +1,72 @@
+namespace Seldevik.IO.Ports
+{
+    using System;
+    using System.IO;
+    using System.IO.Ports;
+    public class SerialPortLineReader
+    {
+        public SerialPortLineReader(string portName,
+            int baudRate = 9600,
+            Parity parity = Parity.None,
+            StopBits stopBits = StopBits.One,
+            int dataBits = 8,
+            Handshake handShake = Handshake.None)
+        {
+            this.PortName = portName;
+            this.BaudRate = baudRate;
+            this.Parity = parity;
+            this.StopBits = stopBits;
+            this.DataBits = dataBits;
+            this.Handshake = handShake;
+        }
+        public string PortName { get; set; }
+        public int BaudRate { get; set; }
+        public Parity Parity { get; set; }
+        public StopBits StopBits { get; set; }
+        public int DataBits { get; set; }
+        public Handshake Handshake { get; set; }
+        public bool IsOpen { get; private set; }
+        /// <summary>
+        /// async void: exceptions from opening or reading cannot be awaited by the caller, and
+        /// Start returns at the first await.
+        /// </summary>
+        public async void Start(Action<string> read)
+        {
+            // A second Start while one is still running is rejected.
+            if (this.IsOpen)
+            {
+                throw new InvalidOperationException();
+            }
+            using (var sp = new SerialPort(this.PortName, this.BaudRate, this.Parity, this.DataBits, this.StopBits))
+            {
+                sp.Handshake = Handshake.None;
+                // Set before Open so that a Stop arriving during the open still ends the loop.
+                this.IsOpen = true;
+                sp.Open();
+                using (var sr = new StreamReader(sp.BaseStream))
+                {
+                    // Stop is only noticed after the pending line arrives, so the loop ends after
+                    // the next line, not immediately.
+                    while (this.IsOpen)
+                    {
+                        var t = sr.ReadLineAsync();
+                        string s = await t;
+                        // At end of stream ReadLineAsync yields null, and that null is passed to
+                        // the callback.
+                        read(s);
+                    }
+                }
+                sp.Close();
+                // IsOpen is reset here only on a normal exit from the loop.
+                this.IsOpen = false;
+            }
+        }
+        /// <summary>
+        /// Start メソッドの並列処理を終了させます。
+        /// </summary>
+        public void Stop()
+        {
+            this.IsOpen = false;
+        }
+    }
+}

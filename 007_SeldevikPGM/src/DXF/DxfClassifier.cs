@@ -1,0 +1,9 @@
+namespace Seldevik.PGM.DXF
+{
+	/// <summary>
+	/// Has no members yet.
+	/// </summary>
+	public class DxfClassifier
+	{
+	}
+}

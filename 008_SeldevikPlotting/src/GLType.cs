@@ -1,0 +1,11 @@
+namespace Seldevik.Plotting
+{
+    /// <summary>
+    /// The plot language used for output to the plotter.
+    /// </summary>
+    public enum GLType
+    {
+        HPGL = 0,
+        GPGL = 1,
+    }
+}

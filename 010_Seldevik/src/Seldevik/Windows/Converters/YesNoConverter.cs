@@ -1,0 +1,15 @@
+using System;
+using System.Globalization;
+using System.Windows.Data;
+
+namespace Seldevik.Windows.Converters
+{
+    /// <inheritdoc />
+    public class YesNoConverter : Markup.MarkupExtension<YesNoConverter>, IValueConverter
+    {
+        /// <inheritdoc />
+        /// <exception cref="T:System.NotSupportedException">This method is not supported.</exception>
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) =>
+            throw new NotSupportedException();
+    }
+}

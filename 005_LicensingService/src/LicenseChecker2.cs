@@ -10,6 +10,6 @@ public static void CheckLicense()
         string key = "COMPANY" + HardwareInfo.GetHardwareId();
         System.IO.StreamReader sr = new System.IO.StreamReader(keyLocation);
         string content = sr.ReadToEnd();
-        bool b = Seldevik.License.Encryption.EncryptionTranslator.DecrytionString(key, content);
+        bool b = Seldevik.Security.Cryptography.EncryptionTranslator.DecrytionString(key, content);
     }
 }

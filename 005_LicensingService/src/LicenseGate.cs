@@ -1,11 +1,11 @@
 using System;
 using System.Windows;
-using Seldevik.License.Encryption;
+using Seldevik.Security.Cryptography;
 using Seldevik.LicensingService;
 using Seldevik.LicensingService.EvaluationServiceClient;
 using Seldevik.LicensingService.SoftLock;
 
-internal static class LicenseGate
+public static class LicenseGate
 {
 	public static void ResetLicenseSettings()
 	{

@@ -31,8 +31,11 @@ namespace Seldevik
         public bool SortByDescription { get; set; }
 
         /// <summary>
-        /// Extensions are given without the "*." prefix, which is added when patterns are built.
+        /// Extensions may be given as "png", ".png" (as file types list them) or "*.png"; each
+        /// becomes the pattern "*.png".
         /// </summary>
+        private static string ToPattern(string extension) => "*." + extension.TrimStart('*', '.');
+
         public FileFilterBuilder Append(string text, string extension)
         {
             filters.Add(new Filter(text, new[] { extension }));
@@ -51,7 +54,7 @@ namespace Seldevik
             foreach (Filter filter in filters)
             {
                 foreach (string extension in filter.Extensions)
-                    yield return "*." + extension;
+                    yield return ToPattern(extension);
             }
         }
         public override string ToString()
@@ -101,7 +104,7 @@ namespace Seldevik
                     builder.Append(description);
                     builder.Append("|");
 
-                    builder.Append(string.Join(";", extensions.Select(a => "*." + a)
+                    builder.Append(string.Join(";", extensions.Select(ToPattern)
                                                               .ToArray()));
                 }
             }
@@ -123,7 +126,7 @@ namespace Seldevik
                     builder.Append("|");
 
                     builder.Append(string.Join(";", filter.Extensions
-                                                          .Select(a => "*." + a)
+                                                          .Select(ToPattern)
                                                           .ToArray()));
                 }
             }

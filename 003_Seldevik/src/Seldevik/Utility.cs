@@ -16,5 +16,21 @@ namespace Seldevik
             // The invariant culture keeps number and date formatting the same on every machine.
             Trace.WriteLine(string.Format(CultureInfo.InvariantCulture, format, args));
         }
+
+        static internal void WriteLine(string format, params object[] args)
+        {
+            Message(format, args);
+        }
+
+        [Conditional("DEBUG")]
+        static internal void DebugWriteLine(string format, params object[] args)
+        {
+            Message(format, args);
+        }
+
+        static internal void Log(string format, params object[] args)
+        {
+            Message(format, args);
+        }
     }
 }

@@ -1,6 +1,5 @@
 using Seldevik.Addins;
 using Seldevik.Geometries;
-using Nani;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;

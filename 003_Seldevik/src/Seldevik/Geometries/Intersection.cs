@@ -166,7 +166,7 @@ namespace Seldevik.Geometries
 
             List<Point> intersections = new List<Point>();
 
-            for (first = new List<Point>(), GeoMath.GenerateCubicBezier(bezier1, steps, first), second = new List<Point>(), GeoMath.GenerateCubicBezier(bezier2, steps, second), i = 0; i < first.Count - 1; i++)
+            for (first = new List<Point>(), SplitGeometry2.GenerateCubicBezier(bezier1, steps, first), second = new List<Point>(), SplitGeometry2.GenerateCubicBezier(bezier2, steps, second), i = 0; i < first.Count - 1; i++)
             {
                 for (j = 0; j < second.Count - 1; j++)
                 {
@@ -195,7 +195,7 @@ namespace Seldevik.Geometries
 
             List<Point> intersections = new List<Point>();
 
-            for (first = new List<Point>(), GeoMath.GenerateCubicBezier(bezier1, steps, first), i = 0; i < first.Count - 1; i++)
+            for (first = new List<Point>(), SplitGeometry2.GenerateCubicBezier(bezier1, steps, first), i = 0; i < first.Count - 1; i++)
             {
                 intersection = IntersectSegmentXSegment(first[i], first[i + 1], line[0], line[1]);
                 if (!intersection.HasValue)

@@ -11,7 +11,7 @@ namespace System.Drawing
         public static BitmapSource ToBitmapSource(this Bitmap source)
         {
             // GetHbitmap creates a GDI handle that this call never releases.
-            return Imaging.CreateBitmapSourceFromHBitmap(source.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty,BitmapSizeOptions.FromEmptyOptions());
+            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(source.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty,BitmapSizeOptions.FromEmptyOptions());
         }
     }
 
@@ -37,7 +37,7 @@ namespace System.Drawing
         {
             if (icon == null)
                 return null;
-            return Imaging.CreateBitmapSourceFromHIcon(icon.Handle, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(icon.Handle, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
         }
     }
 

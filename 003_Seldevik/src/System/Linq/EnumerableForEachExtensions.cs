@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace System.Linq
+{
+    public static class EnumerableForEachExtensions
+    {
+        /// <summary>
+        /// Runs the action on each item in order.
+        /// </summary>
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (T item in items)
+                action(item);
+        }
+    }
+}

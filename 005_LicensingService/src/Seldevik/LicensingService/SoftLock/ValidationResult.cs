@@ -1,0 +1,8 @@
+namespace Seldevik.LicensingService.SoftLock
+{
+    public enum ValidationResult
+    {
+        Registed,
+        Failed
+    }
+}

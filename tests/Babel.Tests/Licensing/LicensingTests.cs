@@ -1,0 +1,44 @@
+using System;
+using System.Configuration;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Seldevik.LicensingService.SoftLock;
+using Seldevik.Security.Cryptography;
+using Xunit;
+
+namespace Babel.Tests.Licensing
+{
+    public class LicensingTests
+    {
+        [Fact]
+        public void ValidatorForService_IsRefusedByTheEvaluationService()
+        {
+            // The ticket's constructor reads the hardware id through WMI, which Mono lacks.
+            var ticket = (ValidationTicket)FormatterServices.GetUninitializedObject(typeof(ValidationTicket));
+            ticket.FirstName = "A";
+            ticket.LastName = "B";
+            ticket.Email = "a@b.example";
+            ticket.MachineCode = "CPU";
+            var validator = new ValidatorForService(ticket);
+
+            Assert.Equal(ValidationResult.Failed, validator.Regist());
+            Assert.False(validator.IsActivated());
+        }
+
+        [Fact]
+        public void SavedKey_MustDecryptIntoFourFields()
+        {
+            var settings = (ApplicationSettingsBase)typeof(LicenseGate).Assembly
+                .GetType("Seldevik.LicensingService.LicenseSettings").GetProperty("lv").GetValue(null);
+            MethodInfo isValid = typeof(LicenseGate).GetMethod("IsValidationKeyValid", BindingFlags.NonPublic | BindingFlags.Static);
+
+            // A fresh store holds no key, and nothing decrypts from it.
+            var ex = Assert.Throws<TargetInvocationException>(() => isValid.Invoke(null, null));
+            Assert.IsAssignableFrom<System.Security.Cryptography.CryptographicException>(ex.InnerException);
+
+            settings["ValidationKey"] = DESEncrypt.Encrypt("A\u00072099-01-01\u0007B");
+            Assert.False((bool)isValid.Invoke(null, null));
+            settings["ValidationKey"] = "";
+        }
+    }
+}

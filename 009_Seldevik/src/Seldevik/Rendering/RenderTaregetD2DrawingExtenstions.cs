@@ -1,3 +1,4 @@
+using System;
 using SharpDX;
 using SharpDX.Direct2D1;
 

@@ -30,7 +30,7 @@ namespace Seldevik.Actipro
                     {
                         Comment = comment,
                     };
-                    sharedWriter.AddResource(name, node);
+                    sharedWriter.AddResource(node);
                 }
             }
             Console.WriteLine("Generated Editors.cs.resx!");
@@ -44,7 +44,7 @@ namespace Seldevik.Actipro
                     {
                         Comment = comment,
                     };
-                    editorsWriter.AddResource(name, node);
+                    editorsWriter.AddResource(node);
                 }
             }
             Console.WriteLine("Generated Editors.cs-CZ.resx!");
@@ -58,7 +58,7 @@ namespace Seldevik.Actipro
                 {
                     Comment = comment,
                 };
-                ribbonWriter.AddResource(name, node);
+                ribbonWriter.AddResource(node);
             }
         }
     }

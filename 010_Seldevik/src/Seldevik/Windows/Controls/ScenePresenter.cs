@@ -20,6 +20,12 @@ public class ScenePresenter : FrameworkElement {
         DependencyProperty.Register("Scene", typeof(Scene), typeof(ScenePresenter), new FrameworkPropertyMetadata(null, OnSceneChanged));
 
     private DispatcherTimer debounceTimer;
+
+    public ScenePresenter() {
+        Loaded += OnLoaded;
+        Unloaded += OnUnloaded;
+        SizeChanged += OnSizeChanged;
+    }
     private WriteableBitmap renderCache;
     private bool renderCacheInvalid;
 

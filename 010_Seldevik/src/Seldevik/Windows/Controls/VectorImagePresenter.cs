@@ -46,7 +46,7 @@ namespace Seldevik.Windows.Controls
       // of 4 gives 0.25. Abs keeps mirrored scales positive.
       this.Source.StrokeThickness = System.Math.Abs(1.0 / transform.Value.M11);
       dc.PushTransform(this.Transform);
-      dc.DrawDrawing((Drawing) this.Source.DrawingImage.Drawing);
+      dc.DrawDrawing((System.Windows.Media.Drawing) this.Source.DrawingImage.Drawing);
       dc.Pop();
     }
   }

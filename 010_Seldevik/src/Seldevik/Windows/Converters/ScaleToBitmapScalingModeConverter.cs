@@ -12,6 +12,12 @@ namespace Seldevik.Windows.Converters
     public class ScaleToBitmapScalingModeConverter : MarkupExtension<ScaleToBitmapScalingModeConverter>, IValueConverter
     {
         /// <inheritdoc />
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) =>
+            value is double scale
+                ? (scale > 1.0 ? BitmapScalingMode.NearestNeighbor : BitmapScalingMode.HighQuality)
+                : DependencyProperty.UnsetValue;
+
+        /// <inheritdoc />
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) =>
             DependencyProperty.UnsetValue;
     }

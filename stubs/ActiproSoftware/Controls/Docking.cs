@@ -1,0 +1,68 @@
+// Stand-in for ActiproSoftware's docking and property grid controls (not served by any
+// registry): plain WPF containers with the names and properties Babel's main window uses.
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ActiproSoftware.Windows.Controls.Docking
+{
+    public class DockSite : ContentControl
+    {
+    }
+
+    /// <summary>Lays its children out side by side.</summary>
+    public class SplitContainer : DockPanel
+    {
+    }
+
+    /// <summary>Shows its tool windows as tabs.</summary>
+    public class ToolWindowContainer : TabControl
+    {
+    }
+
+    public class ToolWindow : TabItem
+    {
+        public string Title
+        {
+            get { return Header as string; }
+            set { Header = value; }
+        }
+    }
+
+    /// <summary>The document area between the tool windows.</summary>
+    public class Workspace : ContentControl
+    {
+    }
+}
+
+namespace ActiproSoftware.Windows.Controls.Grids
+{
+    /// <summary>Lists the public properties of SelectedObject.</summary>
+    public class PropertyGrid : ContentControl
+    {
+        public static readonly DependencyProperty SelectedObjectProperty = DependencyProperty.Register(
+            "SelectedObject", typeof(object), typeof(PropertyGrid), new PropertyMetadata(null, OnSelectedObjectChanged));
+
+        public object SelectedObject
+        {
+            get { return GetValue(SelectedObjectProperty); }
+            set { SetValue(SelectedObjectProperty, value); }
+        }
+
+        private static void OnSelectedObjectChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var grid = (PropertyGrid)d;
+            if (e.NewValue == null)
+            {
+                grid.Content = null;
+                return;
+            }
+            var list = new ListView();
+            foreach (var property in e.NewValue.GetType().GetProperties())
+            {
+                if (property.GetIndexParameters().Length == 0)
+                    list.Items.Add(property.Name + ": " + property.GetValue(e.NewValue, null));
+            }
+            grid.Content = list;
+        }
+    }
+}

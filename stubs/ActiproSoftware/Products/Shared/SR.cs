@@ -1,0 +1,33 @@
+// Stand-in for ActiproSoftware.Products.Shared string resources (not served by any registry): built-in (English) texts for the
+// window chrome and popup buttons, keyed by SRName, with custom strings set and cleared by the program's localizers.
+using System.Collections.Generic;
+
+namespace ActiproSoftware.Products.Shared
+{
+    public enum SRName
+    {
+        MinimizeToolTip,
+        MaximizeToolTip,
+        RestoreToolTip,
+        CloseToolTip,
+        PopupButtonToolTip,
+    }
+
+    public static class SR
+    {
+        static readonly StringTable<SRName> Table = new StringTable<SRName>(new Dictionary<SRName, string>
+        {
+            [SRName.MinimizeToolTip] = "Minimize",
+            [SRName.MaximizeToolTip] = "Maximize",
+            [SRName.RestoreToolTip] = "Restore Down",
+            [SRName.CloseToolTip] = "Close",
+            [SRName.PopupButtonToolTip] = "Show more options",
+        });
+
+        public static string GetString(string name) => Table.GetString(name);
+
+        public static void SetCustomString(string name, string value) => Table.SetCustomString(name, value);
+
+        public static void ClearCustomStrings() => Table.ClearCustomStrings();
+    }
+}

@@ -9,8 +9,8 @@ namespace Seldevik.AlphaMyu
 {
     public static partial class MyuToPlotting
     {
-        private static ObservableCollection<MyuFabricInfo> dummyFabric = new();
-        private static string currentMarkName = "";
+        private static ObservableCollection<MyuFabricInfo> tz = new();
+        private static string ua = "";
 
         public static PlottingSize GetSize( MyuDesign myuDesign )
         {
@@ -73,7 +73,7 @@ namespace Seldevik.AlphaMyu
             foreach (MyuSewLine myuSewLine in myuSewLines.SewLines) {
                 foreach (MyuLine myuLine in myuSewLine.Lines) {
                     PlottingPath plottingPath = new();
-                    plottingPath = MyuLine2PlottingPath(myuLine);
+                    plottingPath = ToPlottingPath(myuLine);
                     // Lines that MyuLine2PlottingPath cannot convert come back as null and are
                     // skipped rather than yielded.
                     if (plottingPath == null) {
@@ -92,9 +92,9 @@ namespace Seldevik.AlphaMyu
 
         public static IEnumerable<PlottingPath> PlottingMarklinkpattern(MyuLinkMark myuLinkMark)
         {
-            foreach (MyuLine myuLine in myuLinkMark.MarkLines) {
+            foreach (MyuLine myuLine in myuLinkMark.Lines) {
                 PlottingPath plottingPath = new();
-                plottingPath = MyuLine2PlottingPath(myuLine);
+                plottingPath = ToPlottingPath(myuLine);
                 if (plottingPath == null) {
                     continue;
                 }
@@ -107,7 +107,7 @@ namespace Seldevik.AlphaMyu
         /// Builds a two-point line that keeps the colour, style and Id of the given line; the start
         /// point is Type 1 and the end point Type 0.
         /// </summary>
-        private static MyuLine CretePolygonalLine(Point p1, Point p2, MyuLine line)
+        private static MyuLine makePath(Point p1, Point p2, MyuLine line)
         {
             MyuStartPoint myuStartPoint = new() {
                 X = p1.X, Y = p1.Y,
@@ -167,7 +167,7 @@ namespace Seldevik.AlphaMyu
         /// <summary>
         /// Maps 1 to 3 and 3 to 1; every other value gives 6.
         /// </summary>
-        private static int Turn(int x)
+        private static int GetWillSetHOrigin(int x)
         {
             if (x == 1) {
                 return 3;

@@ -1,5 +1,6 @@
 using Seldevik.ComponentModel;
 using System;
+using System.Collections;
 using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;

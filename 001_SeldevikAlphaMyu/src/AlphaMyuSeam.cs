@@ -90,6 +90,11 @@ namespace Seldevik.AlphaMyu
 		ObservableCollection<MyuSeamExtendNotch>? mx;
 		public ObservableCollection<MyuSeamExtendNotch> SeamExtendNotch
 			=> mx ??= [];
+
+		/// <summary>
+		/// Values of MyuPoint.Type; 2 and 3 are the arc and Bézier types MyuGeometryBuilder reads.
+		/// </summary>
+		public enum PointType { LongKeyNode = 2, SmoothedNode = 3, ControlPoint = 4 }
 	}
 
 	/// <summary>

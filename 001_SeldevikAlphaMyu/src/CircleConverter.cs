@@ -13,7 +13,7 @@ namespace Seldevik.AlphaMyu
         private Point c;
         private double radius;
         private Point pt3;
-        public int Tolerance = 0;
+        public int Tolerance = 1;
         /// <summary>
         /// The center is the midpoint of pt1 and pt2; for (0,0) and (4,0) it is (2,0), and pt3 at
         /// (2,3) gives radius 3.
@@ -26,6 +26,14 @@ namespace Seldevik.AlphaMyu
             this.pt3 = pt3;
             // 중점에서 변환할 점까지의 거리
             radius = (pt3 - c).Length;
+        }
+
+        /// <summary>
+        /// A circle given by its centre (X, Y) and diameter Width; pt3 is its rightmost point.
+        /// </summary>
+        public CircleConverter(MyuEllipse ellipse)
+            : this(new Point(ellipse.X - ellipse.Width / 2, ellipse.Y), new Point(ellipse.X + ellipse.Width / 2, ellipse.Y), new Point(ellipse.X + ellipse.Width / 2, ellipse.Y))
+        {
         }
 
         /// <summary>
@@ -43,9 +51,8 @@ namespace Seldevik.AlphaMyu
             List<Point> pts;
             // 배열 선언
             pts = new List<Point>();
-            // Tolerance is the step in degrees; with the default 0 the loop never advances and
-            // never ends, so set it above 0 first. A step of 90 gives rotations 0, 90, 180 and
-            // 270, four points.
+            // Tolerance is the step in degrees, 1 by default. A step of 90 gives rotations 0, 90,
+            // 180 and 270, four points.
             for (int i = 0; i < 360; i += Tolerance)
             {
                 // center를 기준으로 pt3를 회전 시킨다. 

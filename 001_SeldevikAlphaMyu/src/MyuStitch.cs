@@ -45,6 +45,13 @@ namespace Seldevik.AlphaMyu
                 return _Lines;
             }
         }
+
+        public int Color { get; set; }
+        public bool IsVertical { get; set; }
+        public double X1 { get; set; }
+        public double Y1 { get; set; }
+        public double X2 { get; set; }
+        public double Y2 { get; set; }
         #endregion
     }
 }

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using System.IO;
-using Seldevik.Core;
 
 namespace Seldevik.AlphaMyu
 {
@@ -106,7 +105,7 @@ namespace Seldevik.AlphaMyu
         /// Converts a free text of a piece. Placeholders are replaced before decoding, so tokens
         /// must appear in their encoded form.
         /// </summary>
-        private static PlottingText ub(MyuText myuText, int ver, MyuPartInfo mpi, List<string> changedFuncNames)
+        private static PlottingText GetText(MyuText myuText, int ver, MyuPartInfo mpi, List<string> changedFuncNames)
         {
             PlottingText plottingText = new PlottingText()
             {

@@ -54,8 +54,8 @@ namespace Seldevik.AlphaMyu
             {
                 var line1 = makePath(recty.Edgepnts1[index], recty.Edgepnts2[index], line);
                 var line2 = makePath(recty.Edgepnts3[index], recty.Edgepnts4[index], line);
-                var path1 = makePath(line1);
-                var path2 = makePath(line2);
+                var path1 = ToPlottingPath(line1);
+                var path2 = ToPlottingPath(line2);
                 path1.PlottingPathType = (PathType)ad.abj(10);
                 path2.PlottingPathType = (PathType)ad.abj(10);
                 pathDataList.Add(path1);
@@ -63,7 +63,7 @@ namespace Seldevik.AlphaMyu
             }
             else
             {
-                var path = makePath(makePath(recty.Edgepnts1[index], recty.Edgepnts2[index], line));
+                var path = ToPlottingPath(makePath(recty.Edgepnts1[index], recty.Edgepnts2[index], line));
                 path.PlottingPathType = (PathType)ad.abj(10);
                 pathDataList.Add(path);
             }
@@ -149,8 +149,8 @@ namespace Seldevik.AlphaMyu
             {
                 var line2 = makePath(recty.Edgepnts11[index], recty.Edgepnts22[index], line);
                 var line3 = makePath(recty.Edgepnts33[index], recty.Edgepnts44[index], line);
-                var path1 = makePath(line2);
-                var path2 = makePath(line3);
+                var path1 = ToPlottingPath(line2);
+                var path2 = ToPlottingPath(line3);
                 path1.PlottingPathType = (PathType)ad.abj(10);
                 path2.PlottingPathType = (PathType)ad.abj(10);
                 pathDataList.Add(path1);
@@ -158,7 +158,7 @@ namespace Seldevik.AlphaMyu
             }
             else
             {
-                var line4 = makePath(makePath(recty.Edgepnts1[index], recty.Edgepnts2[index], line));
+                var line4 = ToPlottingPath(makePath(recty.Edgepnts1[index], recty.Edgepnts2[index], line));
                 line4.PlottingPathType = (PathType)ad.abj(10);
                 pathDataList.Add(line4);
             }
@@ -261,7 +261,7 @@ namespace Seldevik.AlphaMyu
         /// <summary>
         /// Returns null for a null ellipse, so callers must handle a null path.
         /// </summary>
-        private static PlottingPath makePath(MyuEllipse ellipse)
+        private static PlottingPath ub(MyuEllipse ellipse)
         {
             if (!(ellipse == null))
             {
@@ -275,7 +275,7 @@ namespace Seldevik.AlphaMyu
             return null;
         }
 
-        private static PlottingPath makePath(MyuLine line)
+        private static PlottingPath ToPlottingPath(this MyuLine line)
         {
             // A line with no points gives null rather than an empty path.
             if (line.Points.Count == 0)

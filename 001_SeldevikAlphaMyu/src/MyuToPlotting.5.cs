@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Seldevik.Common;
 using Seldevik.Plotting;
 
 namespace Seldevik.AlphaMyu
@@ -19,7 +18,7 @@ namespace Seldevik.AlphaMyu
             foreach (MyuLine line in stitch.Lines)
             {
                 PlottingPath plottingPath = new PlottingPath();
-                plottingPath = ub(line);
+                plottingPath = ToPlottingPath(line);
                 if (plottingPath != null)
                 {
                     yield return plottingPath;
@@ -74,7 +73,7 @@ namespace Seldevik.AlphaMyu
                             (myuShape as MyuLine).Points.Add(pt);
                         }
                     }
-                    PlottingPath plottingPath = MyuToPlotting.ub(myuShape as MyuLine);
+                    PlottingPath plottingPath = MyuToPlotting.ToPlottingPath(myuShape as MyuLine);
                     // A null path here skips this shape entirely, including the Endpnts pass.
                     if (plottingPath == null)
                     {
@@ -103,7 +102,7 @@ namespace Seldevik.AlphaMyu
                             (myuShape as MyuLine).Points.Add(endPt);
                         }
                     }
-                    PlottingPath linePath = MyuToPlotting.ub(myuShape as MyuLine);
+                    PlottingPath linePath = MyuToPlotting.ToPlottingPath(myuShape as MyuLine);
                     linePath.PlottingPathType = PathType.PolyLine;
                     if (isConnectLine)
                     {
@@ -131,7 +130,7 @@ namespace Seldevik.AlphaMyu
             foreach (MyuLine line in drill.Lines)
             {
                 PlottingPath plottingPath = new PlottingPath();
-                plottingPath = MyuToPlotting.ub(line);
+                plottingPath = MyuToPlotting.ToPlottingPath(line);
                 if (plottingPath != null)
                 {
                     plottingPath.PlottingPathType = PathType.Drill;
@@ -150,7 +149,7 @@ namespace Seldevik.AlphaMyu
             {
                 foreach (MyuLine myuLine in stitch.Lines)
                 {
-                    PlottingPath plottingPath = ub(myuLine);
+                    PlottingPath plottingPath = ToPlottingPath(myuLine);
                     if (plottingPath != null)
                     {
                         plottingPath.PlottingPathType = PathType.PolyLine;

@@ -20,7 +20,7 @@ namespace Seldevik.AlphaMyu
                 plotA = new PlottingPath();
                 // Conv may return null for a line; such lines are skipped and do not change the
                 // arrow colour.
-                plotA = Conv(line);
+                plotA = ToPlottingPath(line);
                 if (plotA != null)
                 {
                     plotA.PlottingPathType = PathType.lines;
@@ -33,27 +33,27 @@ namespace Seldevik.AlphaMyu
             }
             foreach (MyuArrow arrow in contraction.Arrows)
             {
-                yield return Conv(arrow, col);
+                yield return makePath(arrow, col);
             }
         }
         public static IEnumerable<PlottingPath> Convert(MyuNotch notch)
         {
             PlottingPath plotA;
-            foreach (MyuLine line in notch.Lines)
+            foreach (MyuLine line in notch.Shapes)
             {
                 plotA = new PlottingPath();
-                plotA = Conv(line);
+                plotA = ToPlottingPath(line);
                 if (plotA != null)
                 {
                     plotA.PlottingPathType = PathType.lines;
                     // The start point is appended to the converted path data before the path is
                     // handed on.
-                    plotA.PathData += ((MyuCoord)line.StartPoint[0]).X.ToString() + " " + ((MyuCoord)line.StartPoint[0]).Y.ToString() + " ";
+                    plotA.PathData += line.Points[0].X.ToString() + " " + line.Points[0].Y.ToString() + " ";
                     plotA.LocalClosed = true;
                     yield return plotA;
                     // This runs only when the caller resumes enumeration, after the path has
                     // already been yielded.
-                    plotA.PathData += ((MyuCoord)line.EndPoint).X.ToString() + " " + ((MyuCoord)line.EndPoint).Y.ToString() + " ";
+                    plotA.PathData += line.Points[line.Points.Count - 1].X.ToString() + " " + line.Points[line.Points.Count - 1].Y.ToString() + " ";
                     plotA = null;
                 }
             }
@@ -64,7 +64,7 @@ namespace Seldevik.AlphaMyu
         public static IEnumerable<PlottingPath> Convert(MyuArrow arrow, int col)
         {
             PlottingPath plotB;
-            plotB = Conv(arrow, col);
+            plotB = makePath(arrow, col);
             yield return plotB;
         }
         /// <summary>
@@ -78,7 +78,7 @@ namespace Seldevik.AlphaMyu
             foreach (MyuLine line in arrowHead.Lines)
             {
                 plotA = new PlottingPath();
-                plotA = Conv(line);
+                plotA = ToPlottingPath(line);
                 if (plotA != null)
                 {
                     plotA.PlottingPathType = PathType.lines;
@@ -89,7 +89,7 @@ namespace Seldevik.AlphaMyu
             }
             foreach (MyuArrow arrow in arrowHead.Arrows)
             {
-                yield return Conv(arrow, color);
+                yield return makePath(arrow, color);
             }
         }
         public static IEnumerable<PlottingPath> Convert(MyuPadding padding)
@@ -98,7 +98,7 @@ namespace Seldevik.AlphaMyu
             foreach (MyuLine line in padding.Lines)
             {
                 plotA = new PlottingPath();
-                plotA = Conv(line);
+                plotA = ToPlottingPath(line);
                 if (plotA != null)
                 {
                     plotA.PlottingPathType = PathType.lines;
@@ -112,14 +112,14 @@ namespace Seldevik.AlphaMyu
             foreach (MyuLine line in gather.Lines)
             {
                 plotA = new PlottingPath();
-                plotA = Conv(line);
+                plotA = ToPlottingPath(line);
                 if (plotA != null)
                 {
                     plotA.PlottingPathType = PathType.lines;
                     // Both segment ends are appended before yielding, so the caller sees the
                     // complete open path.
-                    plotA.PathData += ((MyuCoord)line.StartPoint[0]).X.ToString() + " " + ((MyuCoord)line.StartPoint[0]).Y.ToString() + " ";
-                    plotA.PathData += ((MyuCoord)line.EndPoint).X.ToString() + " " + ((MyuCoord)line.EndPoint).Y.ToString() + " ";
+                    plotA.PathData += line.Points[0].X.ToString() + " " + line.Points[0].Y.ToString() + " ";
+                    plotA.PathData += line.Points[line.Points.Count - 1].X.ToString() + " " + line.Points[line.Points.Count - 1].Y.ToString() + " ";
                     plotA.LocalClosed = false;
                     yield return plotA;
                     plotA = null;

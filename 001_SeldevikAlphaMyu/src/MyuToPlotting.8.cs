@@ -9,7 +9,7 @@ namespace Seldevik.AlphaMyu
 		{
 			foreach (MyuLine line in a.Lines)
 			{
-				PlottingPath plottingPath = ub(line);
+				PlottingPath plottingPath = ToPlottingPath(line);
 				if (plottingPath != null)
 				{
 					plottingPath.PlottingPathType = PathType.Line;
@@ -26,7 +26,7 @@ namespace Seldevik.AlphaMyu
 			int color = 0;
 			foreach (MyuLine myuLine in a.Lines)
 			{
-				PlottingPath plottingPath = ub(myuLine);
+				PlottingPath plottingPath = ToPlottingPath(myuLine);
 				// Unlike the hanging-hole and button loops, a null from ub is not skipped here.
 				plottingPath.PlottingPathType = PathType.Line;
 				yield return plottingPath;
@@ -36,7 +36,7 @@ namespace Seldevik.AlphaMyu
 			}
 			foreach (MyuArrow arrow in a.Arrows)
 			{
-				yield return ub(arrow, color);
+				yield return makePath(arrow, color);
 			}
 		}
 
@@ -46,7 +46,7 @@ namespace Seldevik.AlphaMyu
 			{
 				foreach (MyuLine line in uniButton.Lines)
 				{
-					PlottingPath plottingPath = ub(line);
+					PlottingPath plottingPath = ToPlottingPath(line);
 					if (plottingPath != null)
 					{
 						// Button lines and ellipses are all tagged Back, not Line.

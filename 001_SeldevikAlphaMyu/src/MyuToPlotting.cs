@@ -39,14 +39,14 @@ namespace Seldevik.AlphaMyu
             // 通常パスの作成+GetPathでTransFormをかけている
             foreach (var myuLine in pos.ParentPart.Lines)
             {
-                PlottingPath plottingPath = GetPath(myuLine);
+                PlottingPath plottingPath = ToPlottingPath(myuLine);
                 plottingPiece.Pathes.Add(plottingPath);
             }
             if (pos.DimObj != null)
             {
                 foreach (var dimLine in pos.DimObj.Lines)
                 {
-                    var path = GetPath(dimLine);
+                    var path = ToPlottingPath(dimLine);
                     path.PlottingPathType = PathType.DimLine;
                     plottingPiece.Pathes.Add(path);
                 }
@@ -72,7 +72,7 @@ namespace Seldevik.AlphaMyu
                 else
                 {
                     //旧taiwa対応
-                    PartInfoPrint(plottingPiece, pos, fontType, fontList);
+                    LoadTextRecoverPoint(plottingPiece, pos, fontType, fontList);
                 }
             }
             //ボタンの対応
@@ -81,7 +81,7 @@ namespace Seldevik.AlphaMyu
                 // Buttons, grains, marks and the other parts each give one or more paths. Every
                 // path takes the Id of its source shape so that sew-line matching and ExceptMirror
                 // can find it later.
-                foreach (var plottingPath in GetPath(myuButton))
+                foreach (var plottingPath in GetPlottingPaths(myuButton))
                 {
                     {
                         plottingPath.Id = myuButton.Id;
@@ -92,7 +92,7 @@ namespace Seldevik.AlphaMyu
             //地の目の対応
             foreach (var grain in pos.ParentPart.Grains)
             {
-                foreach (var plottingPath in GetPath(grain, pos))
+                foreach (var plottingPath in makePath(grain, pos))
 
                 {
                     plottingPath.Id = grain.Id;
@@ -102,7 +102,7 @@ namespace Seldevik.AlphaMyu
             //縮緬
             foreach (var con in pos.ParentPart.Contractions)
             {
-                foreach (var plottingPath in GetPath(con))
+                foreach (var plottingPath in Convert(con))
                 {
                     {
                         plottingPath.Id = con.Id;
@@ -113,7 +113,7 @@ namespace Seldevik.AlphaMyu
             //延ばし
             foreach (var ex in pos.ParentPart.Extends)
             {
-                foreach (var plottingPath in GetPath(ex))
+                foreach (var plottingPath in GetPlottingPaths(ex))
                 {
                     {
                         plottingPath.PlottingPathType = PathType.Ex;
@@ -125,7 +125,7 @@ namespace Seldevik.AlphaMyu
             //寄せ
             foreach (var gather in pos.ParentPart.Gathers)
             {
-                foreach (var plottingPath in GetPath(gather))
+                foreach (var plottingPath in ToPlottingPaths(gather))
                 {
                     {
                         plottingPath.Id = gather.Id;
@@ -136,7 +136,7 @@ namespace Seldevik.AlphaMyu
             //合印
             foreach (var crossMark in pos.ParentPart.CrossMarks)
             {
-                foreach (var plottingPath in GetPath(crossMark))
+                foreach (var plottingPath in ToPlottingPaths(crossMark))
                 {
                     {
                         plottingPath.Id = crossMark.Id;
@@ -147,7 +147,7 @@ namespace Seldevik.AlphaMyu
             //矢はず
             foreach (var arrowHead in pos.ParentPart.ArrowHeads)
             {
-                foreach (var plottingPath in GetPath(arrowHead))
+                foreach (var plottingPath in Convert(arrowHead, 0))
                 {
                     {
                         plottingPath.Id = arrowHead.Id;
@@ -158,7 +158,7 @@ namespace Seldevik.AlphaMyu
             //バストポイント
             foreach (var bustpoint in pos.ParentPart.Bustpoints)
             {
-                foreach (var plottingPath in GetPath(bustpoint))
+                foreach (var plottingPath in ToPlottingPaths(bustpoint))
                 {
                     {
                         plottingPath.Id = bustpoint.Id;
@@ -169,7 +169,7 @@ namespace Seldevik.AlphaMyu
             //丸付け
             foreach (var padding in pos.ParentPart.Paddings)
             {
-                foreach (var plottingPath in GetPath(padding))
+                foreach (var plottingPath in Convert(padding))
                 {
                     plottingPath.Id = padding.Id;
                     plottingPiece.Pathes.Add(plottingPath);
@@ -178,7 +178,7 @@ namespace Seldevik.AlphaMyu
             //吊り穴
             foreach (var holes in pos.ParentPart.HangingHoles)
             {
-                foreach (var plottingPath in GetPath(holes))
+                foreach (var plottingPath in ToPlottingPaths(holes))
                 {
                     plottingPath.Id = holes.Id;
                     plottingPiece.Pathes.Add(plottingPath);
@@ -187,7 +187,7 @@ namespace Seldevik.AlphaMyu
             //ドリル
             foreach (var drill in pos.ParentPart.Drills)
             {
-                foreach (var plottingPath in GetPath(drill))
+                foreach (var plottingPath in Export(drill))
                 {
                     plottingPath.Id = drill.Id;
                     plottingPiece.Pathes.Add(plottingPath);
@@ -198,7 +198,7 @@ namespace Seldevik.AlphaMyu
             {
                 // GetPath may give a null entry for a notch. Those are skipped, and each notch
                 // path keeps its RefId so the mirroring step can link it to seams and sew lines.
-                foreach (var plottingPath in GetPath(notch, pos.FabricID))
+                foreach (var plottingPath in Export(pos.FabricID, notch))
                 {
                     if (plottingPath == null) continue;
                     plottingPath.Id = notch.Id;
@@ -209,7 +209,7 @@ namespace Seldevik.AlphaMyu
             //サシコミ
             foreach (var stitch in pos.ParentPart.Stitchses)
             {
-                foreach (var plottingPath in GetPath(stitch))
+                foreach (var plottingPath in Export(stitch))
                 {
                     plottingPath.Id = stitch.Id;
                     plottingPiece.Pathes.Add(plottingPath);
@@ -222,7 +222,7 @@ namespace Seldevik.AlphaMyu
             {
                 if (fabricNameId == seam.FabricNameId)
                 {
-                    foreach (var plottingPath in GetPath(seam, pos.SeamColor))
+                    foreach (var plottingPath in ToPlottingPath(seam, pos.SeamColor))
                     {
 
                         plottingPath.Id = seam.Id;
@@ -257,7 +257,7 @@ namespace Seldevik.AlphaMyu
             //リンクマーク
             foreach (var linkMark in pos.ParentPart.LinkMarks)
             {
-                foreach (var plottingPath in GetPath(linkMark))
+                foreach (var plottingPath in ToPlottingPath(linkMark))
                 {
                     {
                         plottingPath.Id = linkMark.Id;
@@ -279,7 +279,7 @@ namespace Seldevik.AlphaMyu
             var axisPoint = new Point(pos.X1, pos.Y1);    
             // The angle of the X0,Y0 to X1,Y1 axis is stored first. Below, the layout angle is
             // subtracted from it, so only the angle that belongs to the piece is left in RAngle.
-            plottingPiece.RAngle = GetRotateAngle(axisPoint - p0);
+            plottingPiece.RAngle = ub(axisPoint - p0);
 
             //反転を行いたいときはパターンと原寸紙両方の回転を考えなければならない。
             //つまりパターンの回転分、反対に回転させておく必要がある。
@@ -310,7 +310,7 @@ namespace Seldevik.AlphaMyu
             {
                 // The mirror transform is applied to the copies in part coordinates. tg is applied
                 // later to originals and copies alike.
-                var trans = GetTransformGroup(pos);
+                var trans = ub(pos);
                 // mirrorType 1 makes mirrored copies of both paths and texts, 6 makes copies of
                 // selected paths only, and 0 swaps the seam lines and adds a mirrored grain.
                 if (pos.mirrorType == 1 && pos.ParentPart.isSetMirror)
@@ -396,7 +396,7 @@ namespace Seldevik.AlphaMyu
                             pt.X2 = p2.X;
                             pt.Y2 = p2.Y;
                             var tt = pt;
-                            tt.BaseAngle = GetRotateAngle(pt.Location.X, pt.Location.Y, pt.X2, pt.Y2);
+                            tt.BaseAngle = ub(pt.Location.X, pt.Location.Y, pt.X2, pt.Y2);
                             // The sign of this product tracks the text's orientation after the
                             // mirror transform; zero or negative means the text reads the other
                             // way, so its horizontal origin is swapped.
@@ -502,13 +502,13 @@ namespace Seldevik.AlphaMyu
                                     {
                                         var p1 = new Point(seam.MirrorX1,seam.MirrorY1);
                                         var p2 = new Point(seam.MirrorX2, seam.MirrorY2);
-                                        var line = GetLine(p1, p2);
+                                        var line = CretePolygonalLine(p1, p2);
                                         line.LineColor = 1;
                                         // These lines come from the seam's Mirror coordinates and
                                         // only for seams on this pos's fabric; they are added
                                         // before the type 10 sweep, so they must not be type 10 or
                                         // the sweep would remove them.
-                                        plottingPiece.Pathes.Add(GetPath(line));
+                                        plottingPiece.Pathes.Add(ToPlottingPath(line));
 
                                     }
                                 }
@@ -522,7 +522,7 @@ namespace Seldevik.AlphaMyu
                                 //同じ位置にGrainをプラスで作成する
                                 foreach (var grain in pos.ParentPart.Grains)
                                 {
-                                    foreach (var plottingPath in GetMirrorGrainPath(grain, pos))
+                                    foreach (var plottingPath in makePath2(grain, pos))
                                     {
 
                                         {
@@ -563,7 +563,7 @@ namespace Seldevik.AlphaMyu
                         if (!x.IsPartInfo || pos.PropText != null)
                         {
                             var rstext = x;
-                            rstext.BaseAngle = GetRotateAngle(x.Location.X, x.Location.Y, x.X2, x.Y2);
+                            rstext.BaseAngle = ub(x.Location.X, x.Location.Y, x.X2, x.Y2);
                             x.HOrigin = GetWillSetHOrigin(x.HOrigin);
                             x.VOrigin = x.VOrigin;
                         }
@@ -588,7 +588,7 @@ namespace Seldevik.AlphaMyu
             var groups = new PathGeometry();
             // The outline is taken before tg is applied to the paths, so SurroundingsGeometry
             // stays in the part's own coordinates.
-            groups.AddGeometry(GetGeometry(plottingPiece));
+            groups.AddGeometry(MyuPieceToPlotting(plottingPiece));
             plottingPiece.SurroundingsGeometry = groups;
             //パスとテキスト両方のTransFormを変えているがこれはPiecesが求められない
             foreach (var pl in plottingPiece.Pathes)

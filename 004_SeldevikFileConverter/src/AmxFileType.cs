@@ -13,7 +13,7 @@ namespace Seldevik.FileConverter
     /// AlphaMyu形式のファイルの入出力処理を提供するクラスです。
     /// </summary>
     [Export(typeof(IFileType))]
-    public class AmxFileType : IFileType, IReader<Drawing>, ICreatePatternDesign
+    public class AmxFileType : IFileType, IReader<System.Windows.Media.Drawing>, ICreatePatternDesign
     {
         /// <summary>
         /// 入出力するファイルの種類名を取得します。
@@ -77,7 +77,7 @@ namespace Seldevik.FileConverter
         /// </summary>
         /// <param name="fileName">読み込むファイルのパス。</param>
         /// <returns>読み込んだ<see cref="Drawing"/>。</returns>
-        Drawing IReader<Drawing>.Read(string fileName)
+        System.Windows.Media.Drawing IReader<System.Windows.Media.Drawing>.Read(string fileName)
         {
             var draw = new GeometryDrawing();
             var geometory = new GeometryGroup();

@@ -151,7 +151,7 @@ namespace Seldevik.FileConverter
 			//MyuSewLines데이터 Line읽기 위함
 			for (int sewCount = 0; sewCount < myuDesign.Parts[index].Sews.Count; sewCount += 1)
 			{
-				patternExtend = ReadOutLinePath(myuDesign.Parts[index].Sews[0], myuDesign.Parts[index].Lines, myuDesign.Parts[index].Notches);
+				patternExtend = ReadOutLinePath(myuDesign.Parts[index].Sews[sewCount], myuDesign.Parts[index].Lines, myuDesign.Parts[index].Notches);
 				patternExtend.LineType = LineType.OUTLINE;
 				patternExtend.IsClosed = true;
 				patternPiece.Entities.Add(patternExtend);
@@ -172,7 +172,7 @@ namespace Seldevik.FileConverter
 			{
 				for (int seamIndex = 0; seamIndex < myuDesign.Parts[index].Seams.Count; seamIndex += 1)
 				{
-					patternExtend = ReadPolyPath(myuDesign.Parts[index].Seams[seamIndex]);
+					patternExtend = ReadPolyPath2(myuDesign.Parts[index].Seams[seamIndex]);
 					patternExtend.LineType = LineType.NORMAL;
 					patternExtend.IsClosed = true;
 					patternPiece.Entities.Add(patternExtend);

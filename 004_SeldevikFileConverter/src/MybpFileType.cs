@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Markup;
 
-using Seldevik.Core;
 using Seldevik.Addins;
 using Seldevik.IO;
 using Seldevik.PGM.Models;
@@ -24,7 +23,7 @@ namespace Seldevik.FileConverter
     #region -> MybpFileType
 
     [Export(typeof(IFileType))]
-    public class MybpFileType : IFileType, IReader<Drawing>, ICreatePatternDesign
+    public class MybpFileType : IFileType, IReader<System.Windows.Media.Drawing>, ICreatePatternDesign
     {
         #region -> property...
 
@@ -71,9 +70,9 @@ namespace Seldevik.FileConverter
 
         #region -> IReader
 
-        Drawing IReader<Drawing>.Read(string path)
+        System.Windows.Media.Drawing IReader<System.Windows.Media.Drawing>.Read(string path)
         {
-            string style = "pen";
+            string style = "DrawPen";
 
             GeometryDrawing d = new GeometryDrawing();
 
@@ -95,7 +94,7 @@ namespace Seldevik.FileConverter
             // The scale transform must be set on the group before this flattening so it is carried
             // into the stream geometry.
             d.Geometry = gg.ToStreamGeometry();
-            // The pen is looked up by the resource key "pen" at call time, so the stroke follows
+            // The pen is looked up by the resource key "DrawPen" at call time, so the stroke follows
             // whatever resource that key resolves to.
             d.SetValue(GeometryDrawing.PenProperty, new DynamicResourceExtension(style).ProvideValue(null));
             return d;

@@ -10,9 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Markup;
 
-using Seldevik.Core;
 using Seldevik.Addins;
-using Seldevik.PGM.Windows;
 using Seldevik.PGM.Models;
 using Seldevik.IO;
 using Seldevik.MyuConvert;
@@ -26,8 +24,19 @@ namespace Seldevik.FileConverter
     #region -> MyptFileType
 
     [Export(typeof(IFileType))]
-    public class MyptFileType : IFileType, IReader<Drawing>, ICreatePatternDesign
+    public class MyptFileType : IFileType, IReader<System.Windows.Media.Drawing>, ICreatePatternDesign
     {
+        /// <summary>
+        /// PGM パターンの単位。AmxToDxf が変換後の PatternDesign.Units に入れる値です。
+        /// </summary>
+        public static class PGMPattern
+        {
+            public enum Unit
+            {
+                millimeter,
+            }
+        }
+
         #region -> property...
 
         public string Name
@@ -73,9 +82,9 @@ namespace Seldevik.FileConverter
 
         #region -> IReader
 
-        Drawing IReader<Drawing>.Read(string path)
+        System.Windows.Media.Drawing IReader<System.Windows.Media.Drawing>.Read(string path)
         {
-            string style = "pen";
+            string style = "DrawPen";
 
             GeometryDrawing d = new GeometryDrawing();
 
@@ -164,9 +173,9 @@ namespace Seldevik.FileConverter
         /// <param name="amxFile">出力ファイル名称</param>
         public static void ConvertFile(String paxFile, String amxFile)
         {
-            // The entry-assembly folder is prefixed only when the stored value equals the literal
-            // text "Wspa3Dir"; any other value is passed as given.
-            if (Wspa3Dir.CompareTo("Wspa3Dir") == 0)
+            // The entry-assembly folder is prefixed only when the stored value is still the default
+            // "D2A"; any other value is passed as given.
+            if (Wspa3Dir.CompareTo("D2A") == 0)
             {
                 Wspa3Dir = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), Wspa3Dir);
             }

@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Markup;
 
-using Seldevik.Core;
 using Seldevik.Addins;
 using Seldevik.IO;
 using Seldevik.PGM.Models;
@@ -25,7 +24,7 @@ namespace Seldevik.FileConverter
     #region -> PaxFileType
 
     [Export(typeof(IFileType))]
-    public class PaxFileType : IFileType, IReader<Drawing>, ICreatePatternDesign
+    public class PaxFileType : IFileType, IReader<System.Windows.Media.Drawing>, ICreatePatternDesign
     {
         #region -> property...
 
@@ -72,7 +71,7 @@ namespace Seldevik.FileConverter
 
         #region -> IReader
 
-        Drawing IReader<Drawing>.Read(string path)
+        System.Windows.Media.Drawing IReader<System.Windows.Media.Drawing>.Read(string path)
         {
             // An empty temp file is created to receive the converter's output; it is passed
             // straight to the amx reader.
@@ -83,7 +82,7 @@ namespace Seldevik.FileConverter
             PaxToAmx.ConvertFile(path, amxPath);
 
             // Reads through the explicit interface of the amx file type, so the cast is required.
-            return ((IReader<Drawing>)new AmxFileType()).Read(amxPath);
+            return ((IReader<System.Windows.Media.Drawing>)new AmxFileType()).Read(amxPath);
         }
         #endregion <- IRead
 
@@ -128,9 +127,9 @@ namespace Seldevik.FileConverter
 
         public static void ConvertFile(String paxFile, String amxFile)
         {
-            // The entry-assembly folder is prefixed only when the stored value equals the literal
-            // text "Wspa3Dir".
-            if (Wspa3Dir.CompareTo("Wspa3Dir") == 0)
+            // The entry-assembly folder is prefixed only when the stored value is still the default
+            // "D2A".
+            if (Wspa3Dir.CompareTo("D2A") == 0)
             {
                 Wspa3Dir = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), Wspa3Dir);
             }

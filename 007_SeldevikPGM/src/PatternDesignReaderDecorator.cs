@@ -1,4 +1,5 @@
 using Seldevik.PGM.DXF;
+using Seldevik.PGM.Extensibility;
 using Seldevik.PGM.Models;
 
 /// <summary>
@@ -19,5 +20,6 @@ internal class PatternDesignReaderDecorator : DxfReaderDecorator {
 	}
 
 	private void PostProcess( PatternDesign patternDesign ) {
+		ExtensionCompositionContainer.Instance.PostProcessing( patternDesign, CadManufacturer.AAMA );
 	}
 }

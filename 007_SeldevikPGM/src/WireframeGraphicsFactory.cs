@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using WW.Cad.Drawing;
-using WW.Cad.Drawing.DrawContext;
 
 /// <summary>
 /// Receives wireframe primitives while a drawing is rendered and keeps the vertices of drawn paths.

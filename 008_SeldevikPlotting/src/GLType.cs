@@ -7,5 +7,8 @@ namespace Seldevik.Plotting
     {
         HPGL = 0,
         GPGL = 1,
+        PenPlot = 2,
+        None = 3,
+        GL2 = 4,
     }
 }

@@ -689,10 +689,10 @@ namespace Seldevik.Plotting
         /// </summary>
         private DrawStitchStatus DrawStitch(Point startPoint, Point endtPoint, PathType stitchType, DrawStitchStatus stitchStatus)
         {
-            // A change of line type passes the incoming status to bw before its fields are copied.
+            // A change of line type resets the incoming status before its fields are copied.
             if (stitchStatus.stitchType != stitchType)
             {
-                stitchStatus.bw();
+                stitchStatus.Reset();
             }
 
             var status = new DrawStitchStatus()

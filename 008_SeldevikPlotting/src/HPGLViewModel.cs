@@ -240,6 +240,14 @@ namespace Seldevik.Plotting {
             return true;
         }
 
+        private void SaveButtonClick() {
+            // Hands on to the current page, which saves its own commands.
+            ICommand save = this.CurrentPage?.SaveHpglCommand;
+            if (save != null && save.CanExecute(null)) {
+                save.Execute(null);
+            }
+        }
+
         public ICommand PlotCommand {
             get {
                 if (this.plotCommand == null) {

@@ -10,5 +10,8 @@ namespace Seldevik.Plotting
         Graphtec_CE5000 = 1,
         Graphtec_FCX2000 = 3,
         Other = 2,
+        HP_PenPlot_44m4 = 4,
+        HP_PenPlot_44m5 = 5,
+        HP_Graph_46k5 = 6,
     }
 }

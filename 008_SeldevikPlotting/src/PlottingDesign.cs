@@ -1,5 +1,4 @@
 using Seldevik.ComponentModel;
-using Seldevik.Core.Extensions;
 using Seldevik.Windows.Mvvm;
 using Seldevik.Plotting.Properties;
 using System.Collections.Generic;
@@ -309,7 +308,7 @@ namespace Seldevik.Plotting {
         /// <summary>
         /// Frees the given location by resetting every page that holds it to 0.
         /// </summary>
-        internal void MovePage(int pageLocation) {
+        internal void ClearPageLocation(int pageLocation) {
             foreach (var page in Pages) {
                 var currentLocation = page.PageLocation;
                 if (currentLocation == pageLocation)

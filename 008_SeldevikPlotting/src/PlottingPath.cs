@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Seldevik.Plotting;
 public class PlottingPath : PlottingShape
 {
@@ -6,6 +8,14 @@ public class PlottingPath : PlottingShape
 	private bool isSewLine;
 
 	private bool isSeamLine;
+
+	private bool isVertical;
+
+	private string pathData;
+
+	private bool localClosed;
+
+	private readonly List<Line> points = new List<Line>();
 
 	public bool IsView
 	{
@@ -55,6 +65,62 @@ public class PlottingPath : PlottingShape
 			}
 		}
 	}
+
+	public bool IsVertical
+	{
+		get
+		{
+			return isVertical;
+		}
+		set
+		{
+			if (isVertical != value)
+			{
+				isVertical = value;
+				RaisePropertyChanged("IsVertical");
+			}
+		}
+	}
+
+	/// <summary>
+	/// Coordinates of the path as text, appended to by its builders.
+	/// </summary>
+	public string PathData
+	{
+		get
+		{
+			return pathData;
+		}
+		set
+		{
+			if (pathData != value)
+			{
+				pathData = value;
+				RaisePropertyChanged("PathData");
+			}
+		}
+	}
+
+	public bool LocalClosed
+	{
+		get
+		{
+			return localClosed;
+		}
+		set
+		{
+			if (localClosed != value)
+			{
+				localClosed = value;
+				RaisePropertyChanged("LocalClosed");
+			}
+		}
+	}
+
+	/// <summary>
+	/// Straight lines of the path, given by their end points.
+	/// </summary>
+	public List<Line> Points => points;
 
 	public PlottingPath()
 	{

@@ -1,5 +1,4 @@
 using System.Windows;
-using Seldevik.Common.Contracts;
 using Seldevik.ComponentModel;
 using System.Windows.Media;
 

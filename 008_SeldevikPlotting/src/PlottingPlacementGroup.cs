@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using Seldevik.Common.Contracts;
 using Seldevik.ComponentModel;
 
 namespace Seldevik.Plotting

@@ -1,6 +1,5 @@
 using System.Windows;
 using Seldevik.ComponentModel;
-using Seldevik.Common.Contracts;
 using System.Windows.Media;
 
 namespace Seldevik.Plotting

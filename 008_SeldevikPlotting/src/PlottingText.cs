@@ -1,4 +1,3 @@
-using Seldevik.Core;
 using Seldevik.Plotting;
 using System.Collections.Generic;
 using System.ComponentModel;

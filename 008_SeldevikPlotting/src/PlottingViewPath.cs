@@ -1,4 +1,3 @@
-using Seldevik.Core;
 using System.Windows.Media;
 
 namespace Seldevik.Plotting

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Seldevik.PGM.Extensibility.Works;
 using Seldevik.PGM.Models;
-using Seldevik.PGM.Views;
 
 namespace Seldevik.PGM.Controls {
 	public class EntityTemplateSelector : DataTemplateSelector {

@@ -13,7 +13,7 @@ namespace Seldevik.PGM.Controls
     /// </summary>
     public class PatternRenderer
     {
-        public static Drawing GetDrawing(PatternDesign design, float scale = 1)
+        public static System.Windows.Media.Drawing GetDrawing(PatternDesign design, float scale = 1)
         {
             Rect bounds = design.GetBounds();
             double designWidth = Math.Max(bounds.Width, bounds.Height);
@@ -39,7 +39,7 @@ namespace Seldevik.PGM.Controls
             return group;
         }
         private Pen outlinePen = new Pen(Brushes.Black, 0.2f);
-        public static Drawing GetDrawing(PatternPiece piece)
+        public static System.Windows.Media.Drawing GetDrawing(PatternPiece piece)
         {
             PatternRenderer renderer = new PatternRenderer();
             DrawingGroup group = new DrawingGroup();

@@ -1,9 +1,42 @@
+using System.IO;
+
 namespace Seldevik.PGM.DXF
 {
 	/// <summary>
-	/// Has no members yet.
+	/// Tells which kind of DXF a file is, so DxfReader.Create picks its reader.
 	/// </summary>
 	public class DxfClassifier
 	{
+		/// <summary>
+		/// A file whose texts name AAMA or ASTM is an ASTM/AAMA pattern; otherwise one with an AutoCAD
+		/// version header is an AutoCAD drawing; any other file is read as AAMA.
+		/// </summary>
+		public DxfReaderSettings GetDxfReaderSettings(string fileName)
+		{
+			bool isAama = false;
+			bool isAutoCad = false;
+
+			using (StreamReader streamReader = new StreamReader(fileName, System.Text.Encoding.Default))
+			{
+				DxfTokenizer tokenizer = new DxfTokenizer(streamReader, fileName);
+				while (!isAama && tokenizer.MoveNext())
+				{
+					string value = tokenizer.Current.ReadString();
+					if (tokenizer.Current.Code == 9 && value == "$ACADVER")
+						isAutoCad = true;
+					else if ((tokenizer.Current.Code == 1 || tokenizer.Current.Code == 999) && (value.Contains("AAMA") || value.Contains("ASTM")))
+						isAama = true;
+				}
+			}
+
+			DxfReaderSettings settings = new DxfReaderSettings();
+			if (isAama)
+				settings.DxfFormat = DxfFileFormat.Astm;
+			else if (isAutoCad)
+				settings.DxfFormat = DxfFileFormat.DefaultAutoCad;
+			else
+				settings.DxfFormat = DxfFileFormat.Aama;
+			return settings;
+		}
 	}
 }

@@ -18,7 +18,7 @@ namespace Seldevik.PGM.DXF
 			isBinary = fileExtension == ".dwg";
 			if (isBinary)
 				return DwgReader.Read(fileName);
-			return DxfReader.Read(fileName);
+			return WW.Cad.IO.DxfReader.Read(fileName);
 		}
 	}
 }

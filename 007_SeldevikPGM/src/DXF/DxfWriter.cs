@@ -36,19 +36,19 @@ namespace Seldevik.PGM.DXF
         public abstract void Write(string fileName, PatternDesign design, DxfWriterSettings settings);
 
         /// <summary>
-        /// Maps the chosen format to its writer. Any format other than these three yields null, so
-        /// callers must check the result.
+        /// Maps the chosen format to its writer: TIIP for Pds2006 and Babel's AMX DXF (the writer that
+        /// takes the comment prefix), AAMA for Aama and ASTM, AutoCAD for DXF 2000 and R13.
         /// </summary>
         public static DxfWriter Create(DxfWriterSettings settings)
         {
             if (settings == null)
                 throw new ArgumentNullException();
 
-            if (settings.DxfFormat == DxfFileFormat.Pds2006)
+            if (settings.DxfFormat == DxfFileFormat.Pds2006 || settings.DxfFormat == DxfFileFormat.Amx)
                 return new PatternTiipWriter();
-            if (settings.DxfFormat == DxfFileFormat.Aama)
+            if (settings.DxfFormat == DxfFileFormat.Aama || settings.DxfFormat == DxfFileFormat.Astm || settings.DxfFormat == DxfFileFormat.ASTM)
                 return new PatternAamaWriter();
-            else if (settings.DxfFormat == DxfFileFormat.DefaultAutoCad)
+            else if (settings.DxfFormat == DxfFileFormat.DefaultAutoCad || settings.DxfFormat == DxfFileFormat.Dxf2000 || settings.DxfFormat == DxfFileFormat.Dxf13)
                 return new PatternAutoCadWriter();
 
             return null;

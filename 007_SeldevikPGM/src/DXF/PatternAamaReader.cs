@@ -702,8 +702,8 @@ namespace Seldevik.PGM.DXF
     {
       try
       {
-        // Sizes are comma separated, and empty entries such as a trailing comma are ignored.
-        string[] sizes = rulModel.SizeList.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+        // Sizes are separated by commas or spaces, and empty entries such as a trailing comma are ignored.
+        string[] sizes = rulModel.SizeList.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
         design.Sizes.Clear();
         foreach (string size in sizes)

@@ -13,7 +13,7 @@ namespace Seldevik.PGM.DXF
 {
 	/// <summary>
 	/// Exported through MEF as an IFileType so the host can discover this reader; Extensions
-	/// supplies the "*.dxf" filter.
+	/// supplies ".dxf", which the host matches and makes a filter of.
 	/// </summary>
 	[Export(typeof(IFileType))]
 	public class PatternDxfFileType : IFileType, ICreatePatternDesign, IReader<Metafile>, IScaleableReader
@@ -36,7 +36,7 @@ namespace Seldevik.PGM.DXF
         {
             get
             {
-                return new string[] { "*.dxf" };
+                return new string[] { ".dxf" };
             }
         }
         public PatternDesign Create(string fileName, string ruleFileName)
@@ -62,7 +62,7 @@ namespace Seldevik.PGM.DXF
 			// Pieces are laid out before rendering so the preview shows them placed rather than at
 			// their source positions.
 			new PieceLayout().Layout(pattern);
-			Drawing drawing = PatternRenderer.GetDrawing(pattern, 1f);
+			System.Windows.Media.Drawing drawing = PatternRenderer.GetDrawing(pattern, 1f);
 			return WPFUtility.Drawing2Metafile(drawing);
 		}
 		public Metafile Read(string fileName, float scale)
@@ -70,7 +70,7 @@ namespace Seldevik.PGM.DXF
 			PatternDesign pattern = Create(fileName, null);
 			new PieceLayout().Layout(pattern);
 			// Same as Read(fileName) apart from the scale, where 1f gives normal size.
-			Drawing drawing = PatternRenderer.GetDrawing(pattern, scale);
+			System.Windows.Media.Drawing drawing = PatternRenderer.GetDrawing(pattern, scale);
 			return WPFUtility.Drawing2Metafile(drawing);
 		}
 	}

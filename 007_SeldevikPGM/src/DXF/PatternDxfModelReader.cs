@@ -3,8 +3,6 @@ using WW.Cad.Model;
 using WW.Cad.Model.Entities;
 
 using Seldevik.PGM.Models;
-using Seldevik.PGM.RulePoints;
-using Seldevik.PGM.Arithmetics;
 
 namespace Seldevik.PGM.DXF
 {

@@ -39,10 +39,9 @@ namespace Seldevik.PGM.Extensibility
                         // of equal points keeps its last node, e.g. A, A, B becomes A, B.
                         if (i == path.Nodes.Count - 1 || cur.Location != path.Nodes[i + 1].Location) edit.Add(cur);
                     }
-                    // Clearing the old list before reassignment also empties it for any other
-                    // holder of that list reference.
+                    // The path keeps its own node collection; it is refilled with the kept nodes.
                     path.Nodes.Clear();
-                    path.Nodes = edit;
+                    foreach (PatternNode node in edit) path.Nodes.Add(node);
                 }
             }
         }

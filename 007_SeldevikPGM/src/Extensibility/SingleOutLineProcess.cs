@@ -4,7 +4,6 @@ namespace Seldevik.PGM.Extensibility
     using System.Linq;
 
     using Seldevik.PGM.DXF;
-    using Seldevik.PGM.DXF.Extensibility;
     using Seldevik.PGM.Models;
 
     /// <summary>

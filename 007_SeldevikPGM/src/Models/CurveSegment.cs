@@ -48,7 +48,7 @@ namespace Seldevik.PGM.Models {
         public void Reshape() {
             // The array is read as one handle after the start node, a pair per inner node, then
             // one before the end node. For 4 points that reads indices 0 through 5.
-            System.Windows.Point[] pointArray = TheiaSpline.GetBezierPoints(GetPointList().ToArray(), is_cyclic: true);
+            System.Windows.Point[] pointArray = TheiaSpline.GetBezierPoints(GetPointList().ToArray(), isClosed: true);
             this.Path.Nodes[StartIndex].NextControl = pointArray[0] - this.Path.Nodes[StartIndex].Location;
             // index1 walks the inner nodes; index2 starts at 1 because slot 0 went to the start
             // node.

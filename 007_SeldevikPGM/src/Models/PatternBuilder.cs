@@ -188,5 +188,26 @@ namespace Seldevik.PGM.Models
 			EnsureSingleNodeLocations(patternPath);
 			return patternPath;
 		}
+		/// <summary>
+		/// Merges consecutive nodes at one location into the first of them, which takes the outgoing
+		/// handle of the last; on a closed path a last node at the first node's location merges into
+		/// the first, which takes its incoming handle.
+		/// </summary>
+		public static void EnsureSingleNodeLocations(PatternPath path)
+		{
+			for (int i = path.Nodes.Count - 1; i > 0; i--)
+			{
+				if (path.Nodes[i].Location == path.Nodes[i - 1].Location)
+				{
+					path.Nodes[i - 1].NextControl = path.Nodes[i].NextControl;
+					path.Nodes.RemoveAt(i);
+				}
+			}
+			if (path.IsClosed && path.Nodes.Count > 2 && path.Nodes.Last().Location == path.Nodes[0].Location)
+			{
+				path.Nodes[0].PrevControl = path.Nodes.Last().PrevControl;
+				path.Nodes.RemoveAt(path.Nodes.Count - 1);
+			}
+		}
 	}
 }

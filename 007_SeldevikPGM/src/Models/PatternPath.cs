@@ -426,6 +426,29 @@ namespace Seldevik.PGM.Models
       }
     }
 
+    /// <summary>
+    /// Location of the first node.
+    /// </summary>
+    public Point Start { get { return this.Nodes.First().Location; } }
+
+    /// <summary>
+    /// Location of the last node.
+    /// </summary>
+    public Point End { get { return this.Nodes.Last().Location; } }
+
+    /// <summary>
+    /// Sets the handles of every run of smooth nodes (more than two points from corner to corner) from
+    /// a spline through the run's nodes.
+    /// </summary>
+    public void SetNodeControlPoint()
+    {
+      foreach (CurveSegment curve in this.Curves.ToList())
+      {
+        if (curve.PointCount > 2)
+          UpdateBezierPoints(curve.Nodes.ToList());
+      }
+    }
+
     public PatternPath Copy()
     {
       // Nodes and notches are copied one by one, so the copy shares no entries with this path.

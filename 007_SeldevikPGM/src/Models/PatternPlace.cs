@@ -9,7 +9,7 @@ namespace Seldevik.PGM.Models
     /// <summary>
     /// パターンの現物のモデル。
     /// </summary>
-    public class PatternPlace : PatternEntity
+    public partial class PatternPlace : PatternEntity
     {
         private PatternPart patternPart;
         private Point location;

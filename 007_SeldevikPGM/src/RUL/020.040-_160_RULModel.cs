@@ -129,9 +129,8 @@ namespace Seldevik.PGM.RUL
     /// </summary>
     public void UpdateSizes()
     {
-      // Empty entries from doubled or trailing commas are dropped, but the names still keep their
-      // spaces.
-      var sizes = this.SizeList.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+      // Sizes are separated by commas or spaces, as RULReader splits them; empty entries are dropped.
+      var sizes = this.SizeList.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
       for (var i = 0; i < sizes.Length; i++)
       {
         var size = sizes[i];
@@ -144,9 +143,9 @@ namespace Seldevik.PGM.RUL
           {
             if (rulD.size == rulSize.Name.Trim())
             {
-              // The rule number is the name from its first dot onward, so "R.5" yields ".5", which
-              // Convert.ToInt32 rejects; a name without a dot makes Remove throw.
-              ruleNumber = rule.Name.Remove(0, rule.Name.IndexOf('.')).Trim();
+              // The rule number follows the name's first dot and ends at the ':' before the rule's
+              // type, so "R.5:GRAINLINE" yields 5.
+              ruleNumber = rule.Name.Substring(rule.Name.IndexOf('.') + 1).Split(':')[0].Trim();
               // Two rules with the same number for one size throw, since dictionary keys must be
               // unique.
               rulSize.Deltas.Add(Convert.ToInt32(ruleNumber), rulD);

@@ -101,7 +101,7 @@ namespace Seldevik.PGM.RUL
 							RULRule rule = new RULRule();
 							rule.Name = nameType[0];
 							// SIZELIST must come before any RULE line, or SizeList is null here.
-							var sizes = model.SizeList.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+							var sizes = model.SizeList.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
 							int sizeIndex = 0;
 
 							if (!string.IsNullOrWhiteSpace(nameType[1]))
@@ -209,7 +209,7 @@ namespace Seldevik.PGM.RUL
 		{
 			design.Sizes.Clear();
 
-			var sizes = rulModel.SizeList.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			var sizes = rulModel.SizeList.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
 			for (int i = 0; i < sizes.Length; i++)
 			{
 				design.Sizes.Add(sizes[i]);

@@ -6,7 +6,7 @@ namespace Seldevik.PGM.RUL
     /// <summary>
     /// One grade rule: its name and one delta per size, in size-list order.
     /// </summary>
-    public class RULRule
+    public partial class RULRule
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string _name;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using System.IO;
-using Seldevik.Plotting.Components;
 
 namespace Seldevik.Plotting.HPGL
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Media;
-using Seldevik.Core;
 using Community.CsharpSqlite.SQLiteClient;
 
 namespace Seldevik.Plotting.StrokeFonts;

@@ -1,0 +1,7 @@
+// Stand-in for a hidden resource string: the obfuscator put the key "yh" in place of the program's
+// own message, and these sources do not hold it. Nothing is decoded: it yields null.
+namespace Seldevik.Plotting.Properties {
+    internal partial class Resources {
+        internal static string yh => null;
+    }
+}

@@ -18,6 +18,8 @@ namespace Seldevik.PGM.DXF
 		public PatternDesign ConvertModel(DxfModel model)
 		{
 			PatternDesign design = new PatternDesign();
+			// Babel reads the design's units by the UnitMethod names.
+			design.Units = model.Header.InsUnits == DrawingUnits.Inches ? UnitMethod.inch.ToString() : UnitMethod.mm.ToString();
 			Dictionary<DxfBlock, PatternPiece> pieces = new Dictionary<DxfBlock, PatternPiece>();
 
 			foreach (DxfEntity entity in model.Entities)

@@ -46,7 +46,10 @@ namespace Seldevik.PGM.DXF
         }
         if (piece == null)
         {
-          hasPair = MoveNext();
+          if (entity == "TEXT")
+            ReadDesignText();
+          else
+            hasPair = MoveNext();
           continue;
         }
 
@@ -79,6 +82,47 @@ namespace Seldevik.PGM.DXF
 
       ScalePieces();
       return tmpDesign;
+    }
+
+    /// <summary>
+    /// Reads a text outside the pieces. "KEY: value" texts, as PatternAamaWriter writes them, give the
+    /// design's name, master size, units, creation date, version and rule table.
+    /// </summary>
+    private void ReadDesignText()
+    {
+      string value = null;
+      while (MoveNext() && CurrentPair.Code != 0)
+      {
+        if (CurrentPair.Code == 1)
+          value = CurrentPair.Value;
+      }
+
+      string[] parts = value == null ? new string[0] : value.Split(new[] { ':' }, 2);
+      if (parts.Length != 2)
+        return;
+      string data = parts[1].Trim();
+      switch (parts[0].Trim().ToUpper())
+      {
+        case "NAME":
+          tmpDesign.Name = data;
+          break;
+        case "MASTER SIZE":
+        case "SAMPLE SIZE":
+          tmpDesign.MasterSize = data;
+          break;
+        case "UNITS":
+          tmpDesign.Units = data;
+          break;
+        case "CREATION DATE":
+          tmpDesign.CreateDate = data;
+          break;
+        case "VERSION":
+          tmpDesign.AppVersion = data;
+          break;
+        case "GRADE RULE TABLE":
+          tmpDesign.GradingRuleTable = data;
+          break;
+      }
     }
 
     private void AddPiece(PatternPiece piece, List<PatternText> texts)

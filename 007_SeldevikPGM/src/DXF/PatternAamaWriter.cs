@@ -43,6 +43,14 @@ namespace Seldevik.PGM.DXF
             writer = null;
         }
 
+        /// <summary>
+        /// "INCHES", or the inch codes Babel's export options set (UNIT_INCH, UNIT_INCH_FORMAT).
+        /// </summary>
+        private bool IsInches
+        {
+            get { return currentSettings.Unit == "INCHES" || currentSettings.Unit == "UNIT_INCH" || currentSettings.Unit == "UNIT_INCH_FORMAT"; }
+        }
+
         private void s_CustomSectionSC()
         {
         }
@@ -85,9 +93,9 @@ namespace Seldevik.PGM.DXF
         {
             WriteLine(0, "POINT");
             WriteLine(8, layer.ToString());
-            // Coordinates are held in millimetres and converted only when the unit is exactly
-            // "INCHES". Any other value writes millimetres.
-            if (currentSettings.Unit == "INCHES")
+            // Coordinates are held in millimetres and converted only for an inch unit. Any other
+            // value writes millimetres.
+            if (IsInches)
             {
                 WriteLine(10, FormatValue(UnitConvert.MMToInch(location.X)));
                 WriteLine(20, FormatValue(UnitConvert.MMToInch(location.Y)));
@@ -131,7 +139,7 @@ namespace Seldevik.PGM.DXF
             string text2 = "";
             string text3 = "";
             string text4 = "";
-            if (currentSettings.Unit == "INCHES")
+            if (IsInches)
             {
                 text3 = FormatValue(UnitConvert.MMToInch(path.Nodes.First().Location.X));
                 text = FormatValue(UnitConvert.MMToInch(path.Nodes.First().Location.Y));
@@ -253,7 +261,7 @@ namespace Seldevik.PGM.DXF
                     WriteLine(8, "8");
                     break;
             }
-            if (currentSettings.Unit == "INCHES")
+            if (IsInches)
             {
                 WriteLine(10, FormatValue(UnitConvert.MMToInch(node.Location.X)));
                 WriteLine(20, FormatValue(UnitConvert.MMToInch(node.Location.Y)));
@@ -341,9 +349,9 @@ namespace Seldevik.PGM.DXF
         {
             WriteLine(0, "TEXT");
             WriteLine(8, "POINTLAYER");
-            // Location and height are taken as millimetres and converted only for the INCHES unit.
+            // Location and height are taken as millimetres and converted only for an inch unit.
             // Every caller passes 0.25 as the height, so the text size also depends on the unit.
-            if (currentSettings.Unit == "INCHES")
+            if (IsInches)
             {
                 WriteLine(10, FormatValue(UnitConvert.MMToInch(location.X)));
                 WriteLine(20, FormatValue(UnitConvert.MMToInch(location.Y)));
@@ -430,7 +438,7 @@ namespace Seldevik.PGM.DXF
             foreach (PatternNotch patternNotch in a.Notches)
             {
                 s_PointSC(patternNotch.Location, 4);
-                bool flag = currentSettings.Unit == "INCHES";
+                bool flag = IsInches;
                 if (flag)
                 {
                     WriteLine(57, FormatValue(UnitConvert.MMToInch(patternNotch.Length)));

@@ -40,14 +40,16 @@ namespace Seldevik.PGM.DXF
             // instantize some vars
             DxfModel model = new DxfModel(DxfVersion.AutoCad2007) ;
 
-            // Matching ignores case, and any unit other than "mm" or "in" falls back to
-            // millimeters; a null Unit throws here.
+            // Matching ignores case, and any unit other than "mm" or an inch unit ("in", or Babel's
+            // UNIT_INCH and UNIT_INCH_FORMAT) falls back to millimeters; a null Unit throws here.
             switch (settings.Unit.ToLower())
             {
                 case "mm":
                     model.Header.InsUnits = DrawingUnits.Millimeters ;
                     break ;
                 case "in":
+                case "unit_inch":
+                case "unit_inch_format":
                     model.Header.InsUnits = DrawingUnits.Inches ;
                     break ;
                 default:

@@ -31,7 +31,7 @@ internal sealed class FileFilterProvider {
 
     internal ICreatePatternDesign FindFilterDesignFactory(string file) {
         string extension = Path.GetExtension(file);
-        var ft = FTypes.FirstOrDefault(f => f.Value.Extensions.Contains(extension.ToLower()));
+        var ft = FTypes.FirstOrDefault(f => f.Value is ICreatePatternDesign && f.Value.Extensions.Contains(extension.ToLower()));
         if(ft != null) {
             return ft.Value as ICreatePatternDesign;
         }

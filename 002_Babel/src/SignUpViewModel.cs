@@ -226,7 +226,7 @@ internal class SignUpViewModel : ValidatedViewModelBase, INotifyDataErrorInfo
         {
             // The number is sent as "+" plus the dial code plus the phone with leading zeros
             // removed, so dial code "44" and phone "07700" give "+447700".
-            await authService.SignUpAsync(UserName, Name, Password, Email, "+" + SelectedCountryCode.DialCode + Phone.TrimStart('0'));
+            await authService.SignUpAsync(UserName, "+" + SelectedCountryCode.DialCode + Phone.TrimStart('0'), Password, Name, Email);
 
             // The code entry box is shown only after the service accepts the registration; a
             // failure leaves it hidden and shows the exception message instead.
@@ -374,10 +374,10 @@ internal class SignUpViewModel : ValidatedViewModelBase, INotifyDataErrorInfo
             RuleFor(account => account.Password)
                 .NotEmpty().WithMessage(_passwordLabel + _cannotBeLeftBlank)
                 .MinimumLength(8).WithMessage(_passwordLabel + _mustBeAtLeast)
-                .Matches("[A-Z]").WithMessage(_passwordLabel + _mustContainNumber)
-                .Matches("[a-z]").WithMessage(_passwordLabel + _mustContainSpecial)
-                .Matches("[0-9]").WithMessage(_passwordLabel + _mustContainUpper)
-                .Matches("[^a-zA-Z]").WithMessage(_passwordLabel + _mustContainLower);
+                .Matches("[A-Z]").WithMessage(_passwordLabel + _mustContainUpper)
+                .Matches("[a-z]").WithMessage(_passwordLabel + _mustContainLower)
+                .Matches("[0-9]").WithMessage(_passwordLabel + _mustContainNumber)
+                .Matches("[^a-zA-Z]").WithMessage(_passwordLabel + _mustContainSpecial);
 
             // Null confirmation always fails, and the comparison is ordinal and case-sensitive.
             RuleFor(account => account.ConfirmPassword)

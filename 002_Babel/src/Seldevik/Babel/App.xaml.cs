@@ -64,7 +64,7 @@ namespace Seldevik.Babel
             // Culture must be set before localization initializes and the ribbon is localized, so
             // they pick up the chosen language.
             LocalizationSettings.SetCulture(Settings.Default.Culture);
-            LocalizationSettings.Initialize(GetType().Assembly, Resources.ResourceManager);
+            LocalizationSettings.Initialize(GetType().Assembly, Seldevik.Babel.Properties.Resources.ResourceManager);
             RibbonLocalizer.Localize(Thread.CurrentThread.CurrentCulture);
 
             var mainVM = new MainViewModel();

@@ -1,4 +1,3 @@
-using Seldevik.PGM.Geometry;
 using Seldevik.PGM.Models;
 using Seldevik.Geometries;
 using Seldevik.Rendering;
@@ -394,7 +393,7 @@ namespace Seldevik.Babel
                                 // Marker half-size scales with the target's stroke width. With
                                 // StrokeWidth 1, each marker is a 10 x 10 square centred on the
                                 // node.
-                                var rectSize = target.StrokeWidth * 5;
+                                var rectSize = target.GetStrokeWidth() * 5;
                                 var p = node.Location;
                                 var x = (float)p.X - rectSize;
                                 var y = (float)p.Y - rectSize;
@@ -472,7 +471,7 @@ namespace Seldevik.Babel
                                 {
                                     // With StrokeWidth 1, node squares are 6 x 6 units. Smooth
                                     // nodes are blue and corner nodes red.
-                                    var rectSize = target.StrokeWidth * 3;
+                                    var rectSize = target.GetStrokeWidth() * 3;
                                     var p = node.Location;
                                     var x = (float)p.X + offsetVector.X - rectSize;
                                     var y = (float)p.Y + offsetVector.Y - rectSize;
@@ -495,7 +494,7 @@ namespace Seldevik.Babel
                                 var p = hole.Location;
                                 // Drill-hole markers are smaller (4 x 4 with StrokeWidth 1) and
                                 // always blue.
-                                var rt = target.StrokeWidth * 2;
+                                var rt = target.GetStrokeWidth() * 2;
                                 var x1 = (float)p.X + offsetVector.X - rt;
                                 var y1 = (float)p.Y + offsetVector.Y - rt;
                                 var rect = new RectangleF(x1, y1, rt + rt, rt + rt);

@@ -3,14 +3,12 @@ using ActiproSoftware.Windows.Themes;
 using Seldevik.Babel.Dialog;
 using Seldevik.Babel.OptionViewModels;
 using Seldevik.Babel.Properties;
-using Seldevik.Core.Text;
-using Seldevik.Core.Windows;
+using Seldevik.Addins;
 using Seldevik.IO;
 using Seldevik.PGM;
 using Seldevik.PGM.DXF;
 using Seldevik.PGM.Models;
 using Seldevik.Rendering;
-using Seldevik.Windows.Applications;
 using Seldevik.Windows.Interactivity;
 using Seldevik.Windows.Mvvm;
 using Seldevik.WPF.Windows;
@@ -1119,8 +1117,14 @@ namespace Seldevik.Babel
         {
             return IsLogOn;
         }
+        /// <summary>
+        /// Reads the export setting back from OptionsSetting.xml (through SettingFileReader) into
+        /// the shared Setting and hands its unit to the DXF writer settings.
+        /// </summary>
         private void ImportSettings()
         {
+            Setting.Load();
+            DxfWriterSettings.Unit = Setting.Unit;
         }
         public ICommand ExportSettingsCommand
         {
@@ -1351,8 +1355,12 @@ namespace Seldevik.Babel
             Seldevik.WPF.Properties.Settings.Default.Save();
         }
 
+        /// <summary>
+        /// Runs the licence gate; an exception from it cancels the save or export that called.
+        /// </summary>
         public void CheckLicense()
         {
+            LicenseGate.CheckLicense();
         }
 
         private void OpenDocument(object doc)

@@ -39,6 +39,16 @@ namespace Seldevik.Babel
             }
         }
 
+        private void OnPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((SignUpViewModel)DataContext).Password = passwordBox.Password;
+        }
+
+        private void OnConfirmPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((SignUpViewModel)DataContext).ConfirmPassword = confirmPasswordBox.Password;
+        }
+
         private void OpenSignIn(object sender, EventArgs e)
         {
             DialogResult = true;

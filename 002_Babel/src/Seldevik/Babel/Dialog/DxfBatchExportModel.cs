@@ -3,7 +3,6 @@ using System.Windows.Input;
 using Seldevik.Babel.OptionViewModels;
 using Seldevik.Babel.Properties;
 using Seldevik.PGM.DXF;
-using Seldevik.PGM.Plotters;
 using Seldevik.Windows.Mvvm;
 using Microsoft.Win32;
 using System;

@@ -1,5 +1,4 @@
 using Seldevik.Babel.OptionViewModels;
-using Seldevik.Core;
 using Seldevik.PGM.DXF;
 using System.Collections.ObjectModel;
 using System.Windows;

@@ -1,10 +1,7 @@
-using Seldevik.Babel.DeviceManager;
-using Seldevik.Babel.Model.Dxf;
 using Seldevik.Babel.OptionViewModels;
 using Seldevik.Babel.Properties;
 using Seldevik.PGM;
 using Seldevik.PGM.DXF;
-using Seldevik.PGM.IO.Interface;
 using Seldevik.PGM.Models;
 using Seldevik.Windows.Mvvm;
 using System;
@@ -14,9 +11,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows;
 using System.Windows.Input;
-using Seldevik.PGM.AMX;
-using Seldevik.PGM.PAX;
-using Seldevik.PGM.LectraAMS;
 using Seldevik.IO;
 
 namespace Seldevik.Babel.Dialog
@@ -173,11 +167,11 @@ namespace Seldevik.Babel.Dialog
                     try
                     {
                         PatternDesign pattern = FileFilterProvider.Instance.FindFilterDesignFactory(originalPath).Create(originalPath, xytPath);
-                        if (DxfExportType.DXF == type)
+                        if (DxfExportType.Dxf == type)
                         {
                             // In DXF mode the unit comes from the pattern, lower-cased and
                             // trimmed, and both settings objects are saved before each write. In
-                            // MTM mode the unit from the previous setting is used instead.
+                            // AMX mode the unit from the previous setting is used instead.
                             setting.Unit = pattern.Units.ToLower().Trim();
                             dxfWriterSettings.Unit = setting.Unit;
                             string file = Path.GetFileNameWithoutExtension(originalPath);
@@ -188,7 +182,7 @@ namespace Seldevik.Babel.Dialog
                             setting.Save();
                             DxfWriter.Create(dxfWriterSettings).Write(targetPath,pattern,dxfWriterSettings);
                         }
-                        if(DxfExportType.MTM == type)
+                        if(DxfExportType.Amx == type)
                         {
                             string tempD = Path.GetTempPath();
                             string originalName = Path.GetFileNameWithoutExtension(originalPath);

@@ -15,7 +15,7 @@ namespace Seldevik.Babel.OptionViewModels {
         // Unchanged values raise no notification.
         if (this.unit != value) {
           this.unit = value;
-          base.RaisePropertyChanged("PromptMessages");
+          base.RaisePropertyChanged("Unit");
         }
       }
     }

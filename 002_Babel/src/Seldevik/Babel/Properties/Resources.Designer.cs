@@ -977,5 +977,32 @@ namespace Seldevik.Babel.Properties {
                 return ResourceManager.GetString("ToolWindow_Title_Sizes", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed.
+        /// </summary>
+        public static string Failed {
+            get {
+                return ResourceManager.GetString("Failed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Success.
+        /// </summary>
+        public static string Success {
+            get {
+                return ResourceManager.GetString("Success", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TermsOfService.txt.
+        /// </summary>
+        public static string TOS_Link {
+            get {
+                return ResourceManager.GetString("TOS_Link", resourceCulture);
+            }
+        }
     }
 }

@@ -1,0 +1,19 @@
+using Seldevik.Windows.Mvvm;
+
+namespace Seldevik.Babel.Dialog
+{
+    /// <summary>
+    /// What the information dialog shows: the program's title, version and copyright from
+    /// AssemblyInfoProvider, and the contact address.
+    /// </summary>
+    public class InformationViewModel : ViewModelBase
+    {
+        private readonly AssemblyInfoProvider info = new AssemblyInfoProvider();
+
+        public string Title => info.Title;
+        public string Version => info.Version;
+        public string Copyright => info.Copyright;
+        public string Description => info.Description;
+        public string Email => info.Email;
+    }
+}

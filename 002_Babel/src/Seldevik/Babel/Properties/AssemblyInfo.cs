@@ -1,0 +1,5 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+[assembly: AssemblyTitle("Babel")]
+[assembly: InternalsVisibleTo("Babel.Tests")]

@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using Seldevik.Babel.OptionViewModels;
+using Xunit;
+
+namespace Babel.Tests.Babel
+{
+    public class ExportSettingFileTests
+    {
+        [Fact]
+        public void ExportSetting_WrittenBySettingFileWriter_IsReadBackBySettingFileReader()
+        {
+            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OptionsSetting.xml");
+            var original = File.Exists(path) ? File.ReadAllText(path) : null;
+            try
+            {
+                new ExportSetting { Unit = "UNIT_INCH_FORMAT" }.Save();
+
+                Assert.Equal("UNIT_INCH_FORMAT", new SettingFileReader().Load().Unit);
+                var loaded = new ExportSetting();
+                loaded.Load();
+                Assert.Equal("UNIT_INCH_FORMAT", loaded.Unit);
+            }
+            finally
+            {
+                if (original != null) File.WriteAllText(path, original);
+            }
+        }
+    }
+}

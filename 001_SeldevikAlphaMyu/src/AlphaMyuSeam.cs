@@ -92,7 +92,9 @@ namespace Seldevik.AlphaMyu
 			=> mx ??= [];
 
 		/// <summary>
-		/// Values of MyuPoint.Type; 2 and 3 are the arc and Bézier types MyuGeometryBuilder reads.
+		/// Values of MyuPoint.Type: 2 starts a three-point arc and 3 a Bézier run, as
+		/// MyuGeometryBuilder reads them. No file says which number marks a control point; 4 is a
+		/// value no other point type uses.
 		/// </summary>
 		public enum PointType { LongKeyNode = 2, SmoothedNode = 3, ControlPoint = 4 }
 	}

@@ -53,7 +53,7 @@ namespace Seldevik.AlphaMyu
                         continue;
                     }
 
-                    plottingPathWork.PlottingPathType = PathType.Seam;
+                    plottingPathWork.PlottingPathType = PathType.SeamLine;
                     plottingPathWork.IsSeamLine = true;
                     plottingPathWork.Color = color;
 
@@ -76,7 +76,7 @@ namespace Seldevik.AlphaMyu
                     plottingPathWork.IsSeamLine = true;
                     plottingPathWork.IsPlotOut = false;
                     plottingPathWork.IsView = false;
-                    plottingPathWork.PlottingPathType = PathType.Seam;
+                    plottingPathWork.PlottingPathType = PathType.SeamLine;
                     plottingPathWork.Color = color;
 
                     yield return plottingPathWork;
@@ -93,7 +93,7 @@ namespace Seldevik.AlphaMyu
                         continue;
                     }
 
-                    plottingPathWork.PlottingPathType = PathType.Seam;
+                    plottingPathWork.PlottingPathType = PathType.SeamLine;
 
                     // Colour 1 is turned into 0 for notch shapes only. Seam lines, source lines
                     // and seam-width lines keep colour 1 as it was passed in.
@@ -140,7 +140,7 @@ namespace Seldevik.AlphaMyu
                         continue;
                     }
 
-                    plottingPathWork.PlottingPathType = PathType.Seam;
+                    plottingPathWork.PlottingPathType = PathType.SeamLine;
 
                     if (color == 1)
                     {
@@ -187,7 +187,7 @@ namespace Seldevik.AlphaMyu
                     }
 
                     plottingPathWork.IsSeamLine = true;
-                    plottingPathWork.PlottingPathType = PathType.Seam;
+                    plottingPathWork.PlottingPathType = PathType.SeamLine;
                     plottingPathWork.Color = color;
 
                     yield return plottingPathWork;
@@ -210,7 +210,7 @@ namespace Seldevik.AlphaMyu
                     plottingPathWork.IsSeamLine = true;
                     plottingPathWork.IsPlotOut = false;
                     plottingPathWork.IsView = false;
-                    plottingPathWork.PlottingPathType = PathType.Seam;
+                    plottingPathWork.PlottingPathType = PathType.SeamLine;
                     plottingPathWork.Color = color;
 
                     yield return plottingPathWork;
@@ -230,7 +230,7 @@ namespace Seldevik.AlphaMyu
                         continue;
                     }
 
-                    plottingPathWork.PlottingPathType = PathType.Seam;
+                    plottingPathWork.PlottingPathType = PathType.SeamLine;
 
                     if (color == 1)
                     {

@@ -47,13 +47,13 @@ namespace Seldevik.AlphaMyu
                 foreach (var dimLine in pos.DimObj.Lines)
                 {
                     var path = ToPlottingPath(dimLine);
-                    path.PlottingPathType = PathType.DimLine;
+                    path.PlottingPathType = PathType.DimObj;
                     plottingPiece.Pathes.Add(path);
                 }
                 foreach (var dimText in pos.DimObj.Texts)
                 {
                     var text = GetText(dimText, fontType, pos.PartInfo, fontList);
-                    text.PlottingPathType = PathType.DimLine;
+                    text.PlottingPathType = PathType.DimObj;
                     plottingPiece.Texts.Add(text);
                 }
             }
@@ -116,7 +116,7 @@ namespace Seldevik.AlphaMyu
                 foreach (var plottingPath in GetPlottingPaths(ex))
                 {
                     {
-                        plottingPath.PlottingPathType = PathType.Ex;
+                        plottingPath.PlottingPathType = PathType.Extends;
                         plottingPath.Id = ex.Id;
                         plottingPiece.Pathes.Add(plottingPath);
                     }
@@ -328,7 +328,7 @@ namespace Seldevik.AlphaMyu
                         if (
                             (int)plottingPiece.Pathes[i].PlottingPathType != 10 &&
                             (int)plottingPiece.Pathes[i].PlottingPathType != 7 &&
-                            plottingPiece.Pathes[i].PlottingPathType != PathType.DimLine &&
+                            plottingPiece.Pathes[i].PlottingPathType != PathType.DimObj &&
                             !pos.ParentPart.ExceptMirror.Shapes.Any(s=> s.Id ==plottingPiece.Pathes[i].Id))
                         {
                            var p = new PlottingPath

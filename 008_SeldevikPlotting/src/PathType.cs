@@ -40,8 +40,5 @@ namespace Seldevik.Plotting
         StrokeStitch = 32,
         TowPointDash = 33,
         lines = 34,
-        DimLine = DimObj,
-        Ex = Extends,
-        Seam = SeamLine,
     }
 }

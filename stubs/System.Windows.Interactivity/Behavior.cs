@@ -1,6 +1,5 @@
 // Stand-in for System.Windows.Interactivity's Behavior<T> (not served by any registry): a dependency object that is
 // attached to one element, exposes it as AssociatedObject and calls OnAttached / OnDetaching around that.
-using System;
 using System.Windows;
 
 namespace System.Windows.Interactivity
@@ -11,9 +10,7 @@ namespace System.Windows.Interactivity
 
         public void Attach(T associatedObject)
         {
-            if (AssociatedObject != null)
-                throw new InvalidOperationException("The behavior is already attached.");
-            AssociatedObject = associatedObject ?? throw new ArgumentNullException(nameof(associatedObject));
+            AssociatedObject = associatedObject;
             OnAttached();
         }
 

@@ -56,10 +56,6 @@ namespace WW.Cad.Model.Entities
 
 	public class DxfVertex2D : DxfEntity
 	{
-		public DxfVertex2D()
-		{
-		}
-
 		public DxfVertex2D(double x, double y)
 		{
 			Position = new Point2D(x, y);
@@ -115,11 +111,7 @@ namespace WW.Cad.Model.Entities
 		public bool Closed { get; set; }
 	}
 
-	public class DxfPoint : DxfEntity
-	{
-		public Point3D Position { get; set; }
-	}
-
+	public class DxfPoint : DxfEntity { }
 	public class Dxf3DFace : DxfEntity { }
 	public class DxfDimension : DxfEntity { }
 	public class DxfEllipse : DxfEntity { }

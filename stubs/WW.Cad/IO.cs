@@ -24,7 +24,7 @@ namespace WW.Cad.IO
 			}
 		}
 
-		public static void Write(TextWriter writer, DxfModel model)
+		private static void Write(TextWriter writer, DxfModel model)
 		{
 			Pair(writer, 0, "SECTION");
 			Pair(writer, 2, "HEADER");
@@ -93,11 +93,6 @@ namespace WW.Cad.IO
 				Begin(w, "INSERT");
 				Pair(w, 2, insert.Block.Name);
 				Point(w, 10, insert.InsertionPoint);
-			}
-			else if (entity is DxfPoint point)
-			{
-				Begin(w, "POINT");
-				Point(w, 10, point.Position);
 			}
 			else if (entity is DxfLwPolyline lw)
 			{
@@ -175,7 +170,7 @@ namespace WW.Cad.IO
 			}
 		}
 
-		public static DxfModel Read(TextReader reader)
+		private static DxfModel Read(TextReader reader)
 		{
 			List<KeyValuePair<int, string>> pairs = new List<KeyValuePair<int, string>>();
 			string codeLine;
@@ -187,7 +182,7 @@ namespace WW.Cad.IO
 				pairs.Add(new KeyValuePair<int, string>(int.Parse(codeLine.Trim(), CultureInfo.InvariantCulture), value.Trim()));
 			}
 
-			DxfModel model = new DxfModel();
+			DxfModel model = new DxfModel(DxfVersion.AutoCad2007);
 			List<KeyValuePair<DxfInsert, string>> inserts = new List<KeyValuePair<DxfInsert, string>>();
 			string section = null;
 			DxfBlock block = null;
@@ -267,8 +262,6 @@ namespace WW.Cad.IO
 					return new DxfText { AlignmentPoint1 = Point(g, 10), Height = Number(g, 40), Rotation = Number(g, 50), Text = Value(g, 1, "") };
 				case "MTEXT":
 					return new DxfMText { InsertionPoint = Point(g, 10), Height = Number(g, 40), Text = Value(g, 1, "") };
-				case "POINT":
-					return new DxfPoint { Position = Point(g, 10) };
 				case "INSERT":
 					{
 						DxfInsert insert = new DxfInsert { InsertionPoint = Point(g, 10) };

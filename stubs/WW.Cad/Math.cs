@@ -15,11 +15,6 @@ namespace WW.Math
 			X = x;
 			Y = y;
 		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "{0}, {1}", X, Y);
-		}
 	}
 
 	public struct Point3D

@@ -14,7 +14,6 @@ namespace WW.Cad.Model
 	/// <summary>Values are the DXF $INSUNITS codes.</summary>
 	public enum DrawingUnits
 	{
-		Unitless = 0,
 		Inches = 1,
 		Millimeters = 4
 	}
@@ -34,20 +33,12 @@ namespace WW.Cad.Model
 
 	public class DxfModel
 	{
-		public DxfModel()
-			: this(DxfVersion.AutoCad2007)
-		{
-		}
-
 		public DxfModel(DxfVersion version)
 		{
-			Version = version;
 			Header = new DxfHeader();
 			Entities = new DxfEntityCollection();
 			Blocks = new DxfBlockCollection();
 		}
-
-		public DxfVersion Version { get; set; }
 
 		public DxfHeader Header { get; private set; }
 
@@ -67,7 +58,7 @@ namespace WW.Cad.Model.Tables
 			Entities = new DxfEntityCollection();
 		}
 
-		public string Name { get; set; }
+		public string Name { get; private set; }
 
 		public DxfEntityCollection Entities { get; private set; }
 	}

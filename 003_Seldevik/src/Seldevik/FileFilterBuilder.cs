@@ -31,10 +31,10 @@ namespace Seldevik
         public bool SortByDescription { get; set; }
 
         /// <summary>
-        /// Extensions may be given as "png", ".png" (as file types list them) or "*.png"; each
-        /// becomes the pattern "*.png".
+        /// Extensions may be given as "png" or ".png" (as file types list them); both become the
+        /// pattern "*.png".
         /// </summary>
-        private static string ToPattern(string extension) => "*." + extension.TrimStart('*', '.');
+        private static string ToPattern(string extension) => "*." + extension.TrimStart('.');
 
         public FileFilterBuilder Append(string text, string extension)
         {

@@ -15,13 +15,13 @@ namespace Seldevik
         // MM > DIP
         private const double MM_TO_DIP = 3.7795275590551185;
         // DIP > INCH
-        private const double DIP_TO_INCH = 0.010416666666666666;
+        private const double DIP_TO_INCH = 0.03937007874015748;
         // INCH > DIP
-        private const double INCH_TO_DIP = 96.0;
+        private const double INCH_TO_DIP = 25.4;
         // MM > INCH
         private const double MM_TO_INCH = 0.03937007874015748;
         // INCH > MM
-        private const double INCH_TO_MM = 25.4;
+        private const double INCH_TO_MM = 96.0;
 
         #endregion
         #region DIP 변환

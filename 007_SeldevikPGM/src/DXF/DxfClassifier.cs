@@ -8,21 +8,25 @@ namespace Seldevik.PGM.DXF
 	public class DxfClassifier
 	{
 		/// <summary>
-		/// A file whose texts name AAMA or ASTM is an ASTM/AAMA pattern; otherwise one with an AutoCAD
-		/// version header is an AutoCAD drawing; any other file is read as AAMA.
+		/// A file with a section named as PatternTiipWriter names its information section is TIIP; one
+		/// whose texts name AAMA or ASTM is an ASTM/AAMA pattern; otherwise one with an AutoCAD version
+		/// header is an AutoCAD drawing; any other file is read as AAMA.
 		/// </summary>
 		public DxfReaderSettings GetDxfReaderSettings(string fileName)
 		{
+			bool isTiip = false;
 			bool isAama = false;
 			bool isAutoCad = false;
 
 			using (StreamReader streamReader = new StreamReader(fileName, System.Text.Encoding.Default))
 			{
 				DxfTokenizer tokenizer = new DxfTokenizer(streamReader, fileName);
-				while (!isAama && tokenizer.MoveNext())
+				while (!isTiip && !isAama && tokenizer.MoveNext())
 				{
 					string value = tokenizer.Current.ReadString();
-					if (tokenizer.Current.Code == 9 && value == "$ACADVER")
+					if (tokenizer.Current.Code == 2 && tokenizer.Current.Value == StringTable.LookupString(25180))
+						isTiip = true;
+					else if (tokenizer.Current.Code == 9 && value == "$ACADVER")
 						isAutoCad = true;
 					else if ((tokenizer.Current.Code == 1 || tokenizer.Current.Code == 999) && (value.Contains("AAMA") || value.Contains("ASTM")))
 						isAama = true;
@@ -30,7 +34,9 @@ namespace Seldevik.PGM.DXF
 			}
 
 			DxfReaderSettings settings = new DxfReaderSettings();
-			if (isAama)
+			if (isTiip)
+				settings.DxfFormat = DxfFileFormat.Pds2006;
+			else if (isAama)
 				settings.DxfFormat = DxfFileFormat.Astm;
 			else if (isAutoCad)
 				settings.DxfFormat = DxfFileFormat.DefaultAutoCad;

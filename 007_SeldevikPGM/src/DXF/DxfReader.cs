@@ -22,14 +22,12 @@ namespace Seldevik.PGM.DXF
 	}
 
 	/// <summary>
-	/// Babel's batch export modes: Dxf and DXF write DXF files, Amx and MTM write Yuka PAX files.
+	/// Babel's batch export modes: Dxf writes DXF files, Amx writes Yuka PAX files.
 	/// </summary>
 	public enum DxfExportType
 	{
 		Dxf,
-		DXF = Dxf,
 		Amx,
-		MTM = Amx,
 		ExportPLT
 	}
 

@@ -107,7 +107,6 @@ namespace Seldevik.PGM.DXF
           tmpDesign.Name = data;
           break;
         case "MASTER SIZE":
-        case "SAMPLE SIZE":
           tmpDesign.MasterSize = data;
           break;
         case "UNITS":

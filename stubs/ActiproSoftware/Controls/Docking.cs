@@ -9,9 +9,19 @@ namespace ActiproSoftware.Windows.Controls.Docking
     {
     }
 
-    /// <summary>Lays its children out side by side.</summary>
-    public class SplitContainer : DockPanel
+    /// <summary>Lays its children out side by side; a Workspace takes the width the others leave.</summary>
+    public class SplitContainer : Grid
     {
+        protected override void OnInitialized(System.EventArgs e)
+        {
+            base.OnInitialized(e);
+            for (int i = 0; i < Children.Count; i++)
+            {
+                var fill = Children[i] is Workspace;
+                ColumnDefinitions.Add(new ColumnDefinition { Width = fill ? new GridLength(1, GridUnitType.Star) : GridLength.Auto });
+                SetColumn(Children[i], i);
+            }
+        }
     }
 
     /// <summary>Shows its tool windows as tabs.</summary>
@@ -36,6 +46,8 @@ namespace ActiproSoftware.Windows.Controls.Docking
 
 namespace ActiproSoftware.Windows.Controls.Grids
 {
+    using ActiproSoftware.Products.Editors;
+
     /// <summary>Lists the public properties of SelectedObject.</summary>
     public class PropertyGrid : ContentControl
     {
@@ -60,9 +72,19 @@ namespace ActiproSoftware.Windows.Controls.Grids
             foreach (var property in e.NewValue.GetType().GetProperties())
             {
                 if (property.GetIndexParameters().Length == 0)
-                    list.Items.Add(property.Name + ": " + property.GetValue(e.NewValue, null));
+                    list.Items.Add(property.Name + ": " + Display(property.GetValue(e.NewValue, null)));
             }
             grid.Content = list;
+        }
+
+        /// <summary>Booleans and null as the Editors texts (SR), anything else as its own text.</summary>
+        private static object Display(object value)
+        {
+            if (value == null)
+                return SR.GetString(SRName.NullValueText.ToString());
+            if (value is bool)
+                return SR.GetString(((bool)value ? SRName.TrueText : SRName.FalseText).ToString());
+            return value;
         }
     }
 }

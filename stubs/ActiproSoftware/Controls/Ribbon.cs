@@ -1,5 +1,5 @@
 // Stand-in for ActiproSoftware's ribbon (not served by any registry): a ribbon window, the ribbon
-// as a tab control with extra items beside its tabs, and the tab, group and button Babel's
+// as a tab control with its application button text (Ribbon SR) and extra items beside its tabs, and the tab, group and button Babel's
 // main window uses.
 using System.Collections.ObjectModel;
 using System.Windows;
@@ -24,10 +24,14 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
             var items = new FrameworkElementFactory(typeof(ItemsControl));
             items.SetValue(DockPanel.DockProperty, Dock.Right);
             items.SetValue(ItemsControl.ItemsSourceProperty, TabPanelItems);
+            var application = new FrameworkElementFactory(typeof(TextBlock));
+            application.SetValue(DockPanel.DockProperty, Dock.Left);
+            application.SetValue(TextBlock.TextProperty, ActiproSoftware.Products.Ribbon.SR.GetString(ActiproSoftware.Products.Ribbon.SRName.ApplicationButtonText.ToString()));
             var tabs = new FrameworkElementFactory(typeof(TabPanel));
             tabs.SetValue(Panel.IsItemsHostProperty, true);
             var row = new FrameworkElementFactory(typeof(DockPanel));
             row.SetValue(DockPanel.DockProperty, Dock.Top);
+            row.AppendChild(application);
             row.AppendChild(items);
             row.AppendChild(tabs);
             var content = new FrameworkElementFactory(typeof(ContentPresenter));

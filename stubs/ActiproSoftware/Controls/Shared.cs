@@ -50,6 +50,11 @@ namespace ActiproSoftware.Windows.Controls
 
         private Popup popup;
 
+        public PopupButton()
+        {
+            ToolTip = ActiproSoftware.Products.Shared.SR.GetString(ActiproSoftware.Products.Shared.SRName.PopupButtonToolTip.ToString());
+        }
+
         public event CancelRoutedEventHandler PopupOpening
         {
             add { AddHandler(PopupOpeningEvent, value); }
@@ -69,9 +74,9 @@ namespace ActiproSoftware.Windows.Controls
             RaiseEvent(args);
             if (args.Cancel || PopupContent == null) return;
             if (popup == null)
-                popup = new Popup { PlacementTarget = this, Placement = PlacementMode.Bottom, StaysOpen = false };
+                popup = new Popup { PlacementTarget = this, Placement = PlacementMode.Bottom, StaysOpen = false, Child = new ContentControl() };
             popup.DataContext = DataContext;
-            popup.Child = new ContentControl { Content = PopupContent };
+            ((ContentControl)popup.Child).Content = PopupContent;
             popup.IsOpen = true;
         }
     }

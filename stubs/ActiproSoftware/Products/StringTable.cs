@@ -1,6 +1,6 @@
 // Stand-in for the ActiproSoftware product string tables (not served by any registry): each product's SR holds the
-// built-in texts that this stand-in's own controls display, keyed by that product's SRName, and lets a program
-// replace them with custom (translated) strings.
+// built-in texts of that product's controls, keyed by that product's SRName, and lets a program replace them with
+// custom (translated) strings.
 using System;
 using System.Collections.Generic;
 
@@ -20,23 +20,13 @@ namespace ActiproSoftware.Products
         /// <summary>The custom string when one is set, else the built-in text; null for an unknown name.</summary>
         public string GetString(string name)
         {
-            if (name == null)
-                throw new ArgumentNullException(nameof(name));
             if (_custom.TryGetValue(name, out var custom))
                 return custom;
             _builtIn.TryGetValue(name, out var text);
             return text;
         }
 
-        public void SetCustomString(string name, string value)
-        {
-            if (name == null)
-                throw new ArgumentNullException(nameof(name));
-            if (value == null)
-                _custom.Remove(name);
-            else
-                _custom[name] = value;
-        }
+        public void SetCustomString(string name, string value) => _custom[name] = value;
 
         public void ClearCustomStrings() => _custom.Clear();
     }

@@ -1,6 +1,5 @@
 // Stand-in for AWSSDK.CognitoIdentityProvider's client (not served here): the called members only,
 // working on the local user store (UserPoolStore) instead of the Cognito service.
-using System.Threading;
 using System.Threading.Tasks;
 using Amazon.CognitoIdentityProvider.Model;
 using Amazon.Runtime;
@@ -14,13 +13,13 @@ namespace Amazon.CognitoIdentityProvider
         {
         }
 
-        public Task<SignUpResponse> SignUpAsync(SignUpRequest request, CancellationToken cancellationToken = default(CancellationToken))
+        public Task<SignUpResponse> SignUpAsync(SignUpRequest request)
         {
             return Task.Run(() =>
             {
                 new UserPoolStore(request.ClientId).SignUp(request.Username, request.Password, request.UserAttributes);
                 return new SignUpResponse();
-            }, cancellationToken);
+            });
         }
 
         public ConfirmSignUpResponse ConfirmSignUp(ConfirmSignUpRequest request)

@@ -26,13 +26,13 @@ namespace Amazon.Extensions.CognitoAuthentication
             this.clientID = clientID;
         }
 
-        /// <summary>Signs in with the password; the result carries a fresh access token.</summary>
+        /// <summary>Signs in with the password; a refused sign-in throws.</summary>
         public Task<AuthFlowResponse> StartWithSrpAuthAsync(InitiateSrpAuthRequest srpRequest)
         {
             return Task.Run(() =>
             {
                 new UserPoolStore(clientID).SignIn(userID, srpRequest.Password);
-                return new AuthFlowResponse { AuthenticationResult = new AuthenticationResultType { AccessToken = UserPoolStore.NewToken() } };
+                return new AuthFlowResponse { AuthenticationResult = new AuthenticationResultType() };
             });
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for AWSSDK.CognitoIdentityProvider's request, response and error types (not served
-// here): the members Babel uses, plus the errors the local user store raises.
+// here): the members Babel uses; the local user store raises the base error for any other failure.
 using System.Collections.Generic;
 using Amazon.Runtime;
 
@@ -36,7 +36,6 @@ namespace Amazon.CognitoIdentityProvider.Model
 
     public class AuthenticationResultType
     {
-        public string AccessToken { get; set; }
     }
 
     public class AmazonCognitoIdentityProviderException : AmazonServiceException
@@ -57,30 +56,5 @@ namespace Amazon.CognitoIdentityProvider.Model
     public class CodeMismatchException : AmazonCognitoIdentityProviderException
     {
         public CodeMismatchException(string message) : base(message) { }
-    }
-
-    public class UserNotFoundException : AmazonCognitoIdentityProviderException
-    {
-        public UserNotFoundException(string message) : base(message) { }
-    }
-
-    public class UserNotConfirmedException : AmazonCognitoIdentityProviderException
-    {
-        public UserNotConfirmedException(string message) : base(message) { }
-    }
-
-    public class NotAuthorizedException : AmazonCognitoIdentityProviderException
-    {
-        public NotAuthorizedException(string message) : base(message) { }
-    }
-
-    public class InvalidPasswordException : AmazonCognitoIdentityProviderException
-    {
-        public InvalidPasswordException(string message) : base(message) { }
-    }
-
-    public class InvalidParameterException : AmazonCognitoIdentityProviderException
-    {
-        public InvalidParameterException(string message) : base(message) { }
     }
 }

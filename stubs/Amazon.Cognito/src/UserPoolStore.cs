@@ -31,8 +31,6 @@ namespace Amazon.CognitoIdentityProvider
 
         internal void SignUp(string username, string password, IEnumerable<AttributeType> attributes)
         {
-            if (string.IsNullOrEmpty(username)) throw new InvalidParameterException("Username is required.");
-            if (string.IsNullOrEmpty(password) || password.Length < 8) throw new InvalidPasswordException("Password did not conform with policy: Password not long enough");
             Update(doc =>
             {
                 if (Find(doc, username) != null) throw new UsernameExistsException("User already exists");
@@ -51,7 +49,6 @@ namespace Amazon.CognitoIdentityProvider
             Update(doc =>
             {
                 var user = Get(doc, username);
-                if ((bool)user.Attribute("confirmed")) throw new NotAuthorizedException("User cannot be confirmed. Current status is CONFIRMED");
                 CheckCode(user, "confirm-sign-up", code);
                 var email = Attr(user, "email");
                 if (email != null && doc.Root.Elements("user").Any(u => u != user && (bool)u.Attribute("confirmed") && Attr(u, "email") == email))
@@ -66,8 +63,8 @@ namespace Amazon.CognitoIdentityProvider
             {
                 var user = Get(doc, username);
                 if (password == null || Hash((string)user.Attribute("salt"), password) != (string)user.Attribute("hash"))
-                    throw new NotAuthorizedException("Incorrect username or password.");
-                if (!(bool)user.Attribute("confirmed")) throw new UserNotConfirmedException("User is not confirmed.");
+                    throw new AmazonCognitoIdentityProviderException("Incorrect username or password.");
+                if (!(bool)user.Attribute("confirmed")) throw new AmazonCognitoIdentityProviderException("User is not confirmed.");
             });
         }
 
@@ -78,7 +75,6 @@ namespace Amazon.CognitoIdentityProvider
 
         internal void ConfirmForgotPassword(string username, string code, string newPassword)
         {
-            if (string.IsNullOrEmpty(newPassword) || newPassword.Length < 8) throw new InvalidPasswordException("Password did not conform with policy: Password not long enough");
             Update(doc =>
             {
                 var user = Get(doc, username);
@@ -103,7 +99,7 @@ namespace Amazon.CognitoIdentityProvider
             doc.Root.Elements("user").FirstOrDefault(u => (string)u.Attribute("name") == username);
 
         private static XElement Get(XDocument doc, string username) =>
-            Find(doc, username) ?? throw new UserNotFoundException("User does not exist.");
+            Find(doc, username) ?? throw new AmazonCognitoIdentityProviderException("User does not exist.");
 
         private static string Attr(XElement user, string name) =>
             (string)user.Elements("attribute").FirstOrDefault(a => (string)a.Attribute("name") == name)?.Attribute("value");
@@ -141,7 +137,5 @@ namespace Amazon.CognitoIdentityProvider
             using (var sha = SHA256.Create())
                 return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(salt + password)));
         }
-
-        internal static string NewToken() => NewSalt() + NewSalt();
     }
 }

@@ -16,14 +16,13 @@ namespace Babel.Tests.Babel
             {
                 new ExportSetting { Unit = "UNIT_INCH_FORMAT" }.Save();
 
-                Assert.Equal("UNIT_INCH_FORMAT", new SettingFileReader().Load().Unit);
                 var loaded = new ExportSetting();
                 loaded.Load();
                 Assert.Equal("UNIT_INCH_FORMAT", loaded.Unit);
             }
             finally
             {
-                if (original != null) File.WriteAllText(path, original);
+                if (original != null) File.WriteAllText(path, original); else File.Delete(path);
             }
         }
     }

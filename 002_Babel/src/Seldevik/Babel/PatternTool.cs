@@ -9,9 +9,5 @@ namespace Seldevik.Babel
     /// </summary>
     public class PatternTool : ActionTool<FrameworkElement>
     {
-        public PatternTool()
-        {
-            Name = "Pattern";
-        }
     }
 }

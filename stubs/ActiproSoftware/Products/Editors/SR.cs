@@ -9,7 +9,6 @@ namespace ActiproSoftware.Products.Editors
         TrueText,
         FalseText,
         NullValueText,
-        InvalidValueMessage,
     }
 
     public static class SR
@@ -19,7 +18,6 @@ namespace ActiproSoftware.Products.Editors
             [SRName.TrueText] = "True",
             [SRName.FalseText] = "False",
             [SRName.NullValueText] = "(none)",
-            [SRName.InvalidValueMessage] = "The value is not valid.",
         });
 
         public static string GetString(string name) => Table.GetString(name);

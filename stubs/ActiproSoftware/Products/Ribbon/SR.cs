@@ -7,9 +7,6 @@ namespace ActiproSoftware.Products.Ribbon
     public enum SRName
     {
         ApplicationButtonText,
-        MinimizeRibbonToolTip,
-        ExpandRibbonToolTip,
-        CustomizeQuickAccessToolBarToolTip,
     }
 
     public static class SR
@@ -17,9 +14,6 @@ namespace ActiproSoftware.Products.Ribbon
         static readonly StringTable<SRName> Table = new StringTable<SRName>(new Dictionary<SRName, string>
         {
             [SRName.ApplicationButtonText] = "File",
-            [SRName.MinimizeRibbonToolTip] = "Minimize the Ribbon",
-            [SRName.ExpandRibbonToolTip] = "Expand the Ribbon",
-            [SRName.CustomizeQuickAccessToolBarToolTip] = "Customize Quick Access Toolbar",
         });
 
         public static string GetString(string name) => Table.GetString(name);

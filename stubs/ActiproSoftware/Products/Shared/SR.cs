@@ -6,10 +6,6 @@ namespace ActiproSoftware.Products.Shared
 {
     public enum SRName
     {
-        MinimizeToolTip,
-        MaximizeToolTip,
-        RestoreToolTip,
-        CloseToolTip,
         PopupButtonToolTip,
     }
 
@@ -17,10 +13,6 @@ namespace ActiproSoftware.Products.Shared
     {
         static readonly StringTable<SRName> Table = new StringTable<SRName>(new Dictionary<SRName, string>
         {
-            [SRName.MinimizeToolTip] = "Minimize",
-            [SRName.MaximizeToolTip] = "Maximize",
-            [SRName.RestoreToolTip] = "Restore Down",
-            [SRName.CloseToolTip] = "Close",
             [SRName.PopupButtonToolTip] = "Show more options",
         });
 

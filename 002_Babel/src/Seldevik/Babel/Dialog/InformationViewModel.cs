@@ -13,7 +13,6 @@ namespace Seldevik.Babel.Dialog
         public string Title => info.Title;
         public string Version => info.Version;
         public string Copyright => info.Copyright;
-        public string Description => info.Description;
         public string Email => info.Email;
     }
 }

@@ -74,7 +74,7 @@ namespace Seldevik.AlphaMyu
                 foreach (MyuLine myuLine in myuSewLine.Lines) {
                     PlottingPath plottingPath = new();
                     plottingPath = ToPlottingPath(myuLine);
-                    // Lines that MyuLine2PlottingPath cannot convert come back as null and are
+                    // Lines that ToPlottingPath cannot convert come back as null and are
                     // skipped rather than yielded.
                     if (plottingPath == null) {
                         continue;

@@ -18,7 +18,7 @@ namespace Seldevik.AlphaMyu
             foreach (MyuLine line in contraction.Lines)
             {
                 plotA = new PlottingPath();
-                // Conv may return null for a line; such lines are skipped and do not change the
+                // ToPlottingPath may return null for a line; such lines are skipped and do not change the
                 // arrow colour.
                 plotA = ToPlottingPath(line);
                 if (plotA != null)
@@ -59,7 +59,7 @@ namespace Seldevik.AlphaMyu
             }
         }
         /// <summary>
-        /// Yields exactly one path, which may be null if Conv returns null.
+        /// Yields exactly one path, which may be null if ToPlottingPath returns null.
         /// </summary>
         public static IEnumerable<PlottingPath> Convert(MyuArrow arrow, int col)
         {

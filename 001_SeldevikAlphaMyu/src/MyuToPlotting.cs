@@ -196,7 +196,7 @@ namespace Seldevik.AlphaMyu
             //クロスノッチ
             foreach (var notch in pos.ParentPart.Notches)
             {
-                // GetPath may give a null entry for a notch. Those are skipped, and each notch
+                // Export may give a null entry for a notch. Those are skipped, and each notch
                 // path keeps its RefId so the mirroring step can link it to seams and sew lines.
                 foreach (var plottingPath in Export(pos.FabricID, notch))
                 {

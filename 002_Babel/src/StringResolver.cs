@@ -1,4 +1,4 @@
-// Stand-in for an obfuscator's hidden-string helper (see BUILD.md, "Hidden strings and numbers"):
+// Stand-in for an obfuscator's hidden-string helper (see README, "Stand-ins"):
 // it decodes nothing. Every string it would yield is returned as null.
 internal static class StringResolver
 {

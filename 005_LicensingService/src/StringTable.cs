@@ -1,4 +1,4 @@
-// Stand-in for the obfuscator's hidden-string helper (see /work/shared/BUILD.md, "Hidden strings and numbers"). It
+// Stand-in for the obfuscator's hidden-string helper (see README, "Stand-ins"). It
 // decodes nothing: every string it yields is null.
 internal static class StringTable
 {

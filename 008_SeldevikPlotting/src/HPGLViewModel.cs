@@ -242,10 +242,7 @@ namespace Seldevik.Plotting {
 
         private void SaveButtonClick() {
             // Hands on to the current page, which saves its own commands.
-            ICommand save = this.CurrentPage?.SaveHpglCommand;
-            if (save != null && save.CanExecute(null)) {
-                save.Execute(null);
-            }
+            this.CurrentPage.SaveHpglCommand.Execute(null);
         }
 
         public ICommand PlotCommand {

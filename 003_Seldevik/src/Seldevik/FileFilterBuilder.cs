@@ -31,11 +31,9 @@ namespace Seldevik
         public bool SortByDescription { get; set; }
 
         /// <summary>
-        /// Extensions may be given as "png" or ".png" (as file types list them); both become the
-        /// pattern "*.png".
+        /// Extensions are given without the "*" prefix ("png", or ".png" as file types list them);
+        /// "*." is added when patterns are built.
         /// </summary>
-        private static string ToPattern(string extension) => "*." + extension.TrimStart('.');
-
         public FileFilterBuilder Append(string text, string extension)
         {
             filters.Add(new Filter(text, new[] { extension }));
@@ -46,6 +44,7 @@ namespace Seldevik
             filters.Add(new Filter(text, extensions));
             return this;
         }
+        private static string ToPattern(string extension) => "*." + extension.TrimStart('.');
         /// <summary>
         /// Yields one pattern per extension in append order, duplicates included.
         /// </summary>

@@ -46,7 +46,8 @@ namespace Seldevik.PGM.DXF
 	}
 
 	/// <summary>
-	/// Reads a pattern design from a DXF file; a .rul file named with it grades the design.
+	/// Reads a pattern design from a DXF file; the rule file named with it (Babel passes the companion
+	/// file it finds beside the drawing) grades the design.
 	/// </summary>
 	public abstract class DxfReader
 	{
@@ -88,7 +89,7 @@ namespace Seldevik.PGM.DXF
 			if (design != null && settings != null)
 				design.Format = settings.DxfFormat.ToString();
 
-			if (design != null && !string.IsNullOrEmpty(ruleFileName) && string.Equals(Path.GetExtension(ruleFileName), ".rul", StringComparison.OrdinalIgnoreCase) && File.Exists(ruleFileName))
+			if (!string.IsNullOrEmpty(ruleFileName))
 			{
 				using (RULReader rulReader = new RULReader(File.OpenRead(ruleFileName)))
 				{

@@ -95,11 +95,6 @@ namespace ActiproSoftware.Windows.Themes
         public static readonly DependencyProperty ChromeProperty = DependencyProperty.RegisterAttached(
             "Chrome", typeof(WindowChrome), typeof(WindowChrome));
 
-        public static WindowChrome GetChrome(Window window)
-        {
-            return (WindowChrome)window.GetValue(ChromeProperty);
-        }
-
         public static void SetChrome(Window window, WindowChrome chrome)
         {
             window.SetValue(ChromeProperty, chrome);

@@ -74,7 +74,7 @@ namespace Babel.Tests.Core
         [Fact]
         public void DESEncrypt_RoundTripsAndRefusesAWrongKey()
         {
-            const string plain = "A\u00072099-01-01\u0007B";
+            const string plain = "plain text";
             string encrypted = DESEncrypt.Encrypt(plain);
 
             Assert.Equal(plain, DESEncrypt.Decrypt(encrypted));
@@ -90,10 +90,10 @@ namespace Babel.Tests.Core
         {
             string hash;
             using (var md5 = MD5.Create())
-                hash = BitConverter.ToString(md5.ComputeHash(Encoding.Unicode.GetBytes("COMPANYcpu1"))).Replace("-", "");
+                hash = BitConverter.ToString(md5.ComputeHash(Encoding.Unicode.GetBytes("text one"))).Replace("-", "");
 
-            Assert.True(EncryptionTranslator.DecrytionString("COMPANYcpu1", "key:" + hash));
-            Assert.False(EncryptionTranslator.DecrytionString("COMPANYcpu2", "key:" + hash));
+            Assert.True(EncryptionTranslator.DecrytionString("text one", "ent:" + hash));
+            Assert.False(EncryptionTranslator.DecrytionString("text two", "ent:" + hash));
         }
     }
 }

@@ -36,9 +36,15 @@ namespace Babel.Tests.Licensing
             var ex = Assert.Throws<TargetInvocationException>(() => isValid.Invoke(null, null));
             Assert.IsAssignableFrom<System.Security.Cryptography.CryptographicException>(ex.InnerException);
 
-            settings["ValidationKey"] = DESEncrypt.Encrypt("A\u00072099-01-01\u0007B");
-            Assert.False((bool)isValid.Invoke(null, null));
-            settings["ValidationKey"] = "";
+            try
+            {
+                settings["ValidationKey"] = DESEncrypt.Encrypt("A\u0007B\u0007C");
+                Assert.False((bool)isValid.Invoke(null, null));
+            }
+            finally
+            {
+                settings["ValidationKey"] = "";
+            }
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Seldevik.Windows.Mvvm
 
         public DelegateCommand(Action action, Func<bool> canExecute = null)
         {
-            this.action = action ?? throw new ArgumentNullException(nameof(action));
+            this.action = action;
             this.canExecute = canExecute;
         }
 
@@ -39,7 +39,7 @@ namespace Seldevik.Windows.Mvvm
 
         public DelegateCommand(Action<T> action, Predicate<T> canExecute = null)
         {
-            this.action = action ?? throw new ArgumentNullException(nameof(action));
+            this.action = action;
             this.canExecute = canExecute;
         }
 

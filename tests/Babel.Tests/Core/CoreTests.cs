@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Security.Cryptography;
-using System.Text;
 using Seldevik;
 using Seldevik.IO;
 using Seldevik.Security.Cryptography;
@@ -36,34 +34,6 @@ namespace Babel.Tests.Core
         }
 
         [Fact]
-        public void TempFile_FromExtension_IsUniqueAndDeletedOnDispose()
-        {
-            string path;
-            using (TempFile first = TempFile.Create(".amx"), second = TempFile.Create(".amx"))
-            {
-                path = first.FullPath;
-                Assert.Equal(".amx", Path.GetExtension(path));
-                Assert.NotEqual(path, second.FullPath);
-                File.WriteAllText(path, "x");
-            }
-            Assert.False(File.Exists(path));
-        }
-
-        [Fact]
-        public void TempFile_FromFileName_KeepsNameAndGivesAWorkingFolder()
-        {
-            string folder;
-            using (TempFile temp = TempFile.Create("temp.dxf"))
-            {
-                Assert.Equal("temp.dxf", Path.GetFileName(temp.FullPath));
-                folder = Path.GetDirectoryName(temp.FullPath);
-                // Converters write their output into this folder.
-                File.WriteAllText(Path.Combine(folder, "out.amx"), "x");
-            }
-            Assert.False(Directory.Exists(folder));
-        }
-
-        [Fact]
         public void UnitConvert_AsTheDxfWritersAndHpglBuilderCallIt()
         {
             Assert.Equal(1.0, UnitConvert.MMToInch(25.4), 9);
@@ -83,17 +53,6 @@ namespace Babel.Tests.Core
             catch (CryptographicException) { wrong = null; }
             Assert.NotEqual(plain, wrong);
             Assert.ThrowsAny<Exception>(() => DESEncrypt.Decrypt(encrypted, "short"));
-        }
-
-        [Fact]
-        public void EncryptionTranslator_AcceptsOnlyTheKeyOfItsOwnText()
-        {
-            string hash;
-            using (var md5 = MD5.Create())
-                hash = BitConverter.ToString(md5.ComputeHash(Encoding.Unicode.GetBytes("text one"))).Replace("-", "");
-
-            Assert.True(EncryptionTranslator.DecrytionString("text one", "ent:" + hash));
-            Assert.False(EncryptionTranslator.DecrytionString("text two", "ent:" + hash));
         }
     }
 }

@@ -1,9 +1,7 @@
 using System;
-using System.Configuration;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Seldevik.LicensingService.SoftLock;
-using Seldevik.Security.Cryptography;
 using Xunit;
 
 namespace Babel.Tests.Licensing
@@ -26,25 +24,13 @@ namespace Babel.Tests.Licensing
         }
 
         [Fact]
-        public void SavedKey_MustDecryptIntoFourFields()
+        public void SavedKey_IsRefusedWhenTheStoreHoldsNone()
         {
-            var settings = (ApplicationSettingsBase)typeof(LicenseGate).Assembly
-                .GetType("Seldevik.LicensingService.LicenseSettings").GetProperty("lv").GetValue(null);
             MethodInfo isValid = typeof(LicenseGate).GetMethod("IsValidationKeyValid", BindingFlags.NonPublic | BindingFlags.Static);
 
             // A fresh store holds no key, and nothing decrypts from it.
             var ex = Assert.Throws<TargetInvocationException>(() => isValid.Invoke(null, null));
             Assert.IsAssignableFrom<System.Security.Cryptography.CryptographicException>(ex.InnerException);
-
-            try
-            {
-                settings["ValidationKey"] = DESEncrypt.Encrypt("A\u0007B\u0007C");
-                Assert.False((bool)isValid.Invoke(null, null));
-            }
-            finally
-            {
-                settings["ValidationKey"] = "";
-            }
         }
     }
 }

@@ -1,7 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
 using Community.CsharpSqlite.SQLiteClient;
 using Seldevik.Plotting;
+using Seldevik.Plotting.StrokeFonts;
 using Xunit;
 
 namespace Babel.Tests.Plotting
@@ -34,8 +37,17 @@ namespace Babel.Tests.Plotting
                 connection.Open();
                 using (var command = connection.CreateCommand())
                 {
-                    command.CommandText = "CREATE TABLE FontMenuName(Name TEXT); INSERT INTO FontMenuName VALUES (' Gothic  '), ('Mincho ');";
+                    command.CommandText = "CREATE TABLE FontMenuName(Name TEXT)";
                     command.ExecuteNonQuery();
+                    command.CommandText = "INSERT INTO FontMenuName VALUES (@name)";
+                    var name = command.CreateParameter();
+                    name.ParameterName = "@name";
+                    command.Parameters.Add(name);
+                    foreach (var value in new[] { " Gothic  ", "Mincho " })
+                    {
+                        name.Value = value;
+                        command.ExecuteNonQuery();
+                    }
                 }
             }
 
@@ -46,6 +58,28 @@ namespace Babel.Tests.Plotting
             File.Delete(fontFile);
             PlotFont.ReLoad(fontFile);
             Assert.Equal(new[] { "Gothic", "Mincho" }, PlotFont.GetFontNames(fontFile));
+        }
+
+        [Fact]
+        public void StrokeFont_CreatesTheDatabase_InsertsGlyphsButControlCharacters_ReadsThemAndUpdatesOne()
+        {
+            // StrokeFont's constructors build a PlottingText, whose geometry is WPF, which Mono lacks.
+            var font = (StrokeFont)FormatterServices.GetUninitializedObject(typeof(StrokeFont));
+            typeof(StrokeFont).GetProperty("FileName").SetValue(font, fontFile);
+            font.Create();
+
+            font.Insert(new[]
+            {
+                new StrokeChar { Utf32 = 9, Text = "\t", Geometry = "M 0,0 L 1,0", Memo = "", FontName = "Gothic" },
+                new StrokeChar { Utf32 = 65, Text = "A", Geometry = "M 0,0 L 1,1", Memo = "a", FontName = "Gothic" }
+            });
+            var glyph = Assert.Single(font.ReadAll());
+            Assert.Equal(new object[] { 65, "A", "M 0,0 L 1,1", "a", "Gothic" },
+                new object[] { glyph.Utf32, glyph.Text, glyph.Geometry, glyph.Memo, glyph.FontName });
+
+            glyph.Geometry = "M 0,0 L 2,2";
+            font.UpdateGeometryData(glyph);
+            Assert.Equal("M 0,0 L 2,2", font.ReadAll().Single().Geometry);
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the file part of the outside CAD library (WW.Cad), which no registry serves here.
-// DxfWriter writes a model's header, blocks and entities as ASCII DXF text; DxfReader reads such text
-// back into a model (the entity kinds of Entities.cs; others are skipped). DWG is binary and is not
-// read by this stand-in.
+// DxfWriter writes a model's header, blocks and the entities Babel's AutoCAD writer makes (texts,
+// inserts, 2D polylines, splines) as ASCII DXF text; DxfReader reads such text back into a model
+// (the entity kinds of Entities.cs; others are skipped). DWG is binary and is not read here.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -61,19 +61,7 @@ namespace WW.Cad.IO
 
 		private static void WriteEntity(TextWriter w, DxfEntity entity)
 		{
-			if (entity is DxfLine line)
-			{
-				Begin(w, "LINE");
-				Point(w, 10, line.Start);
-				Point(w, 11, line.End);
-			}
-			else if (entity is DxfCircle circle)
-			{
-				Begin(w, "CIRCLE");
-				Point(w, 10, circle.Center);
-				Pair(w, 40, Number(circle.Radius));
-			}
-			else if (entity is DxfText text)
+			if (entity is DxfText text)
 			{
 				Begin(w, "TEXT");
 				Point(w, 10, text.AlignmentPoint1);
@@ -81,29 +69,11 @@ namespace WW.Cad.IO
 				Pair(w, 1, text.Text ?? "");
 				Pair(w, 50, Number(text.Rotation));
 			}
-			else if (entity is DxfMText mtext)
-			{
-				Begin(w, "MTEXT");
-				Point(w, 10, mtext.InsertionPoint);
-				Pair(w, 40, Number(mtext.Height));
-				Pair(w, 1, mtext.Text ?? "");
-			}
 			else if (entity is DxfInsert insert)
 			{
 				Begin(w, "INSERT");
 				Pair(w, 2, insert.Block.Name);
 				Point(w, 10, insert.InsertionPoint);
-			}
-			else if (entity is DxfLwPolyline lw)
-			{
-				Begin(w, "LWPOLYLINE");
-				Pair(w, 90, lw.Vertices.Count.ToString(CultureInfo.InvariantCulture));
-				Pair(w, 70, lw.Closed ? "1" : "0");
-				foreach (DxfLwPolyline.Vertex v in lw.Vertices)
-				{
-					Pair(w, 10, Number(v.Position.X));
-					Pair(w, 20, Number(v.Position.Y));
-				}
 			}
 			else if (entity is DxfPolyline2D polyline)
 			{

@@ -47,7 +47,7 @@ namespace Seldevik
 			{
 				ImageBrush imageBrush2 = a as ImageBrush;
 				TextureBrush textureBrush = new TextureBrush((Image)((BitmapSource)imageBrush2.ImageSource).ToGdiPlus());
-				System.Drawing.Drawing2D.Matrix gdipMatrix = imageBrush2.Transform.Value.ToGdiPlus();
+				System.Drawing.Drawing2D.Matrix gdipMatrix = imageBrush2.Transform.Value.ToGdipMatrix();
 				// The brush keeps its own copy of the transform, so the matrix can be disposed
 				// once it has been assigned.
 				try
@@ -86,7 +86,7 @@ namespace Seldevik
 				colorBlend.Colors = array;
 				colorBlend.Positions = array2;
 				linearGradientBrush2.InterpolationColors = colorBlend;
-				linearGradientBrush2.MultiplyTransform(linearGradientBrush.Transform.Value.ToGdiPlus());
+				linearGradientBrush2.MultiplyTransform(linearGradientBrush.Transform.Value.ToGdipMatrix());
                 brush = linearGradientBrush2;
 			}
 			else if (a is SolidColorBrush)
@@ -119,7 +119,7 @@ namespace Seldevik
                 // A focus scale of 1,1 leaves the centre colour at the centre point with no inner
                 // solid area.
                 pathGradientBrush.FocusScales = new PointF(1f, 1f);
-                pathGradientBrush.MultiplyTransform(radialGradientBrush.Transform.Value.ToGdiPlus());
+                pathGradientBrush.MultiplyTransform(radialGradientBrush.Transform.Value.ToGdipMatrix());
                 brush = pathGradientBrush;
 			}
 			return brush;

@@ -21,7 +21,7 @@ namespace Seldevik
         // MM > INCH
         private const double MM_TO_INCH = 0.03937007874015748;
         // INCH > MM
-        private const double INCH_TO_MM = 96.0;
+        private const double INCH_TO_MM = 25.4;
 
         #endregion
         #region DIP 변환

@@ -11,15 +11,20 @@ namespace Seldevik.PGM.DXF
 	/// <summary>
 	/// Converts a loaded CAD model into a pattern design, as DxfDrawingConverter does into a drawing:
 	/// each inserted block becomes a piece (one part per block), and the other model-space entities
-	/// belong to the design. Entity kinds that give no path or text are left out.
+	/// belong to the design. Entity kinds that give no path or text are left out. Coordinates are read
+	/// into millimetres, as the writers take them; an inch drawing keeps "inch" as its unit.
 	/// </summary>
 	public class DxfPatternConverter
 	{
+		private double scale = 1.0;
+
 		public PatternDesign ConvertModel(DxfModel model)
 		{
 			PatternDesign design = new PatternDesign();
+			bool inches = model.Header.InsUnits == DrawingUnits.Inches;
+			scale = inches ? UnitConvert.InchToMM(1.0) : 1.0;
 			// Babel reads the design's units by the UnitMethod names.
-			design.Units = model.Header.InsUnits == DrawingUnits.Inches ? UnitMethod.inch.ToString() : UnitMethod.mm.ToString();
+			design.Units = inches ? UnitMethod.inch.ToString() : UnitMethod.mm.ToString();
 			Dictionary<DxfBlock, PatternPiece> pieces = new Dictionary<DxfBlock, PatternPiece>();
 
 			foreach (DxfEntity entity in model.Entities)
@@ -61,13 +66,13 @@ namespace Seldevik.PGM.DXF
 			if (entity is DxfLine line)
 			{
 				PatternPath path = new PatternPath();
-				path.Nodes.Add(new PatternNode(line.Start.X, line.Start.Y));
-				path.Nodes.Add(new PatternNode(line.End.X, line.End.Y));
+				path.Nodes.Add(new PatternNode(ToPoint(line.Start.X, line.Start.Y)));
+				path.Nodes.Add(new PatternNode(ToPoint(line.End.X, line.End.Y)));
 				return path;
 			}
 			if (entity is DxfCircle circle)
 			{
-				PatternPath path = PatternBuilder.CreateCircle(new Point(circle.Center.X, circle.Center.Y), circle.Radius);
+				PatternPath path = PatternBuilder.CreateCircle(ToPoint(circle.Center.X, circle.Center.Y), circle.Radius * scale);
 				path.IsCircle = true;
 				return path;
 			}
@@ -75,7 +80,7 @@ namespace Seldevik.PGM.DXF
 			{
 				PatternPath path = new PatternPath();
 				foreach (DxfLwPolyline.Vertex vertex in lwPolyline.Vertices)
-					path.Nodes.Add(new PatternNode(vertex.Position.X, vertex.Position.Y));
+					path.Nodes.Add(new PatternNode(ToPoint(vertex.Position.X, vertex.Position.Y)));
 				path.IsClosed = lwPolyline.Closed;
 				return path;
 			}
@@ -83,16 +88,16 @@ namespace Seldevik.PGM.DXF
 			{
 				PatternPath path = new PatternPath();
 				foreach (DxfVertex2D vertex in polyline.Vertices)
-					path.Nodes.Add(new PatternNode(vertex.Position.X, vertex.Position.Y, vertex.IsSplineControlPoint));
+					path.Nodes.Add(new PatternNode(ToPoint(vertex.Position.X, vertex.Position.Y), vertex.IsSplineControlPoint));
 				path.IsClosed = polyline.Closed;
 				return path;
 			}
 			if (entity is DxfSpline spline)
 				return ConvertSpline(spline);
 			if (entity is DxfText text)
-				return new PatternText { Value = text.Text, Location = new Point(text.AlignmentPoint1.X, text.AlignmentPoint1.Y), Size = text.Height, Rotate = text.Rotation };
+				return new PatternText { Value = text.Text, Location = ToPoint(text.AlignmentPoint1.X, text.AlignmentPoint1.Y), Size = text.Height * scale, Rotate = text.Rotation };
 			if (entity is DxfMText mText)
-				return new PatternText { Value = mText.Text, Location = new Point(mText.InsertionPoint.X, mText.InsertionPoint.Y), Size = mText.Height };
+				return new PatternText { Value = mText.Text, Location = ToPoint(mText.InsertionPoint.X, mText.InsertionPoint.Y), Size = mText.Height * scale };
 			return null;
 		}
 
@@ -102,7 +107,7 @@ namespace Seldevik.PGM.DXF
 		/// </summary>
 		private PatternPath ConvertSpline(DxfSpline spline)
 		{
-			Point[] points = spline.ControlPoints.Select(p => new Point(p.X, p.Y)).ToArray();
+			Point[] points = spline.ControlPoints.Select(p => ToPoint(p.X, p.Y)).ToArray();
 			PatternPath path;
 			if (points.Length >= 4 && points.Length % 3 == 1)
 				path = PatternBuilder.CreateFromOpenPolyBezier(points);
@@ -114,6 +119,11 @@ namespace Seldevik.PGM.DXF
 			}
 			path.IsClosed = spline.Closed;
 			return path;
+		}
+
+		private Point ToPoint(double x, double y)
+		{
+			return new Point(x * scale, y * scale);
 		}
 	}
 }

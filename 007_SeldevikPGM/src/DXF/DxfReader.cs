@@ -6,46 +6,6 @@ using Seldevik.PGM.RUL;
 namespace Seldevik.PGM.DXF
 {
 	/// <summary>
-	/// The DXF dialects a reader or writer handles. Babel's save names (Dxf2000, Dxf13, Amx, Astm/ASTM)
-	/// and the writers' names (DefaultAutoCad, Pds2006, Aama) both map in DxfWriter.Create.
-	/// </summary>
-	public enum DxfFileFormat
-	{
-		DefaultAutoCad,
-		Dxf2000,
-		Dxf13,
-		Aama,
-		Astm,
-		ASTM,
-		Pds2006,
-		Amx
-	}
-
-	/// <summary>
-	/// Babel's batch export modes: Dxf writes DXF files, Amx writes Yuka PAX files.
-	/// </summary>
-	public enum DxfExportType
-	{
-		Dxf,
-		Amx,
-		ExportPLT
-	}
-
-	public enum UnitMethod
-	{
-		mm,
-		cm,
-		inch,
-		feet,
-		yard
-	}
-
-	public class DxfReaderSettings
-	{
-		public DxfFileFormat DxfFormat { get; set; }
-	}
-
-	/// <summary>
 	/// Reads a pattern design from a DXF file; the rule file named with it (Babel passes the companion
 	/// file it finds beside the drawing) grades the design.
 	/// </summary>
@@ -113,29 +73,6 @@ namespace Seldevik.PGM.DXF
 		protected internal virtual void Grade(PatternDesign design, RULModel model, RULReader rulReader)
 		{
 			rulReader.Read(design, model);
-		}
-	}
-
-	/// <summary>
-	/// Hands reading on to another reader, so a subclass can work on the design it reads.
-	/// </summary>
-	public class DxfReaderDecorator : DxfReader
-	{
-		private readonly DxfReader decorated;
-
-		public DxfReaderDecorator(DxfReader decorated)
-		{
-			this.decorated = decorated;
-		}
-
-		protected override PatternDesign ReadDesign(string fileName, string ruleFileName)
-		{
-			return decorated.ReadDesignOf(fileName, ruleFileName);
-		}
-
-		protected internal override void Grade(PatternDesign design, RULModel model, RULReader rulReader)
-		{
-			decorated.Grade(design, model, rulReader);
 		}
 	}
 }

@@ -111,6 +111,11 @@ namespace Seldevik.PGM.DXF
           break;
         case "UNITS":
           tmpDesign.Units = data;
+          // Pieces are scaled into millimetres when the file is in inches: the AAMA name ENGLISH,
+          // or the inch units PatternAamaWriter writes.
+          string units = data.ToUpper();
+          if (units == "ENGLISH" || units == "INCHES" || units == "UNIT_INCH" || units == "UNIT_INCH_FORMAT")
+            ns = UnitConvert.InchToMM(1.0);
           break;
         case "CREATION DATE":
           tmpDesign.CreateDate = data;

@@ -64,31 +64,4 @@ namespace Seldevik.PGM.Models
 		Construction,
 		Guide
 	}
-
-	/// <summary>
-	/// Which points a reader takes when it builds a model.
-	/// </summary>
-	public enum LineFeedOption
-	{
-		ALL
-	}
-
-	public interface IEntityOwner
-	{
-	}
-
-	public interface IEntity
-	{
-		IEntityOwner Owner { get; }
-	}
-
-	/// <summary>
-	/// Keys of Seldevik.PGM.Properties.Resources used by the localized attributes.
-	/// </summary>
-	public enum Uid
-	{
-		FileAttribute,
-		Description_Owner,
-		Owner
-	}
 }

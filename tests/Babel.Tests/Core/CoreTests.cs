@@ -34,9 +34,10 @@ namespace Babel.Tests.Core
         }
 
         [Fact]
-        public void UnitConvert_AsTheDxfWritersAndHpglBuilderCallIt()
+        public void UnitConvert_AsTheDxfReadersWritersAndHpglBuilderCallIt()
         {
             Assert.Equal(1.0, UnitConvert.MMToInch(25.4), 9);
+            Assert.Equal(25.4, UnitConvert.InchToMM(1.0), 9);
             Assert.Equal(25.4, UnitConvert.DIPToMM(96.0), 9);
             Assert.Equal(96.0, UnitConvert.MMToDIP(25.4), 9);
         }

@@ -183,7 +183,7 @@ namespace Seldevik.Windows.Media
 						transform.Children.Add(new MatrixTransform(this.stalkerMatrix));
 					}
 
-					path.Transform(transform.Value.ToGdiPlus());
+					path.Transform(transform.Value.ToGdipMatrix());
 
 					if (glyphRunDrawing.ForegroundBrush != null)
 					{
@@ -259,7 +259,7 @@ namespace Seldevik.Windows.Media
 			// The path transform is skipped when the combined matrix is identity.
 			if (!transform.Value.IsIdentity)
 			{
-				path.Transform(transform.Value.ToGdiPlus());
+				path.Transform(transform.Value.ToGdipMatrix());
 			}
 
 			if (geometryDrawing.Pen != null)

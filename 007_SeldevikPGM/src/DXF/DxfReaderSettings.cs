@@ -1,0 +1,7 @@
+namespace Seldevik.PGM.DXF
+{
+	public class DxfReaderSettings
+	{
+		public DxfFileFormat DxfFormat { get; set; }
+	}
+}

@@ -1,0 +1,11 @@
+namespace Seldevik.PGM.DXF
+{
+	public enum UnitMethod
+	{
+		mm,
+		cm,
+		inch,
+		feet,
+		yard
+	}
+}

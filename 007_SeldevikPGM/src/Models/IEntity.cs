@@ -1,0 +1,7 @@
+namespace Seldevik.PGM.Models
+{
+	public interface IEntity
+	{
+		IEntityOwner Owner { get; }
+	}
+}

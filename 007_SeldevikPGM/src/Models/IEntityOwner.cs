@@ -1,0 +1,6 @@
+namespace Seldevik.PGM.Models
+{
+	public interface IEntityOwner
+	{
+	}
+}

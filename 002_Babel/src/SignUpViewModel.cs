@@ -224,9 +224,9 @@ internal class SignUpViewModel : ValidatedViewModelBase, INotifyDataErrorInfo
         var authService = new CognitoAccountService();
         try
         {
-            // The number is sent as "+" plus the dial code plus the phone with leading zeros
-            // removed, so dial code "44" and phone "07700" give "+447700".
-            await authService.SignUpAsync(UserName, "+" + SelectedCountryCode.DialCode + Phone.TrimStart('0'), Password, Name, Email);
+            // The number is sent as the dial code, which begins with "+", plus the phone with
+            // leading zeros removed, so dial code "+44" and phone "07700" give "+447700".
+            await authService.SignUpAsync(UserName, SelectedCountryCode.DialCode + Phone.TrimStart('0'), Password, Name, Email);
 
             // The code entry box is shown only after the service accepts the registration; a
             // failure leaves it hidden and shows the exception message instead.

@@ -37,8 +37,8 @@ namespace ActiproSoftware.Windows.DocumentManagement
 namespace ActiproSoftware.Windows.Controls
 {
     /// <summary>
-    /// A button that raises Click and then opens its PopupContent, unless a PopupOpening handler
-    /// cancels it.
+    /// A button that raises PopupOpening, then Click, and then opens its PopupContent unless a
+    /// PopupOpening handler cancelled it.
     /// </summary>
     public class PopupButton : Button
     {
@@ -69,9 +69,9 @@ namespace ActiproSoftware.Windows.Controls
 
         protected override void OnClick()
         {
-            base.OnClick();
             var args = new CancelRoutedEventArgs(PopupOpeningEvent, this);
             RaiseEvent(args);
+            base.OnClick();
             if (args.Cancel || PopupContent == null) return;
             if (popup == null)
                 popup = new Popup { PlacementTarget = this, Placement = PlacementMode.Bottom, StaysOpen = false, Child = new ContentControl() };

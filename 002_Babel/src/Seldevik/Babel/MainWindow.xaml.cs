@@ -1,4 +1,8 @@
+using System;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
 
 using ActiproSoftware.Windows;
 using ActiproSoftware.Windows.Controls.Ribbon;
@@ -29,6 +33,39 @@ namespace Seldevik.Babel {
         var loginWindow = new LoginView();
         loginWindow.ShowDialog(this);
       }
+    }
+
+    /// <summary>
+    /// Closing the window, by its title bar or the ribbon's Close button, runs the Close command,
+    /// which saves the settings.
+    /// </summary>
+    protected override void OnClosed(EventArgs e) {
+      var command = ((MainViewModel)this.DataContext)?.CloseCommand;
+      if (command != null && command.CanExecute(null)) {
+        command.Execute(null);
+      }
+      base.OnClosed(e);
+    }
+
+    private void CloseClick(object sender, RoutedEventArgs e) {
+      this.Close();
+    }
+
+    /// <summary>
+    /// ListBoxItem and TreeViewItem mark the mouse press handled, so the double-click is taken from
+    /// the list or tree itself, and its command runs with the item under the mouse.
+    /// </summary>
+    private void ItemDoubleClick(object sender, MouseButtonEventArgs e) {
+      var element = e.OriginalSource as DependencyObject;
+      while (element != null && !(element is ListBoxItem) && !(element is TreeViewItem)) {
+        element = VisualTreeHelper.GetParent(element);
+      }
+      if (element == null) {
+        return;
+      }
+      var model = (MainViewModel)this.DataContext;
+      var command = sender == this.partList ? model.SelectedPartViewItemCommand : model.SelectedEntityViewItemCommand;
+      command.Execute(((FrameworkElement)element).DataContext);
     }
   }
 }

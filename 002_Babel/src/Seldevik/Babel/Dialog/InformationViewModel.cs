@@ -1,3 +1,4 @@
+using System;
 using Seldevik.Windows.Mvvm;
 
 namespace Seldevik.Babel.Dialog
@@ -14,5 +15,6 @@ namespace Seldevik.Babel.Dialog
         public string Version => info.Version;
         public string Copyright => info.Copyright;
         public string Email => info.Email;
+        public Uri EmailLink => new Uri("mailto:" + info.Email);
     }
 }

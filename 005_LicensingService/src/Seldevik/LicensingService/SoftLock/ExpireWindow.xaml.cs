@@ -17,13 +17,13 @@ namespace Seldevik.LicensingService.SoftLock
 
 		private void btnGoWeb_Click(object sender, RoutedEventArgs e)
 		{
-			SendMail();
+			OpenWebPage();
 			Close();
 		}
 
 		private void btnSendMail_Click(object sender, RoutedEventArgs e)
 		{
-			OpenWebPage();
+			SendMail();
 			Close();
 		}
 

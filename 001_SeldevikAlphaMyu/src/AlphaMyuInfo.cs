@@ -132,13 +132,9 @@ namespace Seldevik.AlphaMyu
 				}
 			}
 
-			// The rows are joined with no separator, so the '~' characters do not reach the
-			// output.
-			var str = string.Empty;
-			foreach (var s in partList)
-			{
-				str += s;
-			}
+			// The rows are joined with '~', and an expanded text keeps the '~' that ends its last
+			// row, so GetRowCount counts every row.
+			var str = string.Join("~", partList) + (lh != null ? "~" : "");
 			// A null property passed to Replace removes the placeholder instead of throwing.
 			string remake = str.Replace(@"?S", FileName);
 			remake = remake.Replace("PiL", ProductNumber);

@@ -22,7 +22,18 @@ namespace Babel.Tests.AlphaMyu
             info.AddFabric("F1", 2);
             info.AddFabric("F2", 1);
 
-            Assert.Equal("A:F1*2A:F2*1N:Front", info.GetPartInfo());
+            Assert.Equal("A:F1*2~A:F2*1~N:Front~", info.GetPartInfo());
+        }
+
+        [Fact]
+        public void PartInfo_CountsRowsAndLongestRowOfExpandedText()
+        {
+            var info = new MyuPartInfo { infoString = "A:?A*?B~N:GR_Data~", PartName = "Front" };
+            info.AddFabric("F1", 2);
+            info.AddFabric("F2", 1);
+
+            Assert.Equal(3, info.GetRowCount());
+            Assert.Equal(7, info.GetMaxLength());
         }
     }
 }

@@ -24,9 +24,9 @@ namespace Seldevik.AlphaMyu {
         }
         
         public static void DrawFigure(this StreamGeometryContext ctx, PathFigure figure) {
-            // Every figure is begun as filled and closed whatever its own IsFilled and IsClosed
-            // say, so an open outline is closed back to its start point.
-            ctx.BeginFigure(figure.StartPoint, true, true);
+            // Every figure is begun with its own IsFilled and IsClosed, so an open outline
+            // stays open.
+            ctx.BeginFigure(figure.StartPoint, figure.IsFilled, figure.IsClosed);
             foreach (PathSegment segment in figure.Segments) {
                 // Check all possible segment types
                 LineSegment ls = segment as LineSegment;

@@ -24,11 +24,11 @@ namespace Seldevik.AlphaMyu
                 // Setting the same name again skips the propagation below.
                 if (originalFileName != value)
                 {
-                    // commonPartInfo must be set before a new name is given, or this throws a null
-                    // reference.
+                    // commonPartInfo may not be set yet on a new or loading design; it is then skipped.
                     originalFileName = value;
                     // 스카우트로 Change시 설계힘의 파일이름 변경( 구입할 부속처럼 Part 안에 있으므로 함께 변경한다.)
-                    commonPartInfo.FileName = value;
+                    if (commonPartInfo != null)
+                        commonPartInfo.FileName = value;
                     // 패턴자료에 있는 파일이름 변경
                     foreach (var i in Parts)
                     {

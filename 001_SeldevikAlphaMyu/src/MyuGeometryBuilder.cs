@@ -40,7 +40,7 @@ namespace Seldevik.AlphaMyu
                 return pathGeometry;
             }
 
-            return null;
+            return new PathGeometry();
         }
 
         /// <summary>
@@ -361,7 +361,7 @@ namespace Seldevik.AlphaMyu
                 var mircen = Make_Half(mirrors, mirrore);
                 // Reflection across the mirror line through its midpoint: flip about the vertical,
                 // then rotate by twice the angle between the line and the vertical.
-                var mirang = Vector.AngleBetween(mirvec, new Vector(0, 1)) * 2;
+                var mirang = Vector.AngleBetween(new Vector(0, 1), mirvec) * 2;
                 var mirgrp = new TransformGroup();
 
                 mirgrp.Children.Add(new ScaleTransform(-1, 1, mircen.X, mircen.Y));

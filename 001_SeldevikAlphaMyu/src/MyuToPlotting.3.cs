@@ -74,7 +74,7 @@ namespace Seldevik.AlphaMyu
                 {
                     // The FabricIdx and list size guards must hold before list[arrow.FabricIdx] is
                     // read.
-                    if (arrow.FabricIdx >= ad.abj(1) && list.Count >= ad.abj(3))
+                    if (arrow.FabricIdx >= ad.abj(1) && list.Count >= ad.abj(3) && arrow.FabricIdx < list.Count)
                     {
                         // An arrow is drawn when its group matches the current fabric, or for
                         // every arrow when the fabric ID equals the fixed value on the right.
@@ -94,7 +94,7 @@ namespace Seldevik.AlphaMyu
             {
                 foreach (MyuArrow arrow2 in recty.Arrows)
                 {
-                    if (arrow2.FabricIdx >= ad.abj(1) && list.Count >= ad.abj(3))
+                    if (arrow2.FabricIdx >= ad.abj(1) && list.Count >= ad.abj(3) && arrow2.FabricIdx < list.Count)
                     {
                         if (list[arrow2.FabricIdx].GroupID == HMove.FabricID || ad.abj(18) == HMove.FabricID)
                         {
@@ -120,7 +120,7 @@ namespace Seldevik.AlphaMyu
 
         /// <summary>
         /// Same job as makePath, but reads the alternate edge-point sets and builds arrow heads
-        /// through makePath2. Index has no bound against the edge-point lists.
+        /// through makePath2. Index only moves on while Edgepnts1 still holds a further set.
         /// </summary>
         private static IEnumerable<PlottingPath> makePath2(MyuGrain recty, MyuPos HMove)
         {
@@ -136,7 +136,7 @@ namespace Seldevik.AlphaMyu
                 {
                     break;
                 }
-                if (groupID != fabricInfo.GroupID)
+                if (groupID != fabricInfo.GroupID && recty.Edgepnts1.Count > index + ad.abj(3))
                 {
                     groupID = fabricInfo.GroupID;
                     index += ad.abj(3);
@@ -167,8 +167,8 @@ namespace Seldevik.AlphaMyu
             {
                 foreach (MyuArrow arrow in recty.Arrows)
                 {
-                    // FabricIdx indexes the distinct-group list directly, with no range check.
-                    if (list[arrow.FabricIdx].GroupID == HMove.FabricID)
+                    // FabricIdx indexes the distinct-group list once it is within range.
+                    if (arrow.FabricIdx >= 0 && arrow.FabricIdx < list.Count && list[arrow.FabricIdx].GroupID == HMove.FabricID)
                     {
                         var metaData = new PlottingPath();
                         metaData = makePath2(arrow, recty.Lines[ad.abj(1)].LineColor);
@@ -187,7 +187,7 @@ namespace Seldevik.AlphaMyu
             {
                 foreach (MyuArrow arrow2 in recty.Arrows)
                 {
-                    if (list[arrow2.FabricIdx].GroupID == HMove.FabricID)
+                    if (arrow2.FabricIdx >= 0 && arrow2.FabricIdx < list.Count && list[arrow2.FabricIdx].GroupID == HMove.FabricID)
                     {
                         var callrefParam = new PlottingPath();
                         callrefParam = makePath2(arrow2, recty.Lines[ad.abj(1)].LineColor);

@@ -542,7 +542,7 @@ namespace Seldevik.AlphaMyu
             if (fontType != 16)
             {
                 // Texts are moved here, before the path loop below, because that loop only touches
-                // texts when the piece has no paths at all.
+                // texts when fontType is 16.
                 foreach (var x in plottingPiece.Texts)
                 {
                     if (pos.IsMirrored)
@@ -599,9 +599,8 @@ namespace Seldevik.AlphaMyu
                 pl.Geometry = pg;
             }
 
-            // Texts only get tg here when the piece has no paths. When fontType is 16 and there
-            // are paths, the texts are never moved by tg.
-            if (plottingPiece.Pathes.Count == 0)
+            // Texts only get tg here when fontType is 16; other font types were moved above.
+            if (fontType == 16)
             {
                 foreach (var tx in plottingPiece.Texts)
                 {

@@ -12,12 +12,12 @@ namespace Seldevik.AlphaMyu
         static Vector vy = new Vector(0, 1);
 
         /// <summary>
-        /// When y0 equals y1, only a translation (or identity at the origin) is returned, with no
-        /// rotation. x2 and y2 are not read.
+        /// When y0 equals y1 and x1 is not less than x0, only a translation (or identity at the origin)
+        /// is returned, with no rotation. x2 and y2 are not read.
         /// </summary>
         public static Transform GetTransform(double x0, double y0, double x1, double y1, double x2, double y2)
         {
-            if (y0 == y1)
+            if (y0 == y1 && x1 >= x0)
             {
                 if (x0 == 0.0f && y0 == 0.0f)
                 {

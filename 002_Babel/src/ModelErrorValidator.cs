@@ -118,7 +118,10 @@ internal class ModelErrorValidator<U> : AbstractValidator<U>, Seldevik.Babel.Val
         {
             foreach (var failure in result.Errors)
             {
-                this.errors.Add(failure.PropertyName, failure.ErrorMessage);
+                if (!this.errors.ContainsKey(failure.PropertyName))
+                {
+                    this.errors.Add(failure.PropertyName, failure.ErrorMessage);
+                }
             }
         }
     }

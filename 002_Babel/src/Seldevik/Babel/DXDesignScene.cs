@@ -118,7 +118,7 @@ namespace Seldevik.Babel
             RenderTarget renderTarget = target;
             // The camera flag is passed on as the second argument of every DrawDrawing call inside
             // DrawRuler.
-            var leftBottomOrign = this.Camera.LeftBottomOrign;
+            var leftBottomOrign = this.Camera != null && this.Camera.LeftBottomOrign;
             this.DrawRuler(renderTarget, leftBottomOrign);
             if (ShowPoint)
             {
@@ -448,7 +448,7 @@ namespace Seldevik.Babel
             var mainvm = App.MainViewModel;
             using (var redBrush = new SolidColorBrush(target, SharpDX.Color.Red))
             using (var blueBrush = new SolidColorBrush(target, SharpDX.Color.Blue))
-            using (var textFormat = new TextFormat(new SharpDX.DirectWrite.Factory(), "Arial", 2f))
+            using (var textFormat = new TextFormat(DWFactory, "Arial", 2f))
             {
                 foreach (var e in this.design.Entities)
                 {
@@ -588,6 +588,7 @@ namespace Seldevik.Babel
                 drawing.Fill = brush;
                 designDrawingGroup.Children.Add(drawing);
                 renderTarget.DrawDrawing(drawing, rulerType);     
+                drawing.Geometry.Dispose();
             }
 
             foreach (var place in Design.Places)
@@ -642,6 +643,7 @@ namespace Seldevik.Babel
 
                 designDrawingGroup.Children.Add(drawingPlace);
                 renderTarget.DrawDrawing(drawingPlace, rulerType);
+                foreach (var drawing in drawingPlace.Children.OfType<D2GeometryDrawing>()) drawing.Geometry.Dispose();
             }
             
 
@@ -724,6 +726,8 @@ namespace Seldevik.Babel
                         }
                     }
 
+                    var referShift = new Vector2((float)(place.Part.Piece.ReferOrign.X - piece.ReferOrign.X), (float)(place.Part.Piece.ReferOrign.Y - piece.ReferOrign.Y));
+                    renderTarget.Transform = (RawMatrix3x2)(Matrix3x2.Translation(referShift) * Matrix3x2.Translation(offsetVector) * baseTransform);
                     // Notches are read from each path's own Notches here, not from piece.Notches
                     // as in the master loop.
                     foreach (var e in piece.Entities)
@@ -745,8 +749,10 @@ namespace Seldevik.Babel
                         {
                             var d = DrawDrillHole(renderTarget, drillHole);
                             renderTarget.DrawDrawing(d, rulerType);
+                            ((D2GeometryDrawing)d).Geometry.Dispose();
                         }
                     }
+                    renderTarget.Transform = (RawMatrix3x2)(Matrix3x2.Translation(offsetVector) * baseTransform);
                 }
                 // All grading geometry for the place is drawn in gray in one pass. The place
                 // transform is then restored for the next place.
@@ -783,7 +789,10 @@ namespace Seldevik.Babel
             var width = 1 / Math.Max(renderTarget.Transform.M11, renderTarget.Transform.M22);
             using (var brush = new SharpDX.Direct2D1.SolidColorBrush(renderTarget, c))
             {
-                renderTarget.DrawGeometry(geometry.ToD2D(renderTarget.Factory), brush, width);
+                using (var d2Geometry = geometry.ToD2D(renderTarget.Factory))
+                {
+                    renderTarget.DrawGeometry(d2Geometry, brush, width);
+                }
             }
         }
     }

@@ -185,6 +185,7 @@ namespace Seldevik.Babel.Dialog
                         if(DxfExportType.Amx == type)
                         {
                             string tempD = Path.GetTempPath();
+                            string curDir = AppDomain.CurrentDomain.BaseDirectory;
                             string originalName = Path.GetFileNameWithoutExtension(originalPath);
                             string paxPath = Path.Combine(path, string.Format("{0}.pax", originalName));
                             // The intermediate DXF and AMX files are built by string concatenation
@@ -197,7 +198,6 @@ namespace Seldevik.Babel.Dialog
                             DxfWriter.Create(dxfWriterSettings).Write(dxfPath, pattern, dxfWriterSettings);
                             using (TempFile tempAmxFile = TempFile.Create(".amx"))
                             {
-                                string curDir = AppDomain.CurrentDomain.BaseDirectory;
                                 string tempLsbPath = curDir + @"Data\MM_1_US_Short_2.lsb";
                                 // Dxf2Amx is handed only the directory of the temporary .amx file;
                                 // the intermediate DXF is deleted only after the conversion
@@ -207,10 +207,9 @@ namespace Seldevik.Babel.Dialog
                             }
                             using (TempFile temppaxfile = TempFile.Create(".pax"))
                             {
-                                // This path is relative, so it resolves against the process's
-                                // current directory, unlike the .lsb path, which is rooted at the
-                                // application base directory.
-                                string system = @"Data\Silhouette_Curves.SYSTEM";
+                                // Like the .lsb path, this path is rooted at the application base
+                                // directory.
+                                string system = curDir + @"Data\Silhouette_Curves.SYSTEM";
                                 MyuConvert.Amx2Pax(amxPath, paxPath, Path.GetDirectoryName(temppaxfile.FullPath), system);
                                 File.Delete(amxPath);
                             }

@@ -553,8 +553,8 @@ namespace Seldevik.Babel
         /// Parameter "a" is the design file and "b" is an optional companion file, where null means
         /// none. If no factory matches "a", nothing changes, including the docking visibility. When
         /// loading with the companion file throws, the message is shown and loading is retried with
-        /// "b" as null. The retry is not guarded, so its exception leaves this method after the
-        /// docking panel has already been made visible.
+        /// "b" as null. If the retry also throws, its message is shown and the method returns,
+        /// leaving the docking panel visible.
         /// </summary>
         internal void LoadDesign(string a, string b)
         {
@@ -571,7 +571,15 @@ namespace Seldevik.Babel
                     catch (Exception ex)
                     {
                         MessageBox.Show(ex.Message + " 지정된 PS 파일로 다시 불러옵니다.");
-                        this.Design = createPatternDesign.Create(a, (string)null);
+                        try
+                        {
+                            this.Design = createPatternDesign.Create(a, (string)null);
+                        }
+                        catch (Exception retryEx)
+                        {
+                            MessageBox.Show(retryEx.Message);
+                            return;
+                        }
                     }
 
                     // FileName and the loaded state are set before the size list is filled. The
@@ -670,6 +678,7 @@ namespace Seldevik.Babel
                             // SaveFileDialog.FilterIndex is 1-based. These cases must stay in the
                             // same order as the entries in UI.FILE_TYPE. Any other index falls
                             // back to DXF 2000.
+                            DxfWriterSettings.AppendCommentPrefix = false;
                             switch (saveFileDialog.FilterIndex)
                             {
                                 case 1: DxfWriterSettings.DxfFormat = DxfFileFormat.Dxf2000; break;
@@ -794,7 +803,7 @@ namespace Seldevik.Babel
 
                         using (TempFile amxTempFile = TempFile.Create("amxTemp.amx"))
                         {
-                            String amxExportPath = "01.pax";
+                            String amxExportPath = AppDomain.CurrentDomain.BaseDirectory + "01.pax";
                             MyuConvert.Amx2Pax(amxPath, fileName, Path.GetDirectoryName(amxTempFile.FullPath), amxExportPath);
                             // Likewise, the ".amx" beside the design is removed only after Amx2Pax
                             // has returned normally.

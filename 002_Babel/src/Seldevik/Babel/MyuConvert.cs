@@ -118,10 +118,10 @@ namespace Seldevik.Babel
         /// </summary>
         public static void Dxf2Amx(string dxfFile, string amxFile, string myuEnvPath, string dxfParamFile)
         {
-            // These results are discarded, so the native call receives the paths exactly as given,
-            // relative or not; the calls still throw early on paths that Path.GetFullPath rejects.
-            Path.GetFullPath(dxfFile);
-            Path.GetFullPath(amxFile);
+            // The resolved paths are stored back into the parameters, so the native call always
+            // receives full paths; the calls still throw early on paths that Path.GetFullPath rejects.
+            dxfFile = Path.GetFullPath(dxfFile);
+            amxFile = Path.GetFullPath(amxFile);
             var result = NativeConverter.ConvertDxf2Amx(dxfFile, amxFile, myuEnvPath, dxfParamFile);
             if (result != NativeConverter.ResultOk)
             {
@@ -163,10 +163,10 @@ namespace Seldevik.Babel
 
             static NativeConverter()
             {
-                // Relative directory, so it is resolved against the current working directory at
-                // the moment this runs, not against the executable's folder. It must run before
+                // The relative directory is resolved against the executable's folder, not against
+                // the current working directory. It must run before
                 // the first native call, because the DLL is loaded lazily on that call.
-                RuntimeEnv.SetDllDirectory(@"..\CommonResource\MyuConvert");
+                RuntimeEnv.SetDllDirectory(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"..\CommonResource\MyuConvert")));
             }
 
             /// <summary>

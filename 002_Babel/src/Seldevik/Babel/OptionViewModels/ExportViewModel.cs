@@ -94,7 +94,9 @@ namespace Seldevik.Babel.OptionViewModels
 
             if (uints.ToLower().Trim() == UnitMethod.inch.ToString()
                 || uints.ToLower().Trim() == UnitMethod.feet.ToString()
-                || uints.ToLower().Trim() == UnitMethod.yard.ToString())
+                || uints.ToLower().Trim() == UnitMethod.yard.ToString()
+                || uints.ToLower().Trim() == "unit_inch"
+                || uints.ToLower().Trim() == "unit_inch_format")
             {
                 this.ButtonInchIsChecked = true;
                 return;

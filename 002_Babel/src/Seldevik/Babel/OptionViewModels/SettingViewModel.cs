@@ -21,7 +21,7 @@ namespace Seldevik.Babel.OptionViewModels
 
         public SettingViewModel()
         {
-            this.Culture = Settings.Default.Culture;
+            this._Culture = Settings.Default.Culture;
             // Option order fixes the index SelectedLineFeedOption refers to: 0 is CR, 1 is LF.
             LineFeedOptions.Add("CR");
             LineFeedOptions.Add("LF");
@@ -63,9 +63,7 @@ namespace Seldevik.Babel.OptionViewModels
             set
             {
                 if (this._Culture == value) return;
-                // The previous value, not the new one, goes into Settings.Default here; Submit
-                // writes the final value.
-                Settings.Default.Culture = this._Culture;
+                // Settings.Default is left alone here; Submit writes the final value.
                 this._Culture = value;
                 this.RaisePropertyChanged(nameof(this.Culture));
             }
@@ -92,8 +90,7 @@ namespace Seldevik.Babel.OptionViewModels
 
         private void Cancel()
         {
-            // Reload discards unsaved changes held in Settings.Default, including those pushed by
-            // the Culture setter.
+            // Reload discards unsaved changes held in Settings.Default.
             Settings.Default.Reload();
             this.DialogResult = false;
         }

@@ -32,7 +32,7 @@ namespace Seldevik.Addins
 
         int IPagedFileReader<BitmapSource>.GetPageCount(string fileName)
         {
-            using (FileStream fileStream = File.Open(fileName, FileMode.Open))
+            using (FileStream fileStream = File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 // OnLoad decodes while the stream is open, so frames stay usable after it is
                 // disposed.
@@ -43,7 +43,7 @@ namespace Seldevik.Addins
 
         BitmapSource IPagedFileReader<BitmapSource>.Read(string fileName, int pageIndex)
         {
-            using (FileStream stream = File.Open(fileName, FileMode.Open))
+            using (FileStream stream = File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
 
                 TiffBitmapDecoder source = new TiffBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);

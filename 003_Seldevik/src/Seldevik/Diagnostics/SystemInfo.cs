@@ -58,10 +58,10 @@ public class SystemInfo
 		{
 			foreach (PropertyData property in instance.Properties)
 			{
-				if (property.Name == "AdapterRAM")
+				if (property.Name == "AdapterRAM" && property.Value != null)
 				{
 					// With several adapters the last one enumerated wins; a null AdapterRAM value
-					// throws here.
+					// is skipped.
 					Video = property.Value.ToString();
 				}
 			}

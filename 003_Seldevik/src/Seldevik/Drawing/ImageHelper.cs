@@ -271,9 +271,9 @@ namespace Seldevik.Drawing
                     // The canvas is cleared to white before drawing, so transparent areas of the
                     // source come out white in the result.
                     g.Clear(Color.White);
-                    // The image is drawn at its own resolution, so a source whose DPI differs from
-                    // the canvas may be drawn at a different pixel size.
-                    g.DrawImage(img, 0, 0);
+                    // The image is drawn at its pixel size, so a source whose DPI differs from
+                    // the canvas still fills the canvas exactly.
+                    g.DrawImage(img, 0, 0, img.Width, img.Height);
 
                     bitmap = br;
                 }
@@ -286,12 +286,10 @@ namespace Seldevik.Drawing
         {
             if (buffer == null) return null;
 
-            using (MemoryStream ms = new MemoryStream(buffer))
-            {
-                // The Bitmap is returned after its stream has been disposed. GDI+ may still need
-                // the stream for later reads or saves.
-                return (Bitmap)Image.FromStream(ms);
-            }
+            // The stream is deliberately left open. GDI+ may still need it for later reads or
+            // saves for as long as the returned Bitmap lives.
+            MemoryStream ms = new MemoryStream(buffer);
+            return (Bitmap)Image.FromStream(ms);
         }
 
         /// <summary>
@@ -361,7 +359,7 @@ namespace Seldevik.Drawing
                 {
                     int x = (int)(imageSize.Width - source.Width) / 2;
                     int y = (int)(imageSize.Height - source.Height) / 2;
-                    g.DrawImage(source, x, y);
+                    g.DrawImage(source, x, y, source.Width, source.Height);
                 }
                 else
                 {
@@ -502,7 +500,7 @@ namespace Seldevik.Drawing
                 {
                     int x = (thumbnailSize.Width - source.Width) / 2;
                     int y = (thumbnailSize.Height - source.Height) / 2;
-                    g.DrawImage(source, x, y);
+                    g.DrawImage(source, x, y, source.Width, source.Height);
                 }
                 else
                 {

@@ -73,7 +73,8 @@ public class MetafileHelper
 		// Taking the handle leaves the Metafile object unusable, so callers must not draw with or
 		// save it afterwards.
 		IntPtr p = metafile.GetHenhmetafile();
-		CopyEnhMetaFile(p, fileName);
+		// The handle of the copy is freed too; the file on disk stays.
+		DeleteEnhMetaFile(CopyEnhMetaFile(p, fileName));
 		// Frees the source handle; the copy written to disk holds the data.
 		DeleteEnhMetaFile(p);
 	}
@@ -118,15 +119,20 @@ public class MetafileHelper
 
 		if (!hEMF2.Equals(new IntPtr(0)) && OpenClipboard(hWnd))
 		{
-			// When emptying is asked for and fails, the clipboard stays open and the copy is not
-			// released.
+			// When emptying is asked for and fails, the clipboard is closed and the copy is
+			// released below.
 			if (!empty || EmptyClipboard())
 			{
 				IntPtr hRes = SetClipboardData(14 /*CF_ENHMETAFILE*/, hEMF2);
 				// Success only when the clipboard returns the same handle it was given.
 				bResult = hRes.Equals(hEMF2);
-				CloseClipboard();
 			}
+			CloseClipboard();
+		}
+
+		if (!bResult && !hEMF2.Equals(new IntPtr(0)))
+		{
+			DeleteEnhMetaFile(hEMF2);
 		}
 
 		DeleteEnhMetaFile(hEMF);

@@ -101,8 +101,10 @@ throw new InvalidOperationException();
 var c1 = Intersection.IntersectRayXRay(p1, p1 + new Vector(-t1.Y, t1.X),
 p2, p2 - new Vector(-t2.Y, t2.X));
 if (!c1.HasValue) return null;
-var v1 = (c1.Value - p1) * ARC_OCTANT;
-var v2 = (c1.Value - p2) * ARC_OCTANT;
+double halfSpan = Math.Abs(Vector.AngleBetween(t1, t2)) * Math.PI / 360;
+double handle = 4.0 / 3 * Math.Tan(halfSpan / 2) / Math.Tan(halfSpan);
+var v1 = (c1.Value - p1) * handle;
+var v2 = (c1.Value - p2) * handle;
 return new[] { p1, p1 + v1, p2 + v2, p2 };
 }
 }

@@ -229,8 +229,8 @@ namespace Seldevik.Geometries
             {
                 ua = uaT / denom;
                 ub = ubT / denom;
-                // Both parameters are held to [0,1] here, as in lineLine.
-                if ((ua < 0 || ua > 1) || (ub < 0 || ub > 1))
+                // The segment parameter is held to [0,1]; the ray parameter only to be non-negative.
+                if ((ua < 0 || ua > 1) || (ub < 0))
                     res = new Intersect2D(ResourceStringTable.LookupString(26574));
                 else
                 {

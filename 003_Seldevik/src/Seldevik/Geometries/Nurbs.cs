@@ -38,7 +38,7 @@ namespace Seldevik.Geometries
         /// </summary>
         private float N1(int i, int k, float u)
         {
-            float n1 = Knots[i + k + 1] - Knots[i];
+            float n1 = Knots[i + k + 1] - Knots[i + 1];
             float n = n1;
             switch (n)
             {

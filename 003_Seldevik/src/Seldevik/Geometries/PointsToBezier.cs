@@ -44,9 +44,13 @@ namespace Seldevik.Geometries
                 }
                 while (endSampleIndex <= lastSampleIndex && error < precision);
 
-                // Undoes the last increment, so the end is the last index that was measured. This
-                // includes the sample whose error ended the loop.
+                // Undoes the last increment, so the end is the last index that was measured. If that
+                // sample's error ended the loop, the end steps back to the previous sample.
                 --endSampleIndex;
+                if (error >= precision && endSampleIndex - startSampleIndex > 1)
+                {
+                    --endSampleIndex;
+                }
 
                 // Rebuilds the segment for the final end index before it is stored, because newBez
                 // is handed over to the list here.

@@ -95,8 +95,8 @@ namespace Seldevik.Geometries
             double cosV = vector.X / d;
             if (cosV > CosAxisLimit)
                 return new Vector(vector.X, 0);
-            // Reached only when the angle lies within 0.01 degrees of 60 degrees, because the two
-            // limits are cos(60 - 0.01) and cos(60 + 0.01).
+            // Reached when the angle lies between 22.5 and 67.5 degrees, because the two
+            // limits are cos(22.5) and cos(67.5).
             if (cosV > CosDiagonalLimit)
             {
                 if (vector.Y > 0)
@@ -131,8 +131,8 @@ namespace Seldevik.Geometries
             // axis.
             return new Vector(vector.X, 0);
         }
-        static readonly double CosAxisLimit = Math.Cos(Math.PI / 3 - Math.PI / 180 * 0.01);
-        static readonly double CosDiagonalLimit = Math.Cos(Math.PI / 3 + Math.PI / 180 * 0.01);
+        static readonly double CosAxisLimit = Math.Cos(Math.PI / 8);
+        static readonly double CosDiagonalLimit = Math.Cos(Math.PI * 3 / 8);
 
         /// <summary>
         /// アンカーに対しリードを角度スナップした座標を返す

@@ -46,8 +46,8 @@ namespace Seldevik.Geometries
 
                     else if (segment is PolyLineSegment polyLineSegment)
                     {
-                        // The visible points of all pieces of one polyline are gathered into a
-                        // single figure.
+                        // The visible points of one polyline are gathered into one figure per
+                        // continuous visible run.
                         List<Point> visibleLinePts = new List<Point>();
                         foreach (var item in polyLineSegment.Points)
                         {
@@ -57,6 +57,10 @@ namespace Seldevik.Geometries
                             if (Split(StartPt, EndPt, rect, out List<Point> visPts, ref interPts))
                             {
                                 visibleLinePts.AddRange(visPts);
+                            }
+                            if (!rect.Contains(EndPt))
+                            {
+                                AddVisibleRun(scaleGeo, visibleLinePts);
                             }
                         }
 
@@ -72,6 +76,10 @@ namespace Seldevik.Geometries
                             scaleGeo.Figures.Add(figure);
                         }
                     }
+                }
+                if (s.IsClosed && Split(EndPt, s.StartPoint, rect, out List<Point> closePts, ref interPts) && closePts.Count > 1)
+                {
+                    scaleGeo.Figures.Add(new PathFigure(closePts[0], new LineSegment[] { new LineSegment(closePts[1], true) }, false));
                 }
             }
 
@@ -123,6 +131,10 @@ namespace Seldevik.Geometries
                             {
                                 visibleLinePts.AddRange(visPts);
                             }
+                            if (!rect.Contains(EndPt))
+                            {
+                                AddVisibleRun(scaleGeo, visibleLinePts);
+                            }
                         }
 
                         if (visibleLinePts.Count > 1)
@@ -136,6 +148,10 @@ namespace Seldevik.Geometries
                             scaleGeo.Figures.Add(figure);
                         }
                     }
+                }
+                if (s.IsClosed && Split(EndPt, s.StartPoint, rect, out List<Point> closePts, ref leftInterPts, ref rightInterPts, ref topInterPts, ref bottomInterPts) && closePts.Count > 1)
+                {
+                    scaleGeo.Figures.Add(new PathFigure(closePts[0], new LineSegment[] { new LineSegment(closePts[1], true) }, false));
                 }
             }
 
@@ -199,6 +215,16 @@ namespace Seldevik.Geometries
             visiblePts = visiblePts.Distinct().ToList();
 
             return visiblePts.Count > 0;
+        }
+
+        private static void AddVisibleRun(PathGeometry scaleGeo, List<Point> pts)
+        {
+            if (pts.Count > 1)
+            {
+                PolyLineSegment runSegment = new PolyLineSegment(pts.ToArray(), true) { IsSmoothJoin = true };
+                scaleGeo.Figures.Add(new PathFigure(pts.First(), new PolyLineSegment[] { runSegment }, false));
+            }
+            pts.Clear();
         }
 
         private static bool Intersect(Point p1, Point p2, Point p3, Point p4, out Point p0)

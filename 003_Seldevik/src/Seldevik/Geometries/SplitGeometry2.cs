@@ -36,12 +36,34 @@ namespace Seldevik.Geometries
                         case ArcSegment arc:
                             add_arc(rect, ref interPts, final, ref current_point, (ArcSegment)segment);
                             break;
+                        case QuadraticBezierSegment quad:
+                            add_bezier(rect, ref interPts, final, ref current_point, new BezierSegment(current_point + (quad.Point1 - current_point) * 2.0 / 3.0, quad.Point2 + (quad.Point1 - quad.Point2) * 2.0 / 3.0, quad.Point2, quad.IsStroked));
+                            break;
+                        case PolyQuadraticBezierSegment polyquad:
+                            add_polybezier(rect, ref interPts, final, ref current_point, quad_to_cubic(current_point, polyquad));
+                            break;
                         default:
                             break;
                     }
                 }
+                if (fig.IsClosed && current_point != fig.StartPoint)
+                {
+                    add_line(rect, ref interPts, final, ref current_point, new LineSegment(fig.StartPoint, true));
+                }
             }
             return final;
+        }
+        private static PolyBezierSegment quad_to_cubic(Point start, PolyQuadraticBezierSegment q)
+        {
+            List<Point> pts = new List<Point>();
+            for (int i = 0; i + 1 < q.Points.Count; i += 2)
+            {
+                pts.Add(start + (q.Points[i] - start) * 2.0 / 3.0);
+                pts.Add(q.Points[i + 1] + (q.Points[i] - q.Points[i + 1]) * 2.0 / 3.0);
+                pts.Add(q.Points[i + 1]);
+                start = q.Points[i + 1];
+            }
+            return new PolyBezierSegment(pts, q.IsStroked);
         }
         private static void add_polybezier(Rect r, ref List<Point> interPts, PathGeometry final, ref Point current_point, PolyBezierSegment bezier)
         {
@@ -121,6 +143,16 @@ namespace Seldevik.Geometries
                 var plx = new double[] { p1.X, p2.X };
                 var ply = new double[] { p1.Y, p2.Y };
                 var intersX = Intersection2D.CubicBezXLine(cx, cy, plx, ply).ToList();
+                if (intersX.Count == 0)
+                {
+                    // Kept for the later edge passes. At the last edge a curve that crossed no edge
+                    // lies wholly inside or wholly outside, so its midpoint decides.
+                    if (p1 != r.TopRight || r.Contains(new Point(GetPointOnCubicBeziers(0.5, c.Start.X, c.Control1.X, c.Control2.X, c.End.X), GetPointOnCubicBeziers(0.5, c.Start.Y, c.Control1.Y, c.Control2.Y, c.End.Y))))
+                    {
+                        temp.Add(c);
+                    }
+                    continue;
+                }
                 var pts = c.ToList();
                 var new_pts = new List<Point>();
                 List<Point> vals = new List<Point>();
@@ -490,7 +522,7 @@ namespace Seldevik.Geometries
             {
                 points.Add(start);
             }
-            else
+            else if (rect.Contains(end))
             {
                 points.Add(end);
             }

@@ -42,6 +42,8 @@ namespace Seldevik.IO.Ports
                 sp.Handshake = Handshake.None;
                 // Set before Open so that a Stop arriving during the open still ends the loop.
                 this.IsOpen = true;
+                try
+                {
                 sp.Open();
                 using (var sr = new StreamReader(sp.BaseStream))
                 {
@@ -57,8 +59,12 @@ namespace Seldevik.IO.Ports
                     }
                 }
                 sp.Close();
-                // IsOpen is reset here only on a normal exit from the loop.
+                }
+                finally
+                {
+                // IsOpen is reset here on every exit, normal or by exception.
                 this.IsOpen = false;
+                }
             }
         }
         /// <summary>

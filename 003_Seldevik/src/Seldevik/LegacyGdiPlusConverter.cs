@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Media;
@@ -73,15 +74,24 @@ namespace Seldevik
 				// Both colours are placeholders. InterpolationColors below replaces them with the
 				// WPF gradient stops.
 				System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush2 = new System.Drawing.Drawing2D.LinearGradientBrush(pointF, pointF2, System.Drawing.Color.White, System.Drawing.Color.White);
-				System.Drawing.Color[] array = new System.Drawing.Color[linearGradientBrush.GradientStops.Count];
-				ColorBlend colorBlend = new ColorBlend();
-				// Stop offsets are used as blend positions unchanged, so offsets 0, 0.5 and 1 give
-				// positions 0, 0.5 and 1 along StartPoint to EndPoint.
-				float[] array2 = new float[linearGradientBrush.GradientStops.Count];
-                for (int i = 0; i < linearGradientBrush.GradientStops.Count; i++)
+				List<GradientStop> stops = linearGradientBrush.GradientStops.OrderBy(s => s.Offset).ToList();
+				if (stops[0].Offset > 0)
 				{
-					array[i] = linearGradientBrush.GradientStops[i].Color.ToGdiPlus();
-					array2[i] = (float)linearGradientBrush.GradientStops[i].Offset;
+					stops.Insert(0, new GradientStop(stops[0].Color, 0));
+				}
+				if (stops[stops.Count - 1].Offset < 1)
+				{
+					stops.Add(new GradientStop(stops[stops.Count - 1].Color, 1));
+				}
+				System.Drawing.Color[] array = new System.Drawing.Color[stops.Count];
+				ColorBlend colorBlend = new ColorBlend();
+				// Stops are sorted, padded to span 0 to 1 and clamped to that range, so offsets 0,
+				// 0.5 and 1 give positions 0, 0.5 and 1 along StartPoint to EndPoint.
+				float[] array2 = new float[stops.Count];
+                for (int i = 0; i < stops.Count; i++)
+				{
+					array[i] = stops[i].Color.ToGdiPlus();
+					array2[i] = (float)Math.Max(0.0, Math.Min(1.0, stops[i].Offset));
 				}
 				colorBlend.Colors = array;
 				colorBlend.Positions = array2;
@@ -116,9 +126,9 @@ namespace Seldevik
 				}
 				pathGradientBrush.SurroundColors = array3;
 				pathGradientBrush.CenterPoint = new PointF((float)radialGradientBrush.Center.X, (float)radialGradientBrush.Center.Y);
-                // A focus scale of 1,1 leaves the centre colour at the centre point with no inner
+                // A focus scale of 0,0 leaves the centre colour at the centre point with no inner
                 // solid area.
-                pathGradientBrush.FocusScales = new PointF(1f, 1f);
+                pathGradientBrush.FocusScales = new PointF(0f, 0f);
                 pathGradientBrush.MultiplyTransform(radialGradientBrush.Transform.Value.ToGdipMatrix());
                 brush = pathGradientBrush;
 			}
@@ -356,7 +366,14 @@ namespace Seldevik
 				}
 				// Starting a new figure keeps the next PathFigure from being joined to this one by
 				// a line.
-				graphicsPath.StartFigure();
+				if (pathFigure.IsClosed)
+				{
+					graphicsPath.CloseFigure();
+				}
+				else
+				{
+					graphicsPath.StartFigure();
+				}
 				list.Clear();
 			}
 			return graphicsPath;

@@ -51,13 +51,10 @@ namespace Seldevik
                         for (int i = 0; i < sourceObject.Length; i++)
                         {
                             var sourceElement = sourceObject.GetValue(i);
-                            // Every element needs a public parameterless constructor. A null
-                            // element throws here.
-                            var targetElement = Activator.CreateInstance(sourceElement.GetType());
-
-                            // Elements are rebuilt by copying their properties, so an element type
-                            // with no public settable properties ends up at its default values.
-                            DeepCopy(sourceElement, targetElement);
+                            // Value types and strings are kept as they are and a null element stays
+                            // null. Other elements need a public parameterless constructor and are
+                            // rebuilt by copying their properties.
+                            var targetElement = CopyElement(sourceElement);
 
                             arrayResult.SetValue(targetElement, i);
                         }
@@ -84,8 +81,7 @@ namespace Seldevik
                         // 각 아이템을 순회하며 복사
                         foreach (var item in sourceList)
                         {
-                            var itemCopy = Activator.CreateInstance(item.GetType());
-                            DeepCopy(item, itemCopy);
+                            var itemCopy = CopyElement(item);
                             resultList.Add(itemCopy);
                         }
 
@@ -109,19 +105,11 @@ namespace Seldevik
                         // 각 아이템을 순회하며 복사
                         foreach (DictionaryEntry item in sourceDictionary)
                         {
-                            // Keys and values both need parameterless constructors. A null value
-                            // throws on GetType.
-                            Type keyType = item.Key.GetType();
-                            Type valueType = item.Value.GetType();
-
-                            var keyCopy = Activator.CreateInstance(keyType);
-                            var valueCopy = Activator.CreateInstance(valueType);
-
-                            // The key is copied by its properties. For a key type such as string
-                            // or int this gives a fresh default instance, so two keys can collide
-                            // on Add and throw.
-                            DeepCopy(item.Key, keyCopy);
-                            DeepCopy(item.Value, valueCopy);
+                            // Value-type and string keys and values are kept as they are. Other
+                            // keys and values need parameterless constructors and are copied by
+                            // their properties.
+                            var keyCopy = CopyElement(item.Key);
+                            var valueCopy = CopyElement(item.Value);
 
                             resultDictionary.Add(keyCopy, valueCopy);
                         }
@@ -145,6 +133,18 @@ namespace Seldevik
                     resultProperty.SetValue(result, resultValue);
                 }
             }
+        }
+
+        private static object CopyElement(object value)
+        {
+            if (value == null)
+                return null;
+            var type = value.GetType();
+            if (type.IsValueType || type == typeof(string))
+                return value;
+            var copy = Activator.CreateInstance(type);
+            DeepCopy(value, copy);
+            return copy;
         }
     }
 

@@ -137,6 +137,9 @@ namespace Seldevik.Rendering {
       //마우스 위치를 보는 중점으로 지정
       LookAt = world;
 
+      // 일치 상태를 해제
+      IsMeet = false;
+
       // 계산된 뷰 포인트 지정
       ViewOrign = view;
 

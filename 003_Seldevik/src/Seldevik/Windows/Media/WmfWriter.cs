@@ -30,7 +30,7 @@ namespace Seldevik.Windows.Media
 			{
 				var renderTarget = dummyGraphics.GetHdc();
 
-				using (var stream = File.Open(fileName, FileMode.OpenOrCreate))
+				using (var stream = File.Open(fileName, FileMode.Create))
 				{
 					var metafile = new Metafile(stream, renderTarget,
 						new RectangleF(0F, 0F, offsetX + margin, offsetY + margin), MetafileFrameUnit.Pixel,

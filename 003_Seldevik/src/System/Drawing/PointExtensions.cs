@@ -13,9 +13,9 @@ namespace System.Drawing
 
         public static ExtendDirection GetDirection(this Point start, Point end)
         {
-            // Angle from start to end as a fraction of a full turn, rounded, then wrapped with
+            // Angle from start to end as a fraction of a full turn scaled to 21 steps, rounded, then wrapped with
             // modulo 21.
-            return (ExtendDirection)(((int)Math.Round(Math.Atan2(end.Y - start.Y, end.X - start.X) / (Math.PI * 2.0)) + 21) % 21);
+            return (ExtendDirection)(((int)Math.Round(Math.Atan2(end.Y - start.Y, end.X - start.X) / (Math.PI * 2.0) * 21) + 21) % 21);
         }
 
 

@@ -126,7 +126,7 @@ namespace System.Windows.Media {
                 if (gdiBrush != null)
                     graphics.FillPath(gdiBrush, graphicsPath);
             }
-            if (me.Pen != null) {
+            if (me.Pen != null && me.Pen.Brush != null) {
                 var gdrawingpen = me.Pen;
                 if (!(opacity - 1.0).IsZero()) {
                     // Pen.Clone deep-copies its brush, so scaling the clone's brush opacity leaves

@@ -24,6 +24,7 @@ namespace System.Windows.Media
             // Replaying the figures does not carry the Transform over, so it is assigned here. The
             // source's Transform object is shared, not copied.
             result.Transform = source.Transform;
+            result.FillRule = source.FillRule;
 
             return result;
         }

@@ -161,14 +161,14 @@ namespace System.Windows.Media
 		/// </summary>
 		private static void AddQuadratic(PointF s, PointF c, PointF e, PointF[] p, int at)
 		{
-			// The first cubic control sits 3/4 of the way from s to c; e.g. s.X = 0, c.X = 4 gives
-			// 3.
-			p[at].X = s.X + 3 * (c.X - s.X) / 4;
-			p[at].Y = s.Y + 3 * (c.Y - s.Y) / 4;
-			// The second control sits 1/4 of the way from c to e, so with c.X = 4 and e.X = 8 it
-			// is 5.
-			p[at + 1].X = c.X + (e.X - c.X) / 4;
-			p[at + 1].Y = c.Y + (e.Y - c.Y) / 4;
+			// The first cubic control sits 2/3 of the way from s to c; e.g. s.X = 0, c.X = 3 gives
+			// 2.
+			p[at].X = s.X + 2 * (c.X - s.X) / 3;
+			p[at].Y = s.Y + 2 * (c.Y - s.Y) / 3;
+			// The second control sits 1/3 of the way from c to e, so with c.X = 3 and e.X = 6 it
+			// is 4.
+			p[at + 1].X = c.X + (e.X - c.X) / 3;
+			p[at + 1].Y = c.Y + (e.Y - c.Y) / 3;
 			p[at + 2].X = e.X;
 			p[at + 2].Y = e.Y;
 		}

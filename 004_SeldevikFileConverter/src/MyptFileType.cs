@@ -188,9 +188,9 @@ namespace Seldevik.FileConverter
 
             processStartInfo.FileName = Location;
             // Positional arguments in this order: mode FILE, input, output, folder, Null, work
-            // path. Paths are not quoted, so a path containing spaces splits into several
-            // arguments.
-            processStartInfo.Arguments = string.Format(@"FILE {0} {1} {2} Null {3} ", paxFile, amxFile, Wspa3Dir, workDir);
+            // path. Paths are quoted, so a path containing spaces stays a single
+            // argument.
+            processStartInfo.Arguments = string.Format(@"FILE ""{0}"" ""{1}"" ""{2}"" Null ""{3}"" ", paxFile, amxFile, Wspa3Dir, workDir);
             // UseShellExecute must be false for CreateNoWindow to take effect, keeping a console
             // window from appearing.
             processStartInfo.UseShellExecute = false;
@@ -223,7 +223,7 @@ namespace Seldevik.FileConverter
             processStartInfo.FileName = Location;
             // The format indices reorder the values so the command line reads DIR, input folder,
             // output folder, Wspa3Dir, Null.
-            processStartInfo.Arguments = string.Format(@" {1} {0} {2} {3} {4} ", paxDir, argDir, amxDir, Wspa3Dir, argNo);
+            processStartInfo.Arguments = string.Format(@" {1} ""{0}"" ""{2}"" ""{3}"" {4} ", paxDir, argDir, amxDir, Wspa3Dir, argNo);
             processStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 
             System.Diagnostics.Process p = System.Diagnostics.Process.Start(processStartInfo);

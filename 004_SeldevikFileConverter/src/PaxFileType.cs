@@ -139,9 +139,9 @@ namespace Seldevik.FileConverter
             System.Diagnostics.ProcessStartInfo processStartInfo = new System.Diagnostics.ProcessStartInfo();
 
             processStartInfo.FileName = Location;
-            // Paths are unquoted, so any path containing spaces splits into several converter
-            // arguments.
-            processStartInfo.Arguments = string.Format(@"FILE {0} {1} {2} Null {3} ", paxFile, amxFile, Wspa3Dir, workDir);
+            // Paths are quoted, so a path containing spaces stays a single converter
+            // argument.
+            processStartInfo.Arguments = string.Format(@"FILE ""{0}"" ""{1}"" ""{2}"" Null ""{3}"" ", paxFile, amxFile, Wspa3Dir, workDir);
             processStartInfo.UseShellExecute = false;
             processStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             processStartInfo.CreateNoWindow = true;
@@ -163,7 +163,7 @@ namespace Seldevik.FileConverter
             System.Diagnostics.ProcessStartInfo processStartInfo = new System.Diagnostics.ProcessStartInfo();
 
             processStartInfo.FileName = Location;
-            processStartInfo.Arguments = string.Format(@" {1} {0} {2} {3} {4} ", paxDir, argDir, amxDir, Wspa3Dir, argNo);
+            processStartInfo.Arguments = string.Format(@" {1} ""{0}"" ""{2}"" ""{3}"" {4} ", paxDir, argDir, amxDir, Wspa3Dir, argNo);
             processStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 
             System.Diagnostics.Process p = System.Diagnostics.Process.Start(processStartInfo);

@@ -209,10 +209,9 @@ namespace Seldevik.MyuConvert
             static ConverterInterop() {
                 // The type initializer runs before the first call into any member of this class,
                 // so the search directory is set before the native library is loaded. The path is
-                // relative, so it is resolved against the process's current directory at that
-                // moment, not the application folder. A working directory changed beforehand makes
-                // the loader look somewhere else.
-                RuntimeEnv.SetDllDirectory(@".\myuConvert\dll");
+                // built from the application folder, so it does not depend on the process's
+                // current directory.
+                RuntimeEnv.SetDllDirectory(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, @"myuConvert\dll"));
             }
         }
 
@@ -427,11 +426,11 @@ namespace Seldevik.MyuConvert
         /// <param name="myuEnvPath">Myu-Envを指すパス</param>
         /// <param name="dxfParamFile">DXF出力のパラメータファイルを指すパス</param>
         public static void Dxf2Amx(string dxfFile, string amxFile, string myuEnvPath, string dxfParamFile) {
-            System.IO.Path.GetFullPath(dxfFile);
+            dxfFile = System.IO.Path.GetFullPath(dxfFile);
 
-            System.IO.Path.GetFullPath(amxFile);
+            amxFile = System.IO.Path.GetFullPath(amxFile);
 
-            // The arguments are forwarded exactly as the caller supplied them.
+            // Both file paths are now absolute; the other two are forwarded as given.
             var ret = ConverterInterop.ConvertDxf2Amx(dxfFile, amxFile, myuEnvPath, dxfParamFile);
             if (ret != ConverterInterop.ResultSuccess) throw CreateException(ret);
         }

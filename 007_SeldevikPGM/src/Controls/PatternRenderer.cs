@@ -155,11 +155,11 @@ namespace Seldevik.PGM.Controls
                 return;
             }
             FormattedText ft = new FormattedText(text.Value, System.Globalization.CultureInfo.CurrentCulture, System.Windows.FlowDirection.LeftToRight, new Typeface(new System.Windows.Media.FontFamily(), FontStyles.Normal, FontWeights.Normal, FontStretches.Normal), text.Size, Brushes.Black);
-            // The location is scaled by 0.2 and then drawn under another 0.2 scale, so it lands at
-            // 0.04 of its value; for example, a location of (100, 50) ends up at (4, 2).
+            // The text is drawn under a 0.2 scale, so the location is first mapped through the
+            // inverse scale and lands at its own value; for example, (100, 50) stays at (100, 50).
             dc.PushTransform(new ScaleTransform(0.2f, 0.2f));
             {
-                Point p = new ScaleTransform(0.2f, 0.2f).Transform(text.Location);
+                Point p = new ScaleTransform(0.2f, 0.2f).Inverse.Transform(text.Location);
                 dc.DrawText(ft, p);
             }
             dc.Pop();

@@ -55,14 +55,13 @@ namespace Seldevik.PGM.DXF
 			imageWidth = Convert.ToInt32(Math.Truncate(drawingImage.Width / scaling));
 			imageHeight = Convert.ToInt32(Math.Truncate(drawingImage.Height / scaling));
 			widthIsBigger = drawingImage.Width >= drawingImage.Height == true;
-			// The drawing is added to the group only when it is taller than it is wide.
-			if (!widthIsBigger)
-				drawGroup.Children.Add(new System.Windows.Media.ImageDrawing(drawingImage, new Rect(0.0d, 0.0d, imageWidth, imageHeight)));
+			// The drawing is added to the group whatever its orientation.
+			drawGroup.Children.Add(new System.Windows.Media.ImageDrawing(drawingImage, new Rect(0.0d, 0.0d, imageWidth, imageHeight)));
 			System.Windows.Media.DrawingVisual drawingVisual = default(System.Windows.Media.DrawingVisual);
 			drawingVisual = new System.Windows.Media.DrawingVisual();
-			// Renders at 60 dpi rather than the WPF default of 96, so the pixel dimensions equal
+			// Renders at the WPF default of 96 dpi, so the pixel dimensions equal
 			// the computed width and height.
-			rtb = new System.Windows.Media.Imaging.RenderTargetBitmap(imageWidth, imageHeight, 60.0d, 60.0d, System.Windows.Media.PixelFormats.Pbgra32);
+			rtb = new System.Windows.Media.Imaging.RenderTargetBitmap(imageWidth, imageHeight, 96.0d, 96.0d, System.Windows.Media.PixelFormats.Pbgra32);
 			// The frame wraps the render target, so the rendering done below shows in the returned
 			// frame.
 			bitmapFrame = System.Windows.Media.Imaging.BitmapFrame.Create(rtb);

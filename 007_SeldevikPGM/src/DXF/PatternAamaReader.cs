@@ -1,6 +1,7 @@
 using Seldevik.PGM.Models;
 using Seldevik.PGM.RUL;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -47,11 +48,11 @@ namespace Seldevik.PGM.DXF
         if (CurrentPair.Code == 8)
           lineType = Convert.ToInt16(CurrentPair.Value);
         else if (CurrentPair.Code == 10)
-          x = Convert.ToDouble(CurrentPair.Value);
+          x = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 20)
-          y = Convert.ToDouble(CurrentPair.Value);
+          y = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 40)
-          radius = Convert.ToDouble(CurrentPair.Value);
+          radius = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
       } while (CurrentPair.Code != 0);
 
       PatternPath path = PatternBuilder.CreateCircle(new Point(x, y), radius);
@@ -74,9 +75,9 @@ namespace Seldevik.PGM.DXF
         if (CurrentPair.Value != StringTable.LookupString(25942))
         {
           if (CurrentPair.Code == 10)
-            location.X = Convert.ToDouble(CurrentPair.Value);
+            location.X = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
           else if (CurrentPair.Code == 20)
-            location.Y = Convert.ToDouble(CurrentPair.Value);
+            location.Y = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         }
         MoveNext();
       } while (CurrentPair.Code != 0);
@@ -99,9 +100,9 @@ namespace Seldevik.PGM.DXF
         if (CurrentPair.Code == 2)
           name = CurrentPair.Value;
         else if (CurrentPair.Code == 10)
-          location.X = Convert.ToDouble(CurrentPair.Value);
+          location.X = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 20)
-          location.Y = Convert.ToDouble(CurrentPair.Value);
+          location.Y = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
       }
     }
 
@@ -127,13 +128,13 @@ namespace Seldevik.PGM.DXF
         MoveNext();
         pair = CurrentPair;
         if (pair.Code == 10)
-          location.X = Convert.ToDouble(pair.Value);
+          location.X = Convert.ToDouble(pair.Value, CultureInfo.InvariantCulture);
         else if (pair.Code == 20)
-          location.Y = Convert.ToDouble(pair.Value);
+          location.Y = Convert.ToDouble(pair.Value, CultureInfo.InvariantCulture);
         else if (pair.Code == ConstantTable.su(57))
-          length = Convert.ToDouble(pair.Value);
+          length = Convert.ToDouble(pair.Value, CultureInfo.InvariantCulture);
         else if (pair.Code == 50)
-          angle = string.IsNullOrWhiteSpace(pair.Value) ? 0.0 : Convert.ToDouble(pair.Value);
+          angle = string.IsNullOrWhiteSpace(pair.Value) ? 0.0 : Convert.ToDouble(pair.Value, CultureInfo.InvariantCulture);
         else if (pair.Code == 8)
           layer = Convert.ToInt16(pair.Value);
       } while (pair.Code != 0);
@@ -257,17 +258,17 @@ namespace Seldevik.PGM.DXF
       {
         MoveNext();
         if (CurrentPair.Code == 10)
-          location.X = Convert.ToDouble(CurrentPair.Value);
+          location.X = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 20)
-          location.Y = Convert.ToDouble(CurrentPair.Value);
+          location.Y = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 40)
         {
           // A size that does not parse falls back to one default, and a negative size falls back
           // to another.
           try
           {
-            text.Size = Convert.ToDouble(CurrentPair.Value);
-            if (Convert.ToDouble(CurrentPair.Value) < 0.0)
+            text.Size = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
+            if (Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture) < 0.0)
               text.Size = ConstantTable.sx(3);
           }
           catch
@@ -276,7 +277,7 @@ namespace Seldevik.PGM.DXF
           }
         }
         else if (CurrentPair.Code == 50)
-          text.Rotate = Convert.ToDouble(CurrentPair.Value);
+          text.Rotate = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 1)
           text.Value = CurrentPair.Value;
       } while (CurrentPair.Code != 0);
@@ -373,15 +374,15 @@ namespace Seldevik.PGM.DXF
         if (CurrentPair.Code == 8)
           lineType = Convert.ToInt16(CurrentPair.Value);
         else if (CurrentPair.Code == 10)
-          x = Convert.ToDouble(CurrentPair.Value);
+          x = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 20)
-          y = Convert.ToDouble(CurrentPair.Value);
+          y = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 40)
-          radius = Convert.ToDouble(CurrentPair.Value);
+          radius = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 50)
-          startAngle = Convert.ToDouble(CurrentPair.Value);
+          startAngle = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 51)
-          endAngle = Convert.ToDouble(CurrentPair.Value);
+          endAngle = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
       } while (CurrentPair.Code != 0);
 
       PatternPath path = PatternBuilder.CreateArc(new Point(x, y), radius, startAngle, endAngle);
@@ -399,13 +400,13 @@ namespace Seldevik.PGM.DXF
       {
         MoveNext();
         if (CurrentPair.Code == 10)
-          startX = Convert.ToDouble(CurrentPair.Value);
+          startX = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 20)
-          startY = Convert.ToDouble(CurrentPair.Value);
+          startY = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 11)
-          endX = Convert.ToDouble(CurrentPair.Value);
+          endX = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 21)
-          endY = Convert.ToDouble(CurrentPair.Value);
+          endY = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         else if (CurrentPair.Code == 8)
         {
           // A fixed-length prefix of five characters is stripped before the layer number is
@@ -482,9 +483,9 @@ namespace Seldevik.PGM.DXF
         if (CurrentPair.Value != StringTable.LookupString(26544))
         {
           if (CurrentPair.Code == 10)
-            v.X = Convert.ToDouble(CurrentPair.Value);
+            v.X = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
           else if (CurrentPair.Code == 20)
-            v.Y = Convert.ToDouble(CurrentPair.Value);
+            v.Y = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
         }
         MoveNext();
       } while (CurrentPair.Code != 0);
@@ -773,6 +774,10 @@ namespace Seldevik.PGM.DXF
             {
               if (!path.Nodes.Any(x => x.IsRulePoint))
                 continue;
+
+              // Each path starts its own chain of segments.
+              tmpNodeList.Clear();
+              firstRulePoint = true;
 
               // A copy of the first node is appended so the last segment wraps back to the start
               // of the outline. With a single rule point there is no second delta to close

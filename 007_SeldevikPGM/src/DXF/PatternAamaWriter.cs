@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Seldevik.PGM.Extensibility;
 using Seldevik.PGM.Models;
@@ -335,13 +336,13 @@ namespace Seldevik.PGM.DXF
         }
 
         /// <summary>
-        /// Throws when given null. "N6" follows the current culture, so group separators and the
-        /// decimal mark depend on the machine's regional settings.
+        /// Throws when given null. "F6" with the invariant culture writes no group separators and
+        /// always uses a point as the decimal mark.
         /// </summary>
         private string FormatValue(double? a)
         {
             double value = a.Value;
-            string text = value.ToString("N6");
+            string text = value.ToString("F6", CultureInfo.InvariantCulture);
             return text;
         }
 
@@ -363,9 +364,9 @@ namespace Seldevik.PGM.DXF
                 WriteLine(20, FormatValue(location.Y));
                 WriteLine(40, FormatValue(height));
             }
-            // Rotation is written with the default ToString rather than FormatValue and is never
+            // Rotation is written with an invariant ToString rather than FormatValue and is never
             // unit-converted.
-            WriteLine(50, rotation.ToString());
+            WriteLine(50, rotation.ToString(CultureInfo.InvariantCulture));
             WriteLine(1, text);
         }
 

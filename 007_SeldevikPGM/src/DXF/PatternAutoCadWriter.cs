@@ -96,8 +96,8 @@ namespace Seldevik.PGM.DXF
             return dxfEntity;
         }
         /// <summary>
-        /// Each place adds its own block named after its piece and returns an insert at the place
-        /// location, so two places of one piece add two blocks.
+        /// Each place uses a block named after its piece and returns an insert at the place
+        /// location; places of one piece share a single block.
         /// </summary>
         private DxfEntity ExportPlace(PatternPlace place, DxfModel dxfModel)
         {
@@ -114,7 +114,11 @@ namespace Seldevik.PGM.DXF
                     dxfBlock.Entities.Add(dxfEntity);
             } // end of loop
 
-            dxfModel.Blocks.Add(dxfBlock);
+            DxfBlock existingBlock = dxfModel.Blocks.FirstOrDefault(b => string.Equals(b.Name, dxfBlock.Name, StringComparison.OrdinalIgnoreCase));
+            if (existingBlock != null)
+                dxfBlock = existingBlock;
+            else
+                dxfModel.Blocks.Add(dxfBlock);
             DxfInsert dxfInsert = new DxfInsert(
                     dxfBlock,
                     new Point3D(place.Location.X, place.Location.Y, 0)
@@ -203,7 +207,10 @@ namespace Seldevik.PGM.DXF
 
                 dxfSpline.Degree = 3;
                 // Each node after the first has its parameter value added three times; with three
-                // nodes the knots are 0,1,1,1,2,2,2,2.
+                // nodes the knots are 0,0,0,0,1,1,1,2,2,2,2.
+                dxfSpline.Knots.Add(0);
+                dxfSpline.Knots.Add(0);
+                dxfSpline.Knots.Add(0);
                 dxfSpline.Knots.Add(0);
                 // generate the knots
                 for (int i = 1; i < path.Nodes.Count; i++)

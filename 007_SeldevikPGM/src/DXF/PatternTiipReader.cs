@@ -2,6 +2,7 @@ using Seldevik.PGM.Models;
 using Seldevik.PGM.RUL;
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Windows;
@@ -84,11 +85,11 @@ namespace Seldevik.PGM.DXF
                 if (CurrentPair.Code == ConstantTable.su(4))
                     continue;
                 if (CurrentPair.Code == ConstantTable.su(44))
-                    x = Convert.ToDouble(CurrentPair.Value);
+                    x = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 else if (CurrentPair.Code == ConstantTable.su(45))
-                    y = Convert.ToDouble(CurrentPair.Value);
+                    y = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 else if (CurrentPair.Code == ConstantTable.su(59))
-                    angle = Convert.ToDouble(CurrentPair.Value);
+                    angle = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 else if (CurrentPair.Code == 0)
                     return;
             }
@@ -108,13 +109,13 @@ namespace Seldevik.PGM.DXF
             while (MoveNext())
             {
                 if (CurrentPair.Code == ConstantTable.su(44))
-                    p.X = Convert.ToDouble(CurrentPair.Value);
+                    p.X = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 else if (CurrentPair.Code == ConstantTable.su(45))
-                    p.Y = Convert.ToDouble(CurrentPair.Value);
+                    p.Y = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 else if (CurrentPair.Code == ConstantTable.su(46))
-                    text.Size = Convert.ToDouble(CurrentPair.Value);
+                    text.Size = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 else if (CurrentPair.Code == ConstantTable.su(59))
-                    text.Rotate = Convert.ToDouble(CurrentPair.Value);
+                    text.Rotate = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 else if (CurrentPair.Code == 1)
                     text.Value = CurrentPair.Value;
                 else if (CurrentPair.Code == 0)
@@ -141,13 +142,13 @@ namespace Seldevik.PGM.DXF
             while (MoveNext())
             {
                 if (CurrentPair.Code == ConstantTable.su(44))
-                    p1.X = Convert.ToDouble(CurrentPair.Value);
+                    p1.X = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 else if (CurrentPair.Code == ConstantTable.su(45))
-                    p1.Y = Convert.ToDouble(CurrentPair.Value);
+                    p1.Y = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 else if (CurrentPair.Code == ConstantTable.su(62))
-                    p2.X = Convert.ToDouble(CurrentPair.Value);
+                    p2.X = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 else if (CurrentPair.Code == ConstantTable.su(63))
-                    p2.Y = Convert.ToDouble(CurrentPair.Value);
+                    p2.Y = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 else if (CurrentPair.Code == ConstantTable.su(32))
                 {
                     // The value is split on one separator character with empty parts dropped; an
@@ -278,9 +279,9 @@ namespace Seldevik.PGM.DXF
                 if (CurrentPair.Code == ConstantTable.su(32))
                     layer = CurrentPair.Value.Substring(0, 1);
                 else if (CurrentPair.Code == ConstantTable.su(44))
-                    p.X = Convert.ToDouble(CurrentPair.Value);
+                    p.X = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 else if (CurrentPair.Code == ConstantTable.su(45))
-                    p.Y = Convert.ToDouble(CurrentPair.Value);
+                    p.Y = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 else if (CurrentPair.Code == 0)
                     break;
             }

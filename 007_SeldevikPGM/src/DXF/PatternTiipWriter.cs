@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
+using System.Globalization;
 
 using Seldevik.PGM.Models;
 
@@ -211,7 +212,9 @@ namespace Seldevik.PGM.DXF
 
             // Flattening runs before the circle check, so a circle path that may have curves has
             // already been rewritten when its node count is tested.
-            if (path.MayHaveCurves() == true) { FlattenCurves(path); }
+            var originalNodes = path.Nodes.ToList();
+            bool flattened = path.MayHaveCurves() == true;
+            if (flattened) { FlattenCurves(path); }
 
             if (path.IsCircle == true)
             {
@@ -251,6 +254,12 @@ namespace Seldevik.PGM.DXF
             }
 
             WriteLine(0, StringTable.LookupString(25358));
+
+            if (flattened)
+            {
+                path.Nodes.Clear();
+                foreach (var node in originalNodes) path.Nodes.Add(node);
+            }
         }
         List<Point> GetCirclePoints(PatternPath path)
         {
@@ -336,7 +345,7 @@ namespace Seldevik.PGM.DXF
 
             double? angle = notch.Angle;
             // A null angle formats as an empty string.
-            WriteLine(50, angle.ToString());
+            WriteLine(50, angle?.ToString(CultureInfo.InvariantCulture) ?? "");
         }
 
 
@@ -358,7 +367,7 @@ namespace Seldevik.PGM.DXF
             WriteLine(40, FormatLength(text.Size));
 
             double rotated = text.Rotate;
-            WriteLine(50, rotated.ToString());
+            WriteLine(50, rotated.ToString(CultureInfo.InvariantCulture));
 
             WriteLine(1, value);
             WriteLine(ConstantTable.su(34), StringTable.LookupString(25435));
@@ -373,10 +382,10 @@ namespace Seldevik.PGM.DXF
         }
         string FormatLength(double value)
         {
-            // Lengths are divided by the fixed unit scale and formatted with the current culture's
-            // number format.
+            // Lengths are divided by the fixed unit scale and formatted with the invariant
+            // culture's number format.
             double scaled = value / unitScale;
-            string text = scaled.ToString();
+            string text = scaled.ToString(CultureInfo.InvariantCulture);
 
             return text;
         }
@@ -408,11 +417,11 @@ namespace Seldevik.PGM.DXF
             int start = 0;
 
             // Splits the node list into segments that each end at a non-smooth node; consecutive
-            // segments share that corner node. Trailing smooth nodes after the last corner form no
-            // segment and are dropped when the list is cleared below.
+            // segments share that corner node. Trailing smooth nodes after the last corner form a
+            // final segment ending at the last node.
             for (int end = 1; end < path.Nodes.Count; end++)
             {
-                if (path.Nodes[end].IsSmooth == false)
+                if (path.Nodes[end].IsSmooth == false || end == path.Nodes.Count - 1)
                 {
                     PatternPath segment = new PatternPath();
 
@@ -437,8 +446,8 @@ namespace Seldevik.PGM.DXF
                 flattened.Add(FlattenSegment(segment));
             }
 
-            // Replaces the path's own nodes in place, so the caller's path object is modified by
-            // exporting; shared corner nodes appear twice, once as a segment end and once as the
+            // Replaces the path's own nodes in place; WritePath restores the original nodes after
+            // writing; shared corner nodes appear twice, once as a segment end and once as the
             // next segment start.
             path.Nodes.Clear();
 

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
 using System.Linq;
 using Seldevik.PGM.DXF;
 using Seldevik.PGM.Models;
 
 namespace Seldevik.PGM.Extensibility
 {
+    [Export(typeof(IPostProcess))]
     public class RulePointSortProcess : IPostProcess
     {
         public CadManufacturer Manufacturer => CadManufacturer.Lectra;

@@ -35,9 +35,9 @@ namespace Seldevik.PGM.Extensibility
 
                 // 1. 找到所有切割線
                 var cutLines = piece.Pathes.Where(path => path.LineType == LineType.CutLine).ToList();  
-                // Pieces with zero, one or two cut lines are left untouched, so the merge only
-                // happens from three cut lines upward.
-                if (cutLines.Count <= 2) continue;
+                // Pieces with zero or one cut line are left untouched, so the merge only
+                // happens from two cut lines upward.
+                if (cutLines.Count <= 1) continue;
                 
                 // 2. 刪除布料片(款片)上所有切割線, 然後將所有CutLine放到一個新的 CutLine內
                 for (var i = 0; i < piece.Entities.Count; i++)

@@ -40,6 +40,7 @@ namespace Seldevik.PGM.Models
             {
                 if (location == value) return;
                 location = value;
+                geometry = null;
                 RaisePropertyChanged("Geometry");
             }
         }
@@ -53,6 +54,7 @@ namespace Seldevik.PGM.Models
                 // Negative lengths are stored as their magnitude, so -5 becomes 5. The equality
                 // check runs before Abs, so setting -5 over 5 still raises a change notice.
                 length = Math.Abs(value);
+                geometry = null;
                 RaisePropertyChanged("Geometry");
             }
         }
@@ -64,6 +66,7 @@ namespace Seldevik.PGM.Models
             {
                 if (angle == value) return;
                 angle = value;
+                geometry = null;
                 RaisePropertyChanged("Geometry");
             }
         }
@@ -118,8 +121,8 @@ namespace Seldevik.PGM.Models
         {
             get
             {
-                // The geometry is built once on first read and cached; later setters only raise
-                // change notices and do not clear the cache.
+                // The geometry is built on first read and cached; the Location, Length and Angle
+                // setters clear the cache so the next read rebuilds it.
                 if (geometry == null) UpdateGeometry();
                 return geometry;
             }

@@ -21,13 +21,13 @@ namespace Seldevik.PGM.Models
 
     public PatternPath(PatternPath path)
     {
-      // Nodes are copied with this path as their owner. The notch objects themselves are added, so
-      // the collection handler moves their Path to this path.
+      // Nodes are copied with this path as their owner. Notches are copied too, so the source path
+      // keeps its own notch objects.
       foreach (PatternNode node in path.Nodes)
         this.Nodes.Add(new PatternNode(node, this));
 
       foreach (PatternNotch notch in path.Notches)
-        this.Notches.Add(notch);
+        this.Notches.Add(notch.Copy());
 
       this.IsCircle = path.IsCircle;
       this.IsClosed = path.IsClosed;
@@ -92,10 +92,9 @@ namespace Seldevik.PGM.Models
     private bool isCircle;
 
     /// <summary>
-    /// This does not invalidate the geometry, so a built shape keeps its old form until something
-    /// else invalidates it.
+    /// Changing this invalidates the geometry, so the shape is rebuilt in its new form on next use.
     /// </summary>
-    public bool IsCircle { get { return this.isCircle; } set { if (this.isCircle == value) return; this.isCircle = value; RaisePropertyChanged("IsCircle"); } }
+    public bool IsCircle { get { return this.isCircle; } set { if (this.isCircle == value) return; this.isCircle = value; InvalidateGeometry(); RaisePropertyChanged("IsCircle"); } }
     private PathGeometry geometry;
 
     public PathGeometry Geometry

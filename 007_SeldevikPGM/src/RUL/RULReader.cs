@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
@@ -58,7 +59,7 @@ namespace Seldevik.PGM.RUL
 				string title = parts[0];
 				string data = parts[1].Trim();
 
-				switch (title.ToUpper())
+				switch (title.Replace(" ", "").ToUpper())
 				{
 					case "AAMAVERSION":
 						model.AAMAVersion = data;
@@ -116,8 +117,8 @@ namespace Seldevik.PGM.RUL
 								{
 									RULDelta delta = new RULDelta()
 									{
-										DX = Convert.ToDouble(details[i]) * sign,
-										DY = Convert.ToDouble(details[i + 1]) * sign,
+										DX = Convert.ToDouble(details[i], CultureInfo.InvariantCulture) * sign,
+										DY = Convert.ToDouble(details[i + 1], CultureInfo.InvariantCulture) * sign,
 										size = sizes[sizeIndex]
 									};
 

@@ -43,7 +43,7 @@ internal class WireframeGraphicsFactory : BaseWireframeGraphicsFactory
 	}
 
 	/// <summary>
-	/// Points passed here are read but never stored in the points list.
+	/// Every vertex of every path passed here is added to the points list in order.
 	/// </summary>
 	public override void CreatePathAsOne(WW.Cad.Model.Entities.DxfEntity hostEntity, Wireframe wireframe, WW.Drawing.ArgbColor color, bool isConstructionLayerEntity, IList<WW.Math.Geometry.Polyline4D> paths, bool isClosed)
 	{
@@ -52,13 +52,14 @@ internal class WireframeGraphicsFactory : BaseWireframeGraphicsFactory
 
 	}
 
-	private static void SetPoints(IList<WW.Math.Geometry.Polyline4D> paths)
+	private void SetPoints(IList<WW.Math.Geometry.Polyline4D> paths)
 	{
 		foreach (var item in paths)
 		{
 			foreach (var point in item)
 			{
 				WW.Math.Point3D firstPoint = (WW.Math.Point3D)point;
+				this.points.Add(firstPoint);
 			}
 		}
 	}

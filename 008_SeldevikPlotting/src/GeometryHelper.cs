@@ -230,7 +230,7 @@ namespace Seldevik.Plotting
                                 t.Children.Add(new TranslateTransform((w - item.Bounds.Width / 2), 0));
                                 foreach(var child in item.Children)
                                 {
-                                    child.Transform = t;
+                                    ((TransformGroup)child.Transform).Children.Add(t);
                                     og.Children.Add(child);
                                 }
                             }
@@ -248,7 +248,7 @@ namespace Seldevik.Plotting
                                 t.Children.Add(new TranslateTransform(w - item.Bounds.Width, 0));
                                 foreach (var child in item.Children)
                                 {
-                                    child.Transform = t;
+                                    ((TransformGroup)child.Transform).Children.Add(t);
                                     og.Children.Add(child);
                                 }
                             }
@@ -274,7 +274,7 @@ namespace Seldevik.Plotting
                                 t.Children.Add(new TranslateTransform(w - height, h - item.Bounds.Height / 2));
                                 foreach (var child in item.Children)
                                 {
-                                    child.Transform = t;
+                                    ((TransformGroup)child.Transform).Children.Add(t);
                                     og.Children.Add(child);
                                 }
                             }
@@ -290,7 +290,7 @@ namespace Seldevik.Plotting
                                 t.Children.Add(new TranslateTransform(w - height, h - item.Bounds.Height));
                                 foreach (var child in item.Children)
                                 {
-                                    child.Transform = t;
+                                    ((TransformGroup)child.Transform).Children.Add(t);
                                     og.Children.Add(child);
                                 }
                             }
@@ -305,7 +305,7 @@ namespace Seldevik.Plotting
                             t.Children.Add(new TranslateTransform(w - height, 0));
                             foreach (var child in item.Children)
                             {
-                                child.Transform = t;
+                                ((TransformGroup)child.Transform).Children.Add(t);
                                 og.Children.Add(child);
                             }
                         }

@@ -241,6 +241,7 @@ namespace Seldevik.Plotting.HPGL
 			// Each pen selection starts a new path with its own geometry and appends it to Pathes.
 			// Selecting the same pen twice gives two separate paths, not one merged path.
 			this.currentPathGeometry = new PathGeometry();
+			this.currentPathFigure = null;
 			this.currenthpglpath = new HPGLPath();
 			// Only the first argument is read. Text that is not an integer makes Convert throw.
 			this.currenthpglpath.Pen = System.Convert.ToInt32(a[0]);
@@ -490,7 +491,14 @@ namespace Seldevik.Plotting.HPGL
 			// from the pen position, so it must still hold the old position at that point.
 			if (this.plotter.IsPenDown)
 			{
-				this.DrawLine(x, y);
+				if (relative)
+				{
+					this.DrawLine(this.plotter.PenPosition.X + x, this.plotter.PenPosition.Y + y);
+				}
+				else
+				{
+					this.DrawLine(x, y);
+				}
 			}
 
 			this.plotter.Move(x, y, relative);
@@ -538,17 +546,23 @@ namespace Seldevik.Plotting.HPGL
 		/// <param name="radius">radius.</param>
 		private void DrawArc(double x, double y, double angle, double radius)
 		{
-			this.InitializeGeometry();
+			if (this.plotter.IsPenDown)
+			{
+				this.InitializeGeometry();
 
-			// The arc is always clockwise. It is marked as a large arc only when the sweep is more
-			// than 180 degrees.
-			this.currentPathFigure.Segments.Add(new ArcSegment(
-				new Point(x, y),
-				new Size(radius, radius),
-				0,
-				angle > 180,
-				SweepDirection.Clockwise,
-				true));
+				// The arc is always clockwise. It is marked as a large arc only when the sweep is more
+				// than 180 degrees.
+				this.currentPathFigure.Segments.Add(new ArcSegment(
+					new Point(x, y),
+					new Size(radius, radius),
+					0,
+					angle > 180,
+					SweepDirection.Clockwise,
+					true));
+			}
+
+			// The pen ends on the arc's end point whether or not anything was drawn.
+			this.plotter.PenPosition = new Point(x, y);
 		}
 
 		/// <summary>

@@ -237,6 +237,8 @@ namespace Seldevik.Plotting.HPGL
 			int num2 = 0;
 			// While set, mnemonics are ignored and the piece runs until the terminator character.
 			bool flag = false;
+			// Starts at 3 and keeps the last code read from a terminator command.
+			int terminator = 3;
 			int num3 = 0;
 			while (num3 < text.Length)
 			{
@@ -248,8 +250,6 @@ namespace Seldevik.Plotting.HPGL
 					queue.Dequeue();
 					queue.Enqueue(text[num3]);
 					string text2 = new string(queue.ToArray());
-					// Reset to 3 for every character examined.
-					int terminator = 3;
 					if (flag)
 					{
 						// The terminator ends a free-text piece, so mnemonic-like letters inside
@@ -259,7 +259,7 @@ namespace Seldevik.Plotting.HPGL
 						{
 							string text3 = text.Substring(num, num2 - num).Replace(FormattingConstants.GetQUOTE().ToString(), "");
 							list2.Add(text3);
-							num = num2 - 1;
+							num = num2 + 1;
 							flag = false;
 						}
 					}

@@ -1044,7 +1044,7 @@ namespace Seldevik.Plotting
             foreach (var figure in pathGeometry.Figures)
             {
                 // Each segment starts where the previous one ended, starting from the figure's
-                // start point. Closing a figure adds no segment.
+                // start point.
                 var point = figure.StartPoint;
                 foreach (var segment in figure.Segments)
                 {
@@ -1080,6 +1080,9 @@ namespace Seldevik.Plotting
                     // other segment type stops the build.
                     throw new NotSupportedException();
                 }
+                // A closed figure also plots its closing edge back to the start point.
+                if (figure.IsClosed && point != figure.StartPoint)
+                    plotLineForSort.Segments.Add(new PlotSegForSort { PenColor = pen, PartNum = num, LineType = lineType, StartPoint = point, EndPoint = figure.StartPoint });
             }
             return plotLineForSort;
         }
@@ -1133,7 +1136,7 @@ namespace Seldevik.Plotting
             {
                 stringBuilder.AppendLine("PU;");
                 stringBuilder.Append("");
-                stringBuilder.Append(this.FormatPoint(movePoint));
+                stringBuilder.Append(string.Format("PA{0};", this.FormatPoint(movePoint)));
                 stringBuilder.AppendLine("");
                 stringBuilder.Append("");
             }

@@ -171,9 +171,9 @@ namespace Seldevik.Plotting {
                 return;
             }
 
-            // A single file reuses the existing array, so after a multi-page open only slot 0 is
-            // overwritten and the later names remain.
-            if (this.FileNames == null) {
+            // A single file reuses the existing array only when it holds exactly one name, so no
+            // names from an earlier multi-page open remain.
+            if (this.FileNames == null || this.FileNames.Length != 1) {
                 this.FileNames = new String[1];
             }
 
@@ -197,9 +197,9 @@ namespace Seldevik.Plotting {
             if (fileExtension.Length == 4 && fileExtension.StartsWith(".p") && char.IsNumber(fileExtension[2]) && char.IsNumber(fileExtension[3])) {
                 var directory = new DirectoryInfo(Path.GetDirectoryName(fullName));
                 // "?" matches any single character, so the filter also picks up non-numeric
-                // extensions such as ".pdf".
+                // extensions such as ".pdf"; those are dropped here.
                 String filter = Path.ChangeExtension(Path.GetFileName(fullName), ".p??");
-                FileInfo[] filenames = directory.GetFiles(filter);
+                FileInfo[] filenames = directory.GetFiles(filter).Where((f) => f.Extension.Length == 4 && char.IsNumber(f.Extension[2]) && char.IsNumber(f.Extension[3])).ToArray();
                 return filenames.Select((a) => a.FullName).ToArray();
             }
 
@@ -293,7 +293,10 @@ namespace Seldevik.Plotting {
                 port.Close();
                 // The port is closed before this call, and finally still disposes it as the abort
                 // unwinds.
-                this.serialThread.Abort();
+                Thread.CurrentThread.Abort();
+            }
+            catch (Exception ex) when (!(ex is ThreadAbortException)) {
+                MessageBox.Show(ex.Message);
             }
             finally {
                 if (port != null) {

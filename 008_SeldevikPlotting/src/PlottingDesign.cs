@@ -3,6 +3,7 @@ using Seldevik.Windows.Mvvm;
 using Seldevik.Plotting.Properties;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Media3D;
@@ -266,9 +267,10 @@ namespace Seldevik.Plotting {
         /// e.g. last page 3 gives 4, and 1 for the first page.
         /// </summary>
         public void AddPage(PlottingPage newPage) {
-            var currentPlacements = newPage.Placements;
+            var currentPlacements = newPage.Placements.ToList();
+            newPage.Placements.Clear();
             newPage.Design = this;
-            // Adds each placement onto the list being enumerated, which is the same collection.
+            // Re-adds each placement from a snapshot of the page's original placements.
             foreach (var placement in currentPlacements)
                 newPage.Placements.Add(placement);
             newPage.PageNum = Pages.Count == 0 ? 1 : Pages[Pages.Count - 1].PageNum + 1;

@@ -799,6 +799,8 @@ namespace Seldevik.Plotting
                 return;
             if (modelx == 0)
                 return;
+            if (viewcy <= 0 || viewcx <= 0)
+                return;
 
             // The two products compare the page's aspect ratio with the view's without dividing.
             // The side that is tighter sets the scale, so both sides fit.

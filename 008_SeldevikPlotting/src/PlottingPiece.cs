@@ -240,13 +240,13 @@ namespace Seldevik.Plotting {
             // outline is built from stale or empty shapes.
             allGeometry.AddGeometry(Shapes.Where(a => a?.Geometry != null).Select(a => a.Geometry).ToPathGeometry());
 
-            // This reads the bounds of the previous outline before it is replaced. An empty
-            // previous outline makes the piece fall back to a plain rectangle of Bounds below.
-            textBounds = SurroundingsGeometry.Bounds;
-
             // The setter runs twice when the fallback applies, so Area and the stream copy end up
             // matching the rectangle.
             SurroundingsGeometry = allGeometry.GetSurroundingsGeometry(0.25);
+
+            // This reads the bounds of the new outline. An empty outline makes the piece fall
+            // back to a plain rectangle of Bounds below.
+            textBounds = SurroundingsGeometry.Bounds;
             if (textBounds.IsEmpty) {
                 SurroundingsGeometry = new RectangleGeometry(Bounds);
             }
@@ -408,13 +408,13 @@ namespace Seldevik.Plotting {
                 }
                 pathGroup.Children.Add(textGroup);
                 foreach (PlottingText text in Texts) {
-                    if (!text.Geometry.IsEmpty()) {
-                        if (text.Geometry != null) {
+                    if (text.Geometry != null) {
+                        if (!text.Geometry.IsEmpty()) {
                             text.Geometry.Transform = pathGroup;
                         }
                     }
                 }
-                if (!StreamSurroundingsGeometry.IsEmpty()) {
+                if (StreamSurroundingsGeometry != null && !StreamSurroundingsGeometry.IsEmpty()) {
                     // When paths also exist, the path group below replaces this transform.
                     StreamSurroundingsGeometry.Transform = pathGroup;
                 }
@@ -422,10 +422,10 @@ namespace Seldevik.Plotting {
 
             if (Pathes.Count > 0) {
                 transformGroup = new TransformGroup();
-                transformGroup.Children.Add(textGroup);
-                // For paths the order is reversed: recentre and scale first, then the first path's
-                // existing transform.
+                // For paths the first path's existing transform is applied first, then the
+                // recentre and scale.
                 transformGroup.Children.Add(Pathes.First().Geometry.Transform);
+                transformGroup.Children.Add(textGroup);
                 foreach (var path in Pathes) {
                     if (path != null) {
                         if (path.Geometry != null) {
@@ -495,7 +495,7 @@ namespace Seldevik.Plotting {
                 TransformGroup partsgeoGroup = new TransformGroup();
                 if (Texts.First().Geometry != null) {
                     // Texts take the first text's transform first, then the recentre. Paths below
-                    // take the recentre first, then the first path's transform.
+                    // do the same with the first path's transform.
                     partsgeoGroup.Children.Add(Texts.First().Geometry.Transform);
                 }
                 partsgeoGroup.Children.Add(textGroup);
@@ -515,8 +515,8 @@ namespace Seldevik.Plotting {
 
             if (Pathes.Count > 0) {
                 TransformGroup pieceGroup = new TransformGroup();
-                pieceGroup.Children.Add(textGroup);
                 pieceGroup.Children.Add(Pathes.First().Geometry.Transform);
+                pieceGroup.Children.Add(textGroup);
 
                 foreach (PlottingPath pathitem in Pathes) {
                     if (pathitem != null) {

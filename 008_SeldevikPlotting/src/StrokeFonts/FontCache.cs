@@ -55,7 +55,7 @@ public static class FontCache
                 for (var i = 0; i < utf32List2.Count; i++)
                 {
                     var ch = utf32List2[i];
-                    var utf32 = char.ConvertToUtf32(ch.ToString(), 0);
+                    var utf32 = (int)ch;
                     // A zero code point is skipped, so a NUL in text is never queried and falls
                     // through to the placeholder.
                     if (utf32 == 0) continue;
@@ -111,7 +111,7 @@ public static class FontCache
             {
                 Text = c2.ToString(),
                 Geometry = App.sq(19751),
-                Utf32 = char.ConvertToUtf32(c2.ToString(), 0),
+                Utf32 = (int)c2,
                 IsVertical = isVertical
             };
             StrokeTexts.Add(strokeCharGeo2);

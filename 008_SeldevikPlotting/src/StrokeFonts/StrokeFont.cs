@@ -350,8 +350,9 @@ namespace Seldevik.Plotting.StrokeFonts
 					}
 					else
 					{
-						glyph.Transform = m;
-						text_line.TextGeometry.Children.Add(glyph);
+						var copy = glyph.Clone();
+						copy.Transform = m;
+						text_line.TextGeometry.Children.Add(copy);
 					}
 					//文字列の座標出力
 					if (IsVertical)
@@ -501,9 +502,9 @@ namespace Seldevik.Plotting.StrokeFonts
 		/// </summary>
 		private Geometry GetPathGeometry(char ch)
 		{
-			// A single char is converted alone, so a lone surrogate half throws instead of
-			// yielding a code point.
-			int utf32 = char.ConvertToUtf32(ch.ToString(), 0);
+			// A single char is taken as its own UTF-16 value, so a surrogate half is looked up
+			// under the same value FontCache stored for it.
+			int utf32 = ch;
 			//Fontのキャッシングデータから該当する文字を探すクエリー
 			var result =
 				from strokeChar in FontCache.StrokeTexts

@@ -445,9 +445,18 @@ internal sealed class DeflateDecoder
 
         internal void ReadBytes(byte[] buffer, int offset, int count)
         {
-            // Does a single Stream.Read, which may return fewer bytes than requested.
-            int read = this.stream.Read(buffer, offset, count);
-            this.Position += read << 3;
+            // Calls Stream.Read until count bytes have arrived; the stream ending first is an error.
+            while (count > 0)
+            {
+                int read = this.stream.Read(buffer, offset, count);
+                if (read <= 0)
+                {
+                    throw new EndOfStreamException();
+                }
+                this.Position += read << 3;
+                offset += read;
+                count -= read;
+            }
         }
     }
 

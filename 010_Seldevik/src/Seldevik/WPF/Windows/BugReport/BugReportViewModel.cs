@@ -467,7 +467,7 @@ namespace Seldevik.WPF.Windows.BugReport
 
             var openFileDialog = new OpenFileDialog();
 
-            openFileDialog.Filter = "Attached file |*.pdf;*.docx;*.doc;*.xlxs;*.xlx;*.png;*.jpeg";
+            openFileDialog.Filter = "Attached file |*.pdf;*.docx;*.doc;*.xlsx;*.xls;*.png;*.jpeg";
 
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
@@ -478,7 +478,7 @@ namespace Seldevik.WPF.Windows.BugReport
                 // FileInfo.Extension includes the leading dot, for example ".pdf".
                 attachedFile.Extension = fileInformation.Extension;
 
-                double value   = Math.Truncate(Convert.ToDouble(fileInformation.Length) / 1000);
+                double value   = Math.Truncate(Convert.ToDouble(fileInformation.Length) / 1000) / 1000;
 
                 attachedFile.Size = String.Format("{0:0.000} MB", value);
 

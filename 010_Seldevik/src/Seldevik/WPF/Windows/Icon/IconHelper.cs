@@ -39,6 +39,9 @@ namespace Seldevik.WPF.Windows.Icon
             // SetWindowPos, whose zero position and size are ignored because of SWP_NOMOVE and
             // SWP_NOSIZE.
             SetWindowLong(hwnd, GWL_EXSTYLE, extendedStyle | WS_EX_DLGMODALFRAME);
+            // Clear any explicitly assigned small (0) and big (1) icons
+            SendMessage(hwnd, WM_SETICON, IntPtr.Zero, IntPtr.Zero);
+            SendMessage(hwnd, WM_SETICON, new IntPtr(1), IntPtr.Zero);
             // Update the window's non-client area to reflect the changes
             SetWindowPos(hwnd, IntPtr.Zero, 0, 0, 0, 0, SWP_NOMOVE | SWP_NOSIZE | SWP_NOZORDER | SWP_FRAMECHANGED);
         }

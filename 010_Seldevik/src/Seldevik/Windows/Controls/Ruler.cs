@@ -352,6 +352,8 @@ namespace Seldevik.Windows.Controls
             // Major ticks are eight MajorLen apart. For the 0.04 example that is 0.32 world units
             // between labels.
             var interval = param.MajorLen * 8;
+            // Labels are rounded to the decimal places of the tick step.
+            var digits = Math.Min(15, Math.Max(0, -(int)Math.Round(Math.Log10(param.MajorLen / param.MinorCnt))));
 
             if (Orientation == Orientation.Horizontal)
             {
@@ -385,7 +387,7 @@ namespace Seldevik.Windows.Controls
                     start = viewTransform.Transform(new Point(x, 0));
                     var viewX = start.X;
                     DrawHorizontalTick(dc, pen, viewX, top, bottom);
-                    DrawHorizontalText(dc, typeface, viewX, x.ToString());
+                    DrawHorizontalText(dc, typeface, viewX, (Math.Round(x, digits) + 0.0).ToString());
 
                     //
                     // 重绘刻度（次标）
@@ -435,7 +437,7 @@ namespace Seldevik.Windows.Controls
                     start = viewTransform.Transform(new Point(0, y));
                     var viewY = start.Y;
                     DrawVerticalTick(dc, pen, viewY, left, right);
-                    DrawVerticalText(dc, typeface, viewY, y.ToString());
+                    DrawVerticalText(dc, typeface, viewY, (Math.Round(y, digits) + 0.0).ToString());
 
                     //
                     // 绘制次刻度（副标）

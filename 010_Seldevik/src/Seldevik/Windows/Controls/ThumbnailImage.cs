@@ -105,7 +105,7 @@ namespace Seldevik.Windows.Controls
             else
                 realImagePath = self.FallbackSource;
 
-            var value = NewImage (realImagePath, self.ThumbnailWidth);
+            var value = realImagePath == null ? null : NewImage (realImagePath, self.ThumbnailWidth);
             self.SetValue (BitmapImageProperty, value);
         }
 
@@ -200,6 +200,9 @@ namespace Seldevik.Windows.Controls
         }
 
         readonly WebClient _client;
+
+        // Set when a reload waits for the running download to finish before it starts.
+        bool _reloadPending;
 
         internal string CacheFolderName
         {
@@ -309,8 +312,13 @@ namespace Seldevik.Windows.Controls
 
             // WebClient runs one async operation at a time. The cancelled download completes with
             // Cancelled set and writes no file.
+            // A reload requested meanwhile starts again from the completion handler.
             if (_client.IsBusy)
+            {
+                _reloadPending = true;
                 _client.CancelAsync ();
+                return;
+            }
 
             // The id travels as user state, so the completion handler saves under the id the
             // download started with even if CacheId changes meanwhile.
@@ -329,7 +337,7 @@ namespace Seldevik.Windows.Controls
         {
             // One image, built from this control's fallback and width, is shared by every control
             // in the group. IsReloading is left as it is.
-            var image = NewImage (FallbackSource, ThumbnailWidth);
+            var image = FallbackSource == null ? null : NewImage (FallbackSource, ThumbnailWidth);
             foreach (var alive in GetAlive (CacheId))
             {
                 alive.SetValue (BitmapImageProperty, image);
@@ -361,7 +369,15 @@ namespace Seldevik.Windows.Controls
             foreach (var alive in GetAlive (userState))
             {
                 alive.SetValue (IsReloadingProperty, false);
-                alive.SetValue (DownloadErrorProperty, e.Error);
+                alive.SetValue (DownloadErrorProperty, _reloadPending ? null : e.Error);
+            }
+
+            if (_reloadPending)
+            {
+                _reloadPending = false;
+                if (CacheId != null)
+                    Reload ();
+                return;
             }
 
             if (e.Cancelled)
@@ -393,7 +409,7 @@ namespace Seldevik.Windows.Controls
                     var encoder = new JpegBitmapEncoder ();
                     encoder.Frames.Add (BitmapFrame.Create (image));
 
-                    using (var f = new FileStream (file, FileMode.OpenOrCreate))
+                    using (var f = new FileStream (file, FileMode.Create))
                         encoder.Save (f);
 
                     foreach (var alive in GetAlive (userState))

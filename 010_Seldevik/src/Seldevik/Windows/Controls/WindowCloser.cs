@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using System.Windows;
 
@@ -21,7 +22,16 @@ namespace Seldevik.Windows.Controls
             }
 
             if (IsWindowClosable(win))
-                win.DialogResult = e.NewValue as bool?;
+            {
+                try
+                {
+                    win.DialogResult = e.NewValue as bool?;
+                }
+                catch (InvalidOperationException)
+                {
+                    win.Close();
+                }
+            }
             else
                 win.Close();
         }

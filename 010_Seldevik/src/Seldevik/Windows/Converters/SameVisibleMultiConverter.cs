@@ -12,10 +12,10 @@ namespace Seldevik.Windows.Converters
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
             // Anything but exactly two values leaves the target unchanged. The pair is compared by
-            // reference, and a mismatch gives Hidden, which keeps the element's layout space.
+            // value, and a mismatch gives Hidden, which keeps the element's layout space.
             return values is not { Length: 2 }
                 ? Binding.DoNothing
-                : values[0] == values[1]
+                : Equals(values[0], values[1])
                     ? Visibility.Visible
                     : Visibility.Hidden;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using Seldevik.PGM.Models;
@@ -96,9 +97,9 @@ namespace Seldevik.PGM.DXF
                 while ((hasPair = MoveNext()) && CurrentPair.Code != 0)
                 {
                     if (CurrentPair.Code == 10)
-                        location.X = Convert.ToDouble(CurrentPair.Value);
+                        location.X = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                     else if (CurrentPair.Code == 20)
-                        location.Y = Convert.ToDouble(CurrentPair.Value);
+                        location.Y = Convert.ToDouble(CurrentPair.Value, CultureInfo.InvariantCulture);
                 }
                 path.Nodes.Add(new PatternNode(location));
                 if (!hasPair)

@@ -126,7 +126,7 @@ namespace Seldevik.Plotting
                 serialPort.Close();
                 // Abort is called on the thread that is running this method, so the lines after it
                 // are never reached once it throws.
-                this.t.Abort();
+                Thread.CurrentThread.Abort();
             }
         }
 

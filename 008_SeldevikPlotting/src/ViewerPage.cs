@@ -218,6 +218,10 @@ namespace Seldevik.Plotting
 												double height = this.Height;
 												double num = Math.Max(this.ViewWidth - 10.0, 0.0);
 												double num2 = Math.Max(this.ViewHeight - 10.0, 0.0);
+												if (num <= 0.0 || num2 <= 0.0)
+												{
+																return;
+												}
 												// Cross-multiplied aspect test avoids dividing: a
 												// 200 x 100 page in a 410 x 310 view gives 200*300 >
 												// 100*400, so width limits and the scale is 400/200

@@ -25,5 +25,15 @@ namespace Babel.Tests.Babel
                 if (original != null) File.WriteAllText(path, original); else File.Delete(path);
             }
         }
+
+        [Fact]
+        public void ExportDialog_OpenedOnStoredInchCode_KeepsInchOnSubmit()
+        {
+            var setting = new ExportSetting { Unit = "UNIT_INCH_FORMAT" };
+
+            new ExportViewModel(setting, "Astm").Submit();
+
+            Assert.Equal("UNIT_INCH_FORMAT", setting.Unit);
+        }
     }
 }

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Security.Cryptography;
+using System.Windows;
 using Seldevik;
+using Seldevik.Geometries;
 using Seldevik.IO;
 using Seldevik.Security.Cryptography;
 using Xunit;
@@ -54,6 +57,52 @@ namespace Babel.Tests.Core
             catch (CryptographicException) { wrong = null; }
             Assert.NotEqual(plain, wrong);
             Assert.ThrowsAny<Exception>(() => DESEncrypt.Decrypt(encrypted, "short"));
+        }
+
+        [Fact]
+        public void ArcToBezier_SixtyDegreeSpanStaysOnTheCircle()
+        {
+            // As PatternBuilder.CreateArc turns an AAMA arc into one Bezier per 60-degree span.
+            Point[] p = new ArcToBezier(100, new Point(0, 0), 0, Math.PI / 3).Convert();
+            Point mid = new Point((p[0].X + 3 * p[1].X + 3 * p[2].X + p[3].X) / 8, (p[0].Y + 3 * p[1].Y + 3 * p[2].Y + p[3].Y) / 8);
+
+            Assert.Equal(4, p.Length);
+            Assert.InRange((mid - new Point(0, 0)).Length, 99.99, 100.01);
+        }
+
+        public class CopySource
+        {
+            public int[] Numbers { get; set; }
+            public List<string> Names { get; set; }
+            public Dictionary<string, int> Counts { get; set; }
+        }
+
+        [Fact]
+        public void DeepCopy_KeepsIntAndStringElementsOfArraysListsAndDictionaries()
+        {
+            var source = new CopySource
+            {
+                Numbers = new[] { 1, 2 },
+                Names = new List<string> { "a", "b" },
+                Counts = new Dictionary<string, int> { { "x", 1 }, { "y", 2 } }
+            };
+            var copy = new CopySource();
+
+            ReflectionUtil.DeepCopy(source, copy);
+
+            Assert.Equal(new[] { 1, 2 }, copy.Numbers);
+            Assert.Equal(new List<string> { "a", "b" }, copy.Names);
+            Assert.Equal(2, copy.Counts["y"]);
+        }
+
+        [Fact]
+        public void GetDirection_TellsDirectionsApart()
+        {
+            var start = new System.Drawing.Point(0, 0);
+
+            Assert.Equal(0, (int)System.Drawing.PointExtensions.GetDirection(start, new System.Drawing.Point(1, 0)));
+            Assert.Equal(5, (int)System.Drawing.PointExtensions.GetDirection(start, new System.Drawing.Point(0, 1)));
+            Assert.Equal(10, (int)System.Drawing.PointExtensions.GetDirection(start, new System.Drawing.Point(-1, 0)));
         }
     }
 }

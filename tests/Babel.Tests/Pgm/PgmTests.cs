@@ -45,6 +45,27 @@ namespace Babel.Tests.Pgm
         }
 
         [Fact]
+        public void RulReader_ReadsHeaderKeysWrittenWithSpaces()
+        {
+            const string rul =
+                "AAMA VERSION: 1.0\n" +
+                "UNITS: METRIC\n" +
+                "SIZE LIST: S M L\n" +
+                "SAMPLE SIZE: M\n" +
+                "RULE: R.1 GRAINLINE -1 -2 0 0 1 2\n" +
+                "HEADER:\n";
+
+            RULModel model;
+            using (RULReader reader = RulReaderOf(rul))
+                model = reader.ReadModelCR();
+
+            Assert.Equal("1.0", model.AAMAVersion);
+            Assert.Equal("M", model.SampleSize);
+            Assert.Equal(new[] { "S", "M", "L" }, model.Sizes.ConvertAll(s => s.Name));
+            Assert.Equal(1, model.Sizes[2].Deltas[1].DX);
+        }
+
+        [Fact]
         public void RulReader_RejectsHeaderLineWithoutColon()
         {
             using (RULReader reader = RulReaderOf("AAMAVERSION: 1.0\nSIZELIST S M L\n"))

@@ -81,5 +81,24 @@ namespace Babel.Tests.Plotting
             font.UpdateGeometryData(glyph);
             Assert.Equal("M 0,0 L 2,2", font.ReadAll().Single().Geometry);
         }
+
+        [Fact]
+        public void GetFileNames_ForANumberedPage_ListsOnlyTheNumberedSiblings()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            try
+            {
+                foreach (var name in new[] { "plot.p01", "plot.p02", "plot.pdf" })
+                    File.WriteAllText(Path.Combine(folder, name), "IN;");
+
+                var names = HPGLViewModel.GetFileNames(Path.Combine(folder, "plot.p01")).Select(Path.GetFileName).OrderBy(n => n);
+                Assert.Equal(new[] { "plot.p01", "plot.p02" }, names);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

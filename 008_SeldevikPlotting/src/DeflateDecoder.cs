@@ -26,7 +26,7 @@ internal sealed class DeflateDecoder
     {
         private DeflateDecoder.BitReader reader;
 
-        private ae tables;
+        private HuffmanTables tables;
 
         private bool lastBlock;
 
@@ -124,7 +124,7 @@ internal sealed class DeflateDecoder
             else if (this.blockType == 2)
             {
                 this.storedRemaining = 0;
-                this.tables = w.uy;
+                this.tables = DeflateTables.FixedTables;
                 this.blockEnded = false;
             }
             else if (this.blockType == 3)
@@ -133,7 +133,7 @@ internal sealed class DeflateDecoder
                 HuffmanCode[] distanceCodes;
                 this.ReadDynamicTables(this.reader, out literalCodes, out distanceCodes);
                 this.storedRemaining = 0;
-                this.tables = w.vi(literalCodes, distanceCodes);
+                this.tables = DeflateTables.CreateTables(literalCodes, distanceCodes);
                 this.blockEnded = false;
             }
             this.blockEnd = this.reader.Position;
@@ -165,7 +165,7 @@ internal sealed class DeflateDecoder
                 }
                 while (count > 0)
                 {
-                    int symbol = DecodeSymbol(this.reader, this.tables.wk);
+                    int symbol = DecodeSymbol(this.reader, this.tables.Literals);
                     // Symbol 256 marks the end of the block. The flag stays set, so the next call
                     // returns 0.
                     this.blockEnded = symbol == 256;
@@ -182,7 +182,7 @@ internal sealed class DeflateDecoder
                     else if (symbol <= 285)
                     {
                         int length = ReadLength(this.reader, symbol);
-                        int distance = ReadDistance(this.reader, this.tables.wl);
+                        int distance = ReadDistance(this.reader, this.tables.Distances);
                         // A distance must point inside both the window and the bytes already
                         // written, or the copy would read stale or unwritten data.
                         if (distance <= 0 || distance >= this.window.Size || distance > this.window.TotalWritten)
@@ -248,27 +248,27 @@ internal sealed class DeflateDecoder
         }
 
         /// <summary>
-        /// Walks the tree one bit at a time, with 1 going to wj and 0 to wi. A missing child means
+        /// Walks the tree one bit at a time, with 1 going to One and 0 to Zero. A missing child means
         /// the code is invalid.
         /// </summary>
-        private static int DecodeSymbol(DeflateDecoder.BitReader reader, ad node)
+        private static int DecodeSymbol(DeflateDecoder.BitReader reader, HuffmanNode node)
         {
-            while (node != null && !node.wg)
+            while (node != null && !node.IsLeaf)
             {
-                node = reader.ReadBits(1) > 0 ? node.wj : node.wi;
+                node = reader.ReadBits(1) > 0 ? node.One : node.Zero;
             }
             if (node == null)
             {
                 throw new InvalidDataException();
             }
-            return node.wh;
+            return node.Symbol;
         }
 
         private static int ReadLength(DeflateDecoder.BitReader reader, int symbol)
         {
             int baseLength;
             int extraBits;
-            w.vl(symbol, out baseLength, out extraBits);
+            DeflateTables.GetLength(symbol, out baseLength, out extraBits);
             if (extraBits > 0)
             {
                 return baseLength + reader.ReadBits(extraBits);
@@ -276,15 +276,15 @@ internal sealed class DeflateDecoder
             return baseLength;
         }
 
-        private static int ReadDistance(DeflateDecoder.BitReader reader, ad tree)
+        private static int ReadDistance(DeflateDecoder.BitReader reader, HuffmanNode tree)
         {
             int code = DecodeSymbol(reader, tree);
-            if (code < 0 || code >= w.vc.Length || code >= w.vd.Length)
+            if (code < 0 || code >= DeflateTables.DistanceBase.Length || code >= DeflateTables.DistanceExtraBits.Length)
             {
                 throw new InvalidDataException();
             }
-            int baseDistance = w.vc[code];
-            int extraBits = w.vd[code];
+            int baseDistance = DeflateTables.DistanceBase[code];
+            int extraBits = DeflateTables.DistanceExtraBits[code];
             if (extraBits <= 0)
             {
                 return baseDistance;
@@ -299,31 +299,31 @@ internal sealed class DeflateDecoder
             int literalCount = reader.ReadBits(5) + 257;
             int distanceCount = reader.ReadBits(5) + 1;
             int codeLengthCount = reader.ReadBits(4) + 4;
-            int[] order = w.uz;
+            int[] order = DeflateTables.CodeLengthOrder;
             int[] codeLengthLengths = new int[19];
             for (int i = 0; i < codeLengthCount; i++)
             {
-                // Code-length lengths arrive in the permuted order from w.uz. Entries not sent
+                // Code-length lengths arrive in the permuted order from DeflateTables.CodeLengthOrder. Entries not sent
                 // stay 0.
                 codeLengthLengths[order[i]] = reader.ReadBits(3);
             }
-            ad codeLengthTree = w.vj(w.vg(codeLengthLengths));
+            HuffmanNode codeLengthTree = DeflateTables.CreateTree(DeflateTables.CreateCodes(codeLengthLengths));
             int[] lengths = ReadCodeLengths(reader, codeLengthTree, literalCount + distanceCount);
             literalCodes = new HuffmanCode[literalCount];
             for (int i = 0; i < literalCount; i++)
             {
                 literalCodes[i].Length = lengths[i];
             }
-            w.vh(literalCodes);
+            DeflateTables.AssignCodes(literalCodes);
             distanceCodes = new HuffmanCode[distanceCount];
             for (int i = 0; i < distanceCount; i++)
             {
                 distanceCodes[i].Length = lengths[i + literalCount];
             }
-            w.vh(distanceCodes);
+            DeflateTables.AssignCodes(distanceCodes);
         }
 
-        private static int[] ReadCodeLengths(DeflateDecoder.BitReader reader, ad tree, int count)
+        private static int[] ReadCodeLengths(DeflateDecoder.BitReader reader, HuffmanNode tree, int count)
         {
             int[] lengths = new int[count];
             int i = 0;

@@ -1,45 +1,45 @@
-// The deflate format's tables (RFC 1951) that DeflateDecoder (af.cs) reads: the fixed Huffman codes,
+// The deflate format's tables (RFC 1951) that DeflateDecoder reads: the fixed Huffman codes,
 // the order of the code-length code lengths, the length and distance base values with their extra
 // bits, and the canonical code and decoding tree builders.
 using System;
 using System.IO;
 
 /// <summary>
-/// A node of a Huffman decoding tree: a leaf (wg) holds the symbol wh, an inner node has the child
-/// for bit 0 in wi and for bit 1 in wj.
+/// A node of a Huffman decoding tree: a leaf (IsLeaf) holds its Symbol, an inner node has the child
+/// for bit 0 in Zero and for bit 1 in One.
 /// </summary>
-internal sealed class ad
+internal sealed class HuffmanNode
 {
-    public bool wg;
+    public bool IsLeaf;
 
-    public int wh;
+    public int Symbol;
 
-    public ad wi;
+    public HuffmanNode Zero;
 
-    public ad wj;
+    public HuffmanNode One;
 }
 
 /// <summary>
-/// The decoding trees of one block: literal/length codes (wk) and distance codes (wl).
+/// The decoding trees of one block: literal/length codes (Literals) and distance codes (Distances).
 /// </summary>
-internal sealed class ae
+internal sealed class HuffmanTables
 {
-    public ad wk;
+    public HuffmanNode Literals;
 
-    public ad wl;
+    public HuffmanNode Distances;
 }
 
-internal static class w
+internal static class DeflateTables
 {
     /// <summary>
     /// The order in which the code-length code lengths are sent.
     /// </summary>
-    public static readonly int[] uz = { 16, 17, 18, 0, 8, 7, 9, 6, 10, 5, 11, 4, 12, 3, 13, 2, 14, 1, 15 };
+    public static readonly int[] CodeLengthOrder = { 16, 17, 18, 0, 8, 7, 9, 6, 10, 5, 11, 4, 12, 3, 13, 2, 14, 1, 15 };
 
     /// <summary>
     /// Base distance of distance codes 0 to 29.
     /// </summary>
-    public static readonly int[] vc =
+    public static readonly int[] DistanceBase =
     {
         1, 2, 3, 4, 5, 7, 9, 13, 17, 25, 33, 49, 65, 97, 129, 193, 257, 385, 513, 769, 1025, 1537, 2049, 3073,
         4097, 6145, 8193, 12289, 16385, 24577
@@ -48,7 +48,7 @@ internal static class w
     /// <summary>
     /// Extra bits of distance codes 0 to 29.
     /// </summary>
-    public static readonly int[] vd = { 0, 0, 0, 0, 1, 1, 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 7, 7, 8, 8, 9, 9, 10, 10, 11, 11, 12, 12, 13, 13 };
+    public static readonly int[] DistanceExtraBits = { 0, 0, 0, 0, 1, 1, 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 7, 7, 8, 8, 9, 9, 10, 10, 11, 11, 12, 12, 13, 13 };
 
     private static readonly int[] lengthBase =
     {
@@ -61,9 +61,9 @@ internal static class w
     /// The fixed tables: literals 0-143 have 8 bits, 144-255 9 bits, 256-279 7 bits, 280-287 8 bits;
     /// all distance codes have 5 bits.
     /// </summary>
-    public static readonly ae uy = CreateFixedTables();
+    public static readonly HuffmanTables FixedTables = CreateFixedTables();
 
-    private static ae CreateFixedTables()
+    private static HuffmanTables CreateFixedTables()
     {
         int[] literalLengths = new int[288];
         for (int i = 0; i < 288; i++)
@@ -75,13 +75,13 @@ internal static class w
         {
             distanceLengths[i] = 5;
         }
-        return vi(vg(literalLengths), vg(distanceLengths));
+        return CreateTables(CreateCodes(literalLengths), CreateCodes(distanceLengths));
     }
 
     /// <summary>
     /// Base length and extra bits of length symbol 257 to 285.
     /// </summary>
-    public static void vl(int symbol, out int baseLength, out int extraBits)
+    public static void GetLength(int symbol, out int baseLength, out int extraBits)
     {
         int index = symbol - 257;
         if (index < 0 || index >= lengthBase.Length)
@@ -95,14 +95,14 @@ internal static class w
     /// <summary>
     /// Codes of the given lengths, with their canonical code values.
     /// </summary>
-    public static HuffmanCode[] vg(int[] lengths)
+    public static HuffmanCode[] CreateCodes(int[] lengths)
     {
         HuffmanCode[] codes = new HuffmanCode[lengths.Length];
         for (int i = 0; i < lengths.Length; i++)
         {
             codes[i].Length = lengths[i];
         }
-        vh(codes);
+        AssignCodes(codes);
         return codes;
     }
 
@@ -110,7 +110,7 @@ internal static class w
     /// Gives each code of nonzero length its canonical value: shorter codes come first, and codes of
     /// one length are numbered in symbol order.
     /// </summary>
-    public static void vh(HuffmanCode[] codes)
+    public static void AssignCodes(HuffmanCode[] codes)
     {
         int maxLength = 0;
         foreach (HuffmanCode code in codes)
@@ -142,18 +142,18 @@ internal static class w
     /// <summary>
     /// The decoding tables of a block from its literal/length and distance codes.
     /// </summary>
-    public static ae vi(HuffmanCode[] literalCodes, HuffmanCode[] distanceCodes)
+    public static HuffmanTables CreateTables(HuffmanCode[] literalCodes, HuffmanCode[] distanceCodes)
     {
-        return new ae { wk = vj(literalCodes), wl = vj(distanceCodes) };
+        return new HuffmanTables { Literals = CreateTree(literalCodes), Distances = CreateTree(distanceCodes) };
     }
 
     /// <summary>
     /// The decoding tree of the codes: each code's bits, most significant first, lead from the root
     /// to the leaf of its symbol. Codes that overlap are invalid.
     /// </summary>
-    public static ad vj(HuffmanCode[] codes)
+    public static HuffmanNode CreateTree(HuffmanCode[] codes)
     {
-        ad root = new ad();
+        HuffmanNode root = new HuffmanNode();
         for (int symbol = 0; symbol < codes.Length; symbol++)
         {
             int length = codes[symbol].Length;
@@ -161,28 +161,28 @@ internal static class w
             {
                 continue;
             }
-            ad node = root;
+            HuffmanNode node = root;
             for (int bit = length - 1; bit >= 0; bit--)
             {
-                if (node.wg)
+                if (node.IsLeaf)
                 {
                     throw new InvalidDataException();
                 }
                 if (((codes[symbol].Code >> bit) & 1) != 0)
                 {
-                    node = node.wj ??= new ad();
+                    node = node.One ??= new HuffmanNode();
                 }
                 else
                 {
-                    node = node.wi ??= new ad();
+                    node = node.Zero ??= new HuffmanNode();
                 }
             }
-            if (node.wg || node.wi != null || node.wj != null)
+            if (node.IsLeaf || node.Zero != null || node.One != null)
             {
                 throw new InvalidDataException();
             }
-            node.wg = true;
-            node.wh = symbol;
+            node.IsLeaf = true;
+            node.Symbol = symbol;
         }
         return root;
     }

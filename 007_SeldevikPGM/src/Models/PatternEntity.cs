@@ -4,7 +4,7 @@ namespace Seldevik.PGM.Models
 {
     public abstract class PatternEntity : ObservableObject, IEntity
     {
-        private IEntityOwner? fr;
+        private IEntityOwner? owner;
         [LocalizedCategory(nameof(Uid.FileAttribute))]
         [LocalizedDescription(nameof(Uid.Description_Owner))]
         [LocalizedDisplayName(nameof(Uid.Owner))]
@@ -12,16 +12,16 @@ namespace Seldevik.PGM.Models
         {
             // Returns null until an owner is assigned; the null-forgiving operator only silences
             // the compiler and adds no runtime check.
-            get => fr!;
+            get => owner!;
             internal set
             {
                 // Reference equality skips assigning the same owner again.
-                if (fr == value)
+                if (owner == value)
                 {
                     return;
                 }
 
-                fr = value;
+                owner = value;
             }
         }
 

@@ -22,7 +22,7 @@ namespace Seldevik.Geometries
         /// Directions are taken over span points on each side, so jitter between neighbouring
         /// samples is not taken for a corner.
         /// </summary>
-        public void vb(IList<Point> points, int span)
+        public void Find(IList<Point> points, int span)
         {
             Cusps = new List<int>();
             Cusps.Add(0);

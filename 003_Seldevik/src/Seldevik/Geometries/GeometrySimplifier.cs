@@ -20,7 +20,7 @@ namespace Seldevik.Geometries {
             // act in screen pixels, so simplification depends on zoom.
             simplifiedPoints = ScalePoints(samplePoints, zoomFactor);
 
-            fc.vb(simplifiedPoints, 2);
+            fc.Find(simplifiedPoints, 2);
 
             for (int segment = 1; segment < fc.Cusps.Count; segment++) {
                 List<Point> slice = new List<Point>();

@@ -46,9 +46,9 @@ namespace System.Windows.Media {
             }
 
             var dashes = new List<float>();
-            // With non-flat dash caps each dash is shortened by 1 and each gap lengthened by 1,
-            // since GDI+ dash caps extend past the dash end; the first toggle makes the offset +1
-            // before -1 is applied to dashes.
+            // With non-flat dash caps each dash is lengthened by 1 and each gap shortened by 1,
+            // since WPF dash caps reach half a unit past each dash end, e.g. WPF Dot [0,2] becomes
+            // GDI+ Dot [1,1]; the first toggle makes the offset +1 before it is applied to dashes.
             var capOffset = pen.DashCap == PenLineCap.Flat ? 0 : -1;
             // An odd-length pattern is written twice so dash/gap alternation is even, e.g. [2,1,3]
             // becomes [2,1,3,2,1,3].

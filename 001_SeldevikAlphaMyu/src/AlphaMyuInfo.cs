@@ -149,7 +149,7 @@ namespace Seldevik.AlphaMyu
 		/// One line per fabric, no trailing newline. angleType is compared against a literal
 		/// backslash followed by XD or YD. Any other value gives STK.
 		/// </summary>
-		private string lm(string angleType)
+		private string GetFabricLines(string angleType)
 		{
 			StringBuilder sb = new StringBuilder();
 			bool first = true;
@@ -180,7 +180,7 @@ namespace Seldevik.AlphaMyu
 		/// Lines of "FABRIC name count", one per fabric. An empty Fabrics list gives an empty
 		/// string.
 		/// </summary>
-		private string lm()
+		private string GetFabricLines()
 		{
 			StringBuilder sb = new StringBuilder();
 			bool first = true;
@@ -205,7 +205,7 @@ namespace Seldevik.AlphaMyu
 		/// </summary>
 		public string GetPartInfoForGroup()
 		{
-			return string.Format(@"PIECE NAME {0}, {1}, SIZE {2}", PartName, lm(), Size);
+			return string.Format(@"PIECE NAME {0}, {1}, SIZE {2}", PartName, GetFabricLines(), Size);
 		}
 	}
 

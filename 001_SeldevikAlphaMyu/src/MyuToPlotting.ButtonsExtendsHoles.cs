@@ -56,7 +56,7 @@ namespace Seldevik.AlphaMyu
 				}
 				foreach (MyuEllipse ellipse in uniButton.Ellipses)
 				{
-					PlottingPath plottingPath = ub(ellipse);
+					PlottingPath plottingPath = ToPlottingPath(ellipse);
 					plottingPath.PlottingPathType = PathType.Back;
 					yield return plottingPath;
 				}

@@ -29,7 +29,7 @@ namespace Seldevik.AlphaMyu
             MyuLine line = recty.Lines[ad.abj(1)];
             // Walks groups in order until it reaches group 0 or the current fabric's group. Each
             // new group moves index on by one step, so the edge-point set follows group order.
-            foreach (MyuFabricInfo fabricInfo in tz)
+            foreach (MyuFabricInfo fabricInfo in partFabricInfos)
             {
                 if (fabricInfo.GroupID == 0 || fabricInfo.GroupID == HMove.FabricID)
                 {
@@ -130,7 +130,7 @@ namespace Seldevik.AlphaMyu
             MyuLine line = recty.Lines[ad.abj(1)];
             var index = ad.abj(1);
             var groupID = ad.abj(1);
-            foreach (MyuFabricInfo fabricInfo in tz)
+            foreach (MyuFabricInfo fabricInfo in partFabricInfos)
             {
                 if (fabricInfo.GroupID == 0 || fabricInfo.GroupID == HMove.FabricID)
                 {
@@ -261,7 +261,7 @@ namespace Seldevik.AlphaMyu
         /// <summary>
         /// Returns null for a null ellipse, so callers must handle a null path.
         /// </summary>
-        private static PlottingPath ub(MyuEllipse ellipse)
+        private static PlottingPath ToPlottingPath(MyuEllipse ellipse)
         {
             if (!(ellipse == null))
             {

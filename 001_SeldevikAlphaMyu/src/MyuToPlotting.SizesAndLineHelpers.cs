@@ -9,8 +9,8 @@ namespace Seldevik.AlphaMyu
 {
     public static partial class MyuToPlotting
     {
-        private static ObservableCollection<MyuFabricInfo> tz = new();
-        private static string ua = "";
+        private static ObservableCollection<MyuFabricInfo> partFabricInfos = new();
+        private static string partComment = "";
 
         public static PlottingSize GetSize( MyuDesign myuDesign )
         {

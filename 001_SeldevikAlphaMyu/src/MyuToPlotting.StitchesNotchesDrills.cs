@@ -10,8 +10,8 @@ namespace Seldevik.AlphaMyu
     public static partial class MyuToPlotting
     {
         /// <summary>
-        /// Converts each stitch line with ub, skipping lines for which ub returns null; path type
-        /// is left as ub set it.
+        /// Converts each stitch line with ToPlottingPath, skipping lines for which ToPlottingPath
+        /// returns null; path type is left as ToPlottingPath set it.
         /// </summary>
         public static IEnumerable<PlottingPath> Export(MyuStitch stitch)
         {
@@ -34,9 +34,9 @@ namespace Seldevik.AlphaMyu
         {
             int pointIndex = 0;
             int previousGroupID = 0;
-            // pointIndex counts distinct group IDs seen in tz before reaching group 0 or groupID;
-            // e.g. groups 3,3,5 then groupID gives pointIndex 2.
-            foreach (MyuFabricInfo fabricInfo in tz)
+            // pointIndex counts distinct group IDs seen in partFabricInfos before reaching group 0 or
+            // groupID; e.g. groups 3,3,5 then groupID gives pointIndex 2.
+            foreach (MyuFabricInfo fabricInfo in partFabricInfos)
             {
                 // Group 0 stops the count as well, so pieces without a group use index 0.
                 if (fabricInfo.GroupID == 0 || fabricInfo.GroupID == groupID)
@@ -115,7 +115,7 @@ namespace Seldevik.AlphaMyu
                 }
                 else if (myuShape is MyuEllipse)
                 {
-                    PlottingPath ellipsePath = MyuToPlotting.ub(myuShape as MyuEllipse);
+                    PlottingPath ellipsePath = MyuToPlotting.ToPlottingPath(myuShape as MyuEllipse);
                     ellipsePath.PlottingPathType = PathType.PolyLine;
                     yield return ellipsePath;
                 }
@@ -123,7 +123,7 @@ namespace Seldevik.AlphaMyu
         }
 
         /// <summary>
-        /// Drill holes keep ub's geometry but are typed Drill.
+        /// Drill holes keep ToPlottingPath's geometry but are typed Drill.
         /// </summary>
         public static IEnumerable<PlottingPath> Export(MyuDrill drill)
         {

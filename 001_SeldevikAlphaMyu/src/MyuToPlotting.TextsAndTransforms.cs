@@ -40,7 +40,7 @@ namespace Seldevik.AlphaMyu
             };
             plottingText.HOrigin = mpi.textAlign;
             plottingText.Location = new Point(mpi.X, mpi.Y);
-            plottingText.Text = MyuTextDecoder.Decode(MyuToPlotting.ub(mpi, mpi.GetPartInfo()));
+            plottingText.Text = MyuTextDecoder.Decode(MyuToPlotting.ReplaceTextTokens(mpi, mpi.GetPartInfo()));
             // Only data with Ver 0 gets this correction. It moves the X2/Y2 end along the normal
             // of the Location→X2/Y2 line, by the diagonal length divided by the row count and a
             // constant. If Location equals X2/Y2, or the row count is zero, the division gives a
@@ -75,7 +75,7 @@ namespace Seldevik.AlphaMyu
             }
             // The base angle is taken from the stored mpi position, not from Location, which may
             // have just been swapped.
-            plottingText.BaseAngle = MyuToPlotting.ub(location.X, location.Y, point1.X, point1.Y);
+            plottingText.BaseAngle = MyuToPlotting.GetAngle(location.X, location.Y, point1.X, point1.Y);
             PositionAxis positionAxis = new PositionAxis(pos.X0, pos.Y0, pos.X1, pos.Y1, pos.X2, pos.Y2);
             // Direction of the placement axis from point0 to point1. A mirrored label reflects its
             // angle across this direction.
@@ -129,10 +129,10 @@ namespace Seldevik.AlphaMyu
                 IsPartInfo = myuText.IsInfo
             };
             PlottingText plottingText1 = plottingText;
-            plottingText1.Text = MyuToPlotting.ub(mpi, plottingText1.Text);
+            plottingText1.Text = MyuToPlotting.ReplaceTextTokens(mpi, plottingText1.Text);
             plottingText1.Text = MyuTextDecoder.Decode(plottingText1.Text);
             // The angle runs from Location to X2/Y2, and the X1/Y1 corner plays no part here.
-            plottingText1.BaseAngle = MyuToPlotting.uc(plottingText1.Location.X, plottingText1.Location.Y, plottingText1.X2, plottingText1.Y2);
+            plottingText1.BaseAngle = MyuToPlotting.GetLineAngle(plottingText1.Location.X, plottingText1.Location.Y, plottingText1.X2, plottingText1.Y2);
             if (ver != ad.abj(16))
             {
                 plottingText1.UpdateGeometry(ver, changedFuncNames);
@@ -147,7 +147,7 @@ namespace Seldevik.AlphaMyu
         /// <summary>
         /// 配置
         /// </summary>
-        private static TransformGroup ub(MyuPos myuPos)
+        private static TransformGroup GetMirrorTransform(MyuPos myuPos)
         {
             // The mirror line comes from the parent part. The transform scales about the midpoint
             // of that line and then rotates by a multiple of its angle, so the order of the two
@@ -155,7 +155,7 @@ namespace Seldevik.AlphaMyu
             Point point = new Point(myuPos.ParentPart.mirrorX1, myuPos.ParentPart.mirrorY1);
             Point point1 = new Point(myuPos.ParentPart.mirrorX2, myuPos.ParentPart.mirrorY2);
             Vector vector = point1 - point;
-            Point center = MyuToPlotting.ub(point, point1);
+            Point center = MyuToPlotting.GetMidpoint(point, point1);
             double num = Vector.AngleBetween(vector, new Vector(ad.aeo(1), ad.aeo(2))) * ad.aeo(4);
             return new TransformGroup() { Children = { new ScaleTransform(ad.aeo(3), ad.aeo(2), center.X, center.Y), new RotateTransform(num, center.X, center.Y) } };
         }
@@ -241,7 +241,7 @@ namespace Seldevik.AlphaMyu
         /// <summary>
         /// テキストの置き換え
         /// </summary>
-        private static string ub(MyuPartInfo mpi, string text)
+        private static string ReplaceTextTokens(MyuPartInfo mpi, string text)
         {
             // Each token is replaced in turn. A token the code does not know stays in the text as
             // written.
@@ -258,7 +258,7 @@ namespace Seldevik.AlphaMyu
             }
             str = str.Replace(aa.abg(30290), mpi.PartName);
             str = str.Replace(aa.abg(30252), aa.abg(30260));
-            str = str.Replace(aa.abg(30298), ua);
+            str = str.Replace(aa.abg(30298), partComment);
             return str;
         }
 
@@ -266,7 +266,7 @@ namespace Seldevik.AlphaMyu
 
         #region 座標計算
 
-        private static Point ub(Point start, Point end)
+        private static Point GetMidpoint(Point start, Point end)
         {
             Point point;
             point = new Point();
@@ -280,23 +280,23 @@ namespace Seldevik.AlphaMyu
         /// Vector.AngleBetween returns a signed angle in degrees, in the range -180 to 180,
         /// measured from the reference vector.
         /// </summary>
-        private static double ub(double startX, double startY, double endX, double endY)
+        private static double GetAngle(double startX, double startY, double endX, double endY)
         {
             Vector vector1 = new Vector(ad.aeo(1), ad.aeo(2));
             return Vector.AngleBetween(vector1, new Point(endX, endY) - new Point(startX, startY));
         }
 
-        private static double ub(Vector dir)
+        private static double GetAngle(Vector dir)
         {
             return Vector.AngleBetween(new Vector(ad.aeo(1), ad.aeo(2)), dir);
         }
 
-        private static double uc(double startX, double startY, double endX, double endY)
+        private static double GetLineAngle(double startX, double startY, double endX, double endY)
         {
             return Vector.AngleBetween(new Vector(ad.aeo(1), ad.aeo(2)), new Point(endX, endY) - new Point(startX, startY));
         }
 
-        private static double aek(Point start, Point end) => MyuToPlotting.uc(start.X, start.Y, end.X, end.Y);
+        private static double GetLineAngle(Point start, Point end) => MyuToPlotting.GetLineAngle(start.X, start.Y, end.X, end.Y);
 
 
         #endregion
@@ -307,7 +307,7 @@ namespace Seldevik.AlphaMyu
         /// A stitch becomes one seam-line path holding a single straight line. The path is built
         /// lazily, when the sequence is enumerated.
         /// </summary>
-        private static IEnumerable<PlottingPath> ub(MyuStitch mst)
+        private static IEnumerable<PlottingPath> ToSeamLinePaths(MyuStitch mst)
         {
             PlottingPath plottingPath = new PlottingPath()
             {

@@ -13,10 +13,10 @@ namespace Seldevik.AlphaMyu
         /// </summary>
         public static PlottingPiece GetPiece(MyuPos pos, int fontType, List<string> fontList)
         {
-            // tz and ua are fields shared with the other helpers of this partial class, so the
-            // helpers called below read values from this pos. Calls for different pieces must not
-            // overlap.
-            tz = pos.ParentPart.FabricInfos;
+            // partFabricInfos and partComment are fields shared with the other helpers of this
+            // partial class, so the helpers called below read values from this pos. Calls for
+            // different pieces must not overlap.
+            partFabricInfos = pos.ParentPart.FabricInfos;
             PlottingPiece plottingPiece = new PlottingPiece();
             {
                 plottingPiece.Name = string.Format("総絵型   ({0})\n[{1}回]", pos.ParentPart.name,
@@ -34,7 +34,7 @@ namespace Seldevik.AlphaMyu
             {
                 plottingPiece.Fabrics.Add(s.Name);
             }
-            ua = pos.ParentPart.Comment;
+            partComment = pos.ParentPart.Comment;
 
             // 通常パスの作成+GetPathでTransFormをかけている
             foreach (var myuLine in pos.ParentPart.Lines)
@@ -279,7 +279,7 @@ namespace Seldevik.AlphaMyu
             var axisPoint = new Point(pos.X1, pos.Y1);    
             // The angle of the X0,Y0 to X1,Y1 axis is stored first. Below, the layout angle is
             // subtracted from it, so only the angle that belongs to the piece is left in RAngle.
-            plottingPiece.RAngle = ub(axisPoint - p0);
+            plottingPiece.RAngle = GetAngle(axisPoint - p0);
 
             //反転を行いたいときはパターンと原寸紙両方の回転を考えなければならない。
             //つまりパターンの回転分、反対に回転させておく必要がある。
@@ -310,7 +310,7 @@ namespace Seldevik.AlphaMyu
             {
                 // The mirror transform is applied to the copies in part coordinates. tg is applied
                 // later to originals and copies alike.
-                var trans = ub(pos);
+                var trans = GetMirrorTransform(pos);
                 // mirrorType 1 makes mirrored copies of both paths and texts, 6 makes copies of
                 // selected paths only, and 0 swaps the seam lines and adds a mirrored grain.
                 if (pos.mirrorType == 1 && pos.ParentPart.isSetMirror)
@@ -396,7 +396,7 @@ namespace Seldevik.AlphaMyu
                             pt.X2 = p2.X;
                             pt.Y2 = p2.Y;
                             var tt = pt;
-                            tt.BaseAngle = ub(pt.Location.X, pt.Location.Y, pt.X2, pt.Y2);
+                            tt.BaseAngle = GetAngle(pt.Location.X, pt.Location.Y, pt.X2, pt.Y2);
                             // The sign of this product tracks the text's orientation after the
                             // mirror transform; zero or negative means the text reads the other
                             // way, so its horizontal origin is swapped.
@@ -563,7 +563,7 @@ namespace Seldevik.AlphaMyu
                         if (!x.IsPartInfo || pos.PropText != null)
                         {
                             var rstext = x;
-                            rstext.BaseAngle = ub(x.Location.X, x.Location.Y, x.X2, x.Y2);
+                            rstext.BaseAngle = GetAngle(x.Location.X, x.Location.Y, x.X2, x.Y2);
                             x.HOrigin = GetWillSetHOrigin(x.HOrigin);
                             x.VOrigin = x.VOrigin;
                         }

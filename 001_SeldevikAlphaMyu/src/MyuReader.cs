@@ -773,7 +773,7 @@ namespace Seldevik.AlphaMyu
                     }
                     // Row count and widest line are taken before Text is built, so they measure
                     // the raw info lines.
-                    double tmpMaxRow = (double)userInfo.GetRowCount();
+                    double tmpMaxRow = userInfo.GetRowCount();
                     double tmpMaxLength = userInfo.GetMaxLength();
                     userInfo.Text = userInfo.GetPartInfo();
                     userInfo.Pitch = 0.25;

@@ -191,7 +191,7 @@ namespace Seldevik.AlphaMyu
                     pathGeometry.AddGeometry(returns2.Geometry);
                 }
             }
-            surroundingsGeometry = pathGeometry.GetSurroundingsGeometry((double)num);
+            surroundingsGeometry = pathGeometry.GetSurroundingsGeometry(num);
             if (!surroundingsGeometry.Bounds.IsEmpty)
             {
                 return surroundingsGeometry;
@@ -210,7 +210,7 @@ namespace Seldevik.AlphaMyu
                         pathGeometry.AddGeometry(current3.Geometry);
                     }
                 }
-                surroundingsGeometry = pathGeometry.GetSurroundingsGeometry((double)num);
+                surroundingsGeometry = pathGeometry.GetSurroundingsGeometry(num);
                 if (!surroundingsGeometry.Bounds.IsEmpty)
                 {
                     return surroundingsGeometry;
@@ -228,7 +228,7 @@ namespace Seldevik.AlphaMyu
                         pathGeometry.AddGeometry(current4.Geometry);
                     }
                 }
-                surroundingsGeometry = pathGeometry.GetSurroundingsGeometry((double)num);
+                surroundingsGeometry = pathGeometry.GetSurroundingsGeometry(num);
             }
             // This can still be an empty outline when every step found nothing.
             return surroundingsGeometry;

@@ -50,9 +50,8 @@ namespace Seldevik.AlphaMyu
                 }
             }
             bool isConnectLine = true;
-            foreach (MyuShape shape in notch.Shapes)
+            foreach (MyuShape myuShape in notch.Shapes)
             {
-                MyuShape myuShape = shape;
                 // The connecting line is yielded twice: first ending at PreEndpnts as a hidden,
                 // non-plotted seam path, then ending at Endpnts below.
                 if (myuShape is MyuLine && isConnectLine && notch.Endpnts.Count != 0)

@@ -128,16 +128,15 @@ namespace Seldevik.AlphaMyu
                 IsPlotOut = ad.abj(3) != 0,
                 IsPartInfo = myuText.IsInfo
             };
-            PlottingText plottingText1 = plottingText;
-            plottingText1.Text = MyuToPlotting.ReplaceTextTokens(mpi, plottingText1.Text);
-            plottingText1.Text = MyuTextDecoder.Decode(plottingText1.Text);
+            plottingText.Text = MyuToPlotting.ReplaceTextTokens(mpi, plottingText.Text);
+            plottingText.Text = MyuTextDecoder.Decode(plottingText.Text);
             // The angle runs from Location to X2/Y2, and the X1/Y1 corner plays no part here.
-            plottingText1.BaseAngle = MyuToPlotting.GetLineAngle(plottingText1.Location.X, plottingText1.Location.Y, plottingText1.X2, plottingText1.Y2);
+            plottingText.BaseAngle = MyuToPlotting.GetLineAngle(plottingText.Location.X, plottingText.Location.Y, plottingText.X2, plottingText.Y2);
             if (ver != ad.abj(16))
             {
-                plottingText1.UpdateGeometry(ver, changedFuncNames);
+                plottingText.UpdateGeometry(ver, changedFuncNames);
             }
-            return plottingText1;
+            return plottingText;
         }
 
         #endregion

@@ -562,8 +562,7 @@ namespace Seldevik.AlphaMyu
                         // their angle and origins; the others are realigned.
                         if (!x.IsPartInfo || pos.PropText != null)
                         {
-                            var rstext = x;
-                            rstext.BaseAngle = GetAngle(x.Location.X, x.Location.Y, x.X2, x.Y2);
+                            x.BaseAngle = GetAngle(x.Location.X, x.Location.Y, x.X2, x.Y2);
                             x.HOrigin = GetWillSetHOrigin(x.HOrigin);
                             x.VOrigin = x.VOrigin;
                         }

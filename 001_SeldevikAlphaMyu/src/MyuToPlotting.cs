@@ -359,7 +359,7 @@ namespace Seldevik.AlphaMyu
                         // Part-info texts, type 14 texts and excluded shapes are not copied; only
                         // the remaining texts get a mirrored twin.
                         if (!plottingPiece.Texts[y].IsPartInfo &&
-                            (int)plottingPiece.Texts[y].PlottingPathType != 14 &&
+                            plottingPiece.Texts[y].PlottingPathType != PathType.PartInfo &&
                             !pos.ParentPart.ExceptMirror.Shapes.Any(s=> s.Id ==plottingPiece.Texts[y].Id))
                         {
                             var t = new PlottingText
@@ -429,14 +429,14 @@ namespace Seldevik.AlphaMyu
                             // Only type 4 paths, sew lines and type 17 paths take part here, and
                             // shapes listed in ExceptMirror are skipped.
                             if (((int)plottingPiece.Pathes[i].PlottingPathType == 4 || plottingPiece.Pathes[i].IsSewLine
-                                || (int)plottingPiece.Pathes[i].PlottingPathType == 17)
+                                || plottingPiece.Pathes[i].PlottingPathType == PathType.LinkMark)
                                 && !pos.ParentPart.ExceptMirror.Shapes.Any(s=> s.Id ==plottingPiece.Pathes[i].Id))
                             {
                                 
                                 // A type 17 path is mirrored only when its RefID appears among
                                 // some seam width's SrcIDs or some sew line's SrcId; otherwise it
                                 // is skipped.
-                                if ((int)plottingPiece.Pathes[i].PlottingPathType == 17)
+                                if (plottingPiece.Pathes[i].PlottingPathType == PathType.LinkMark)
                                 {
                                     var f = true;
                                     foreach (var s in pos.ParentPart.Seams)

@@ -15,9 +15,9 @@ namespace Seldevik
         // MM > DIP
         private const double MM_TO_DIP = 3.7795275590551185;
         // DIP > INCH
-        private const double DIP_TO_INCH = 0.03937007874015748;
+        private const double DIP_TO_INCH = 0.010416666666666666;
         // INCH > DIP
-        private const double INCH_TO_DIP = 25.4;
+        private const double INCH_TO_DIP = 96.0;
         // MM > INCH
         private const double MM_TO_INCH = 0.03937007874015748;
         // INCH > MM

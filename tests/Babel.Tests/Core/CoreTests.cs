@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Security.Cryptography;
+using System.Threading.Tasks;
 using System.Windows;
 using Seldevik;
 using Seldevik.Geometries;
 using Seldevik.IO;
+using Seldevik.IO.Ports;
 using Seldevik.Security.Cryptography;
 using Xunit;
 
@@ -43,6 +46,19 @@ namespace Babel.Tests.Core
             Assert.Equal(25.4, UnitConvert.InchToMM(1.0), 9);
             Assert.Equal(25.4, UnitConvert.DIPToMM(96.0), 9);
             Assert.Equal(96.0, UnitConvert.MMToDIP(25.4), 9);
+            // 96 DIP to the inch, also through ToDIP and ToLogical.
+            Assert.Equal(96.0, UnitConvert.ToDIP(1.0, LengthUnits.Inch), 9);
+            Assert.Equal(1.0, UnitConvert.ToLogical(96.0, LengthUnits.Inch), 9);
+            Assert.Equal(1.0, UnitConvert.DIPToInch(new Vector(96.0, 0)).X, 9);
+        }
+
+        [Fact]
+        public async Task SerialPortLineReader_Start_OnAMissingPort_FaultsTheTaskAndCloses()
+        {
+            var reader = new SerialPortLineReader("/dev/no-such-port");
+
+            await Assert.ThrowsAnyAsync<IOException>(() => reader.Start(line => { }));
+            Assert.False(reader.IsOpen);
         }
 
         [Fact]

@@ -107,9 +107,9 @@ namespace Seldevik.Rendering
                 // TransformGroup applies its children in list order, so reordering these steps
                 // changes where LookAt lands on screen.
                 var meetTransform = new TransformGroup();
+                meetTransform.Children.Add(new TranslateTransform(-LookAt.X, -LookAt.Y));
                 meetTransform.Children.Add(new ScaleTransform(ZoomScale, ZoomScale));
                 meetTransform.Children.Add(new TranslateTransform(point.X, point.Y));
-                meetTransform.Children.Add(new TranslateTransform(-LookAt.X, -LookAt.Y));
                 // The flip mirrors about the anchor point, so that point stays fixed while the Y
                 // axis points up.
                 if (LeftBottomOrign)
@@ -122,9 +122,9 @@ namespace Seldevik.Rendering
                 // 0.5) on an 800x600 view anchors at (400, 300).
                 var viewPoint = new Point(viewRect.Width * ViewOrign.X, viewRect.Height * ViewOrign.Y);
                 var transform = new TransformGroup();
+                transform.Children.Add(new TranslateTransform(-LookAt.X, -LookAt.Y));
                 transform.Children.Add(new ScaleTransform(ZoomScale, ZoomScale));
                 transform.Children.Add(new TranslateTransform(viewPoint.X, viewPoint.Y));
-                transform.Children.Add(new TranslateTransform(-LookAt.X, -LookAt.Y));
                 if (LeftBottomOrign)
                     transform.Children.Add(new ScaleTransform(1, -1, viewPoint.X, viewPoint.Y));
                 return transform;

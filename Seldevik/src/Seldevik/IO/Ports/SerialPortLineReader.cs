@@ -3,6 +3,7 @@ namespace Seldevik.IO.Ports
     using System;
     using System.IO;
     using System.IO.Ports;
+    using System.Threading.Tasks;
     public class SerialPortLineReader
     {
         public SerialPortLineReader(string portName,
@@ -27,10 +28,10 @@ namespace Seldevik.IO.Ports
         public Handshake Handshake { get; set; }
         public bool IsOpen { get; private set; }
         /// <summary>
-        /// async void: exceptions from opening or reading cannot be awaited by the caller, and
-        /// Start returns at the first await.
+        /// Start returns at the first await; exceptions from opening or reading fault the returned
+        /// task, so the caller that awaits it can catch them.
         /// </summary>
-        public async void Start(Action<string> read)
+        public async Task Start(Action<string> read)
         {
             // A second Start while one is still running is rejected.
             if (this.IsOpen)

@@ -24,12 +24,12 @@ namespace Seldevik.Runtime.Caching
                 throw new ArgumentNullException(UnicodeText.f0x1);
             }
             _baseDir = new DirectoryInfo(baseDir);
-            FlushDelayedCacheItems(TimeSpan.FromDays(4));
-            _baseDir.Lock();
             if (!_baseDir.Exists)
             {
                 _baseDir.Create();
             }
+            FlushDelayedCacheItems(TimeSpan.FromDays(4));
+            _baseDir.Lock();
             _measureMilliseconds = (int)payload;
             _create = create;
             _save = save;

@@ -10,7 +10,10 @@ namespace Seldevik.AlphaMyu
         private int masterId;
         private ObservableCollection<MyuPoint> points;
         private int lineColor;
-        private int lineStyle;
+        /// <summary>
+        /// Starts at 1, the style a line without a MyuStartPoint has until one is set.
+        /// </summary>
+        private int lineStyle = ConstantPool.Int32(1);
         /// <summary>
         /// Starts at 2, the same value the LineWidth getter returns when the first point is not a
         /// MyuStartPoint.
@@ -77,13 +80,12 @@ namespace Seldevik.AlphaMyu
             get
             {
                 // FirstOrDefault returns null on an empty list, and the type test fails on null,
-                // so an empty line falls back to the default.
+                // so an empty line falls back to the stored style.
                 if (Points.FirstOrDefault() is MyuStartPoint)
                 {
                     return ((MyuStartPoint)Points.First()).Style;
                 }
-                // Without a start point this getter returns 1 and never the stored lineStyle.
-                return ConstantPool.Int32(1);
+                return lineStyle;
             }
             set
             {

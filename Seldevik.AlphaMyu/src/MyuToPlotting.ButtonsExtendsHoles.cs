@@ -27,7 +27,11 @@ namespace Seldevik.AlphaMyu
 			foreach (MyuLine myuLine in a.Lines)
 			{
 				PlottingPath plottingPath = ToPlottingPath(myuLine);
-				// Unlike the hanging-hole and button loops, a null from ToPlottingPath is not skipped here.
+				// As in the hanging-hole and button loops, a null from ToPlottingPath is skipped.
+				if (plottingPath == null)
+				{
+					continue;
+				}
 				plottingPath.PlottingPathType = PathType.Line;
 				yield return plottingPath;
 				// Set after the yield, so the colour is read only once the caller has taken this

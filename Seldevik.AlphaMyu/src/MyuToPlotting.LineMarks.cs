@@ -46,14 +46,12 @@ namespace Seldevik.AlphaMyu
                 if (plotA != null)
                 {
                     plotA.PlottingPathType = PathType.lines;
-                    // The start point is appended to the converted path data before the path is
-                    // handed on.
+                    // The start point and then the end point are appended to the converted path
+                    // data before the path is handed on.
                     plotA.PathData += line.Points[0].X.ToString() + " " + line.Points[0].Y.ToString() + " ";
                     plotA.LocalClosed = true;
-                    yield return plotA;
-                    // This runs only when the caller resumes enumeration, after the path has
-                    // already been yielded.
                     plotA.PathData += line.Points[line.Points.Count - 1].X.ToString() + " " + line.Points[line.Points.Count - 1].Y.ToString() + " ";
+                    yield return plotA;
                     plotA = null;
                 }
             }

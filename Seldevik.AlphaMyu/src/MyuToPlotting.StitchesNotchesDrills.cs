@@ -102,6 +102,10 @@ namespace Seldevik.AlphaMyu
                         }
                     }
                     PlottingPath linePath = MyuToPlotting.ToPlottingPath(myuShape as MyuLine);
+                    if (linePath == null)
+                    {
+                        continue;
+                    }
                     linePath.PlottingPathType = PathType.PolyLine;
                     if (isConnectLine)
                     {

@@ -47,6 +47,10 @@ namespace Seldevik.AlphaMyu
                 foreach (var dimLine in pos.DimObj.Lines)
                 {
                     var path = ToPlottingPath(dimLine);
+                    if (path == null)
+                    {
+                        continue;
+                    }
                     path.PlottingPathType = PathType.DimObj;
                     plottingPiece.Pathes.Add(path);
                 }

@@ -43,7 +43,7 @@ namespace Seldevik.FileConverter
 				}).FirstOrDefault();
 
 			//기준 치수데이터
-			int masterColumn = myuDesign.Size.Indexes.IndexOf(myuSizeIndex);//기준 치수 column의 index
+			int masterColumn = myuSizeIndex?.col ?? 0;//기준 치수 column의 index
 
 			//기준 치수명 입력
 			patternDesign.MasterSize = myuDesign.Size.ColNames[masterColumn].name;
@@ -341,10 +341,10 @@ namespace Seldevik.FileConverter
 
 			fixedText = ReadTextVariable(textValue, myuDesign, index);
 			patternText.Rotate = GetRotate(myuText);
-			ReadTextAlign(ref patternText, myuText, pitchValue, isAreaText);
 			patternText.Size = myuText.Height;
 			patternText.Width = fixedText.Count() * myuText.Height;
 			patternText.Height = myuText.Height;
+			ReadTextAlign(ref patternText, myuText, pitchValue, isAreaText);
 			patternText.Value = ReadTextValue(myuText, fixedText, myuDesign, index);
 
 			return patternText;

@@ -46,23 +46,23 @@ namespace Seldevik.PGM.Models {
         /// outside the range keep their handles.
         /// </summary>
         public void Reshape() {
-            // The array is read as one handle after the start node, a pair per inner node, then
-            // one before the end node. For 4 points that reads indices 0 through 5.
-            System.Windows.Point[] pointArray = TheiaSpline.GetBezierPoints(GetPointList().ToArray(), isClosed: true);
-            this.Path.Nodes[StartIndex].NextControl = pointArray[0] - this.Path.Nodes[StartIndex].Location;
-            // index1 walks the inner nodes; index2 starts at 1 because slot 0 went to the start
-            // node.
+            // The array holds the start node, then for each following node the previous node's
+            // outgoing handle, this node's incoming handle and the node itself, so the nodes sit at
+            // every third index. For 4 points the handles are at 1, 2, 4, 5, 7 and 8.
+            System.Windows.Point[] pointArray = TheiaSpline.GetBezierPoints(GetPointList().ToArray(), isClosed: IsClosed);
+            this.Path.Nodes[StartIndex].NextControl = pointArray[1] - this.Path.Nodes[StartIndex].Location;
+            // index1 walks the inner nodes; index2 starts at 2, the first inner node's incoming
+            // handle.
             int index1 = StartIndex + 1; 
-            int index2 = 1;
+            int index2 = 2;
             while (index1 < this.EndIndex) {
                 PatternNode node = this.Path.Nodes[index1];
                 node.PrevControl = pointArray[index2] - node.Location;
-                node.NextControl = pointArray[index2 + 1] - node.Location;
+                node.NextControl = pointArray[index2 + 2] - node.Location;
                 ++index1;
-                index2 += 2;
+                index2 += 3;
             }
-            // After the loop, index2 points just past the last pair, so it holds the end node's
-            // incoming handle.
+            // After the loop, index2 points at the end node's incoming handle.
             PatternNode node1 = this.Path.Nodes[EndIndex];
             node1.PrevControl = pointArray[index2] - node1.Location;
         }

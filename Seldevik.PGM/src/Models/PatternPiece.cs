@@ -433,7 +433,7 @@ namespace Seldevik.PGM.Models
             {
                 foreach (var item in Entities)
                 {
-                    if (item is PatternPath path)
+                    if (item is PatternPath path && path.Geometry != null)
                     {
                         result.AddGeometry(path.Geometry);
                     }
@@ -487,10 +487,11 @@ namespace Seldevik.PGM.Models
         /// <returns>样片刀模几何图形</returns>
         public Geometry GetCutlineCombineGeometry()
         {
-            // The first Cutline path found is the one whose Geometry is returned. Every later
-            // cutline geometry is appended into that same Geometry object. SetNodeControlPoint
-            // runs on each cutline path, including the first.
+            // A copy of the first Cutline path's Geometry is returned, and every later cutline
+            // geometry is appended into that copy, so the paths' own geometries stay unchanged.
+            // SetNodeControlPoint runs on each cutline path, including the first.
             PatternPath result = null;
+            PathGeometry combined = null;
             foreach (var item in Entities)
             {
                 if (item is PatternPath path)
@@ -500,19 +501,20 @@ namespace Seldevik.PGM.Models
                         if (result == null)
                         {
                             result = path;
+                            combined = path.Geometry?.Clone();
                         }
                         else
                         {
                             if (path.Geometry != null)
                             {
-                                result.Geometry.AddGeometry(path.Geometry);
+                                combined.AddGeometry(path.Geometry);
                             }
                         }
                         path.SetNodeControlPoint();
                     }
                 }
             }
-            return result?.Geometry ?? Geometry.Empty;
+            return combined ?? Geometry.Empty;
         }
 
         internal void NotifyEntitiesChanged()

@@ -75,7 +75,7 @@ namespace Seldevik.Plotting
             }
             else
             {
-                sb.AppendLine("LB Page1-{0}X{1}-{2}");
+                sb.AppendLine(string.Format("LB Page1-{0}X{1}-{2}\u0003", this.PageLength, this.PageWidth, partList.Count));
             }
             sb.AppendLine("PU;");
             sb.AppendLine(string.Format("SC;", this.PageLength * 96, this.PageWidth * 96));

@@ -449,14 +449,12 @@ namespace Seldevik.Plotting
 					});
 					break;
 				case GroupSort.AreaASC:
-					// The AreaASC comparer puts larger areas first and AreaDESC puts smaller areas
-					// first.
 					piecesCopy.Sort((a, b) =>
 					{
 						if (a.Area < b.Area)
-							return 1;
-						if (a.Area > b.Area)
 							return -1;
+						if (a.Area > b.Area)
+							return 1;
 						return 0;
 					});
 					break;
@@ -464,9 +462,9 @@ namespace Seldevik.Plotting
 					piecesCopy.Sort((a, b) =>
 					{
 						if (a.Area < b.Area)
-							return -1;
-						if (a.Area > b.Area)
 							return 1;
+						if (a.Area > b.Area)
+							return -1;
 						return 0;
 					});
 					break;

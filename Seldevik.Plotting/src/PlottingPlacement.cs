@@ -162,15 +162,14 @@ namespace Seldevik.Plotting
 		{
 			get
 			{
-				// Translation is applied before rotation, so the rotation turns about the page
-				// origin rather than the piece; a piece at (100,0) rotated 90 ends up near
-				// (0,100).
+				// Rotation is applied before translation, so the piece turns about its own origin
+				// and is then moved to Location, as HPGLBuilder plots it.
 				if (!_Bounds.HasValue)
 				{
 					var transform = Piece.Bounds;
 					TransformGroup tg = new TransformGroup();
-					tg.Children.Add(new TranslateTransform(this.Location.X, this.Location.Y));
 					tg.Children.Add(new RotateTransform(Angle));
+					tg.Children.Add(new TranslateTransform(this.Location.X, this.Location.Y));
 
 					// The result is the axis-aligned box around the rotated rectangle, which is
 					// larger than the piece for angles that are not multiples of 90.

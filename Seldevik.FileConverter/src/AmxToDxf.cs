@@ -339,7 +339,7 @@ namespace Seldevik.FileConverter
 
 			PatternText patternText = new PatternText();
 
-			fixedText = ReadTextVariable(textValue, myuDesign, index);
+			fixedText = ReadTextVariable(textValue, myuDesign, index) ?? string.Empty;
 			patternText.Rotate = GetRotate(myuText);
 			patternText.Size = myuText.Height;
 			patternText.Width = fixedText.Count() * myuText.Height;
@@ -468,42 +468,42 @@ namespace Seldevik.FileConverter
 						case (int)MyuTextInfo.VOriginType.Bottom:
 							if (patternText.Rotate != 0.0)
 							{
-								patternText.Location = new Point(myuText.X - (patternText.Width / 2.0), myuText.Y);
+								patternText.Location = new Point(myuText.X - (patternText.Width / 2.0), myuText.Y - pitchValue);
 								patternText.Center = new Point(patternText.Location.X + (patternText.Width / 2.0), patternText.Location.Y + (patternText.Height / 2.0));
 								RotateTransform myuRotate = new RotateTransform(patternText.Rotate, patternText.Center.X, patternText.Center.Y);
 								patternText.Location = myuRotate.Transform(patternText.Location);
 							}
 							else
 							{
-								patternText.Location = new Point(myuText.X - (patternText.Width / 2.0), myuText.Y);
+								patternText.Location = new Point(myuText.X - (patternText.Width / 2.0), myuText.Y - pitchValue);
 								patternText.Center = new Point(patternText.Location.X + (patternText.Width / 2.0), patternText.Location.Y + (patternText.Height / 2.0));
 							}
 							break;
 						case (int)MyuTextInfo.VOriginType.Center:
 							if (patternText.Rotate != 0.0)
 							{
-								patternText.Location = new Point(myuText.X - (patternText.Width / 2.0), myuText.Y - ((double)myuText.Height / 2.0));
+								patternText.Location = new Point(myuText.X - (patternText.Width / 2.0), myuText.Y - ((double)myuText.Height / 2.0) - pitchValue);
 								patternText.Center = new Point(patternText.Location.X + (patternText.Width / 2.0), patternText.Location.Y + (patternText.Height / 2.0));
 								RotateTransform myuRotate = new RotateTransform(patternText.Rotate, patternText.Center.X, patternText.Center.Y);
 								patternText.Location = myuRotate.Transform(patternText.Location);
 							}
 							else
 							{
-								patternText.Location = new Point(myuText.X - (patternText.Width / 2.0), myuText.Y - ((double)myuText.Height / 2.0));
+								patternText.Location = new Point(myuText.X - (patternText.Width / 2.0), myuText.Y - ((double)myuText.Height / 2.0) - pitchValue);
 								patternText.Center = new Point(patternText.Location.X + (patternText.Width / 2.0), patternText.Location.Y + (patternText.Height / 2.0));
 							}
 							break;
 						case (int)MyuTextInfo.VOriginType.Top:
 							if (patternText.Rotate != 0.0)
 							{
-								patternText.Location = new Point(myuText.X - (patternText.Width / 2.0), myuText.Y - (double)myuText.Height);
+								patternText.Location = new Point(myuText.X - (patternText.Width / 2.0), myuText.Y - (double)myuText.Height - pitchValue);
 								patternText.Center = new Point(patternText.Location.X + (patternText.Width / 2.0), patternText.Location.Y + (patternText.Height / 2.0));
 								RotateTransform myuRotate = new RotateTransform(patternText.Rotate, patternText.Center.X, patternText.Center.Y);
 								patternText.Location = myuRotate.Transform(patternText.Location);
 							}
 							else
 							{
-								patternText.Location = new Point(myuText.X - (patternText.Width / 2.0), myuText.Y - (double)myuText.Height);
+								patternText.Location = new Point(myuText.X - (patternText.Width / 2.0), myuText.Y - (double)myuText.Height - pitchValue);
 								patternText.Center = new Point(patternText.Location.X + (patternText.Width / 2.0), patternText.Location.Y + (patternText.Height / 2.0));
 							}
 							break;
@@ -517,42 +517,42 @@ namespace Seldevik.FileConverter
 						case (int)MyuTextInfo.VOriginType.Bottom:
 							if (patternText.Rotate != 0.0)
 							{
-								patternText.Location = new Point(myuText.X - patternText.Width, myuText.Y);
+								patternText.Location = new Point(myuText.X - patternText.Width, myuText.Y - pitchValue);
 								patternText.Center = new Point(patternText.Location.X + (patternText.Width / 2.0), patternText.Location.Y + (patternText.Height / 2.0));
 								RotateTransform myuRotate = new RotateTransform(patternText.Rotate, patternText.Center.X, patternText.Center.Y);
 								patternText.Location = myuRotate.Transform(patternText.Location);
 							}
 							else
 							{
-								patternText.Location = new Point(myuText.X - patternText.Width, myuText.Y);
+								patternText.Location = new Point(myuText.X - patternText.Width, myuText.Y - pitchValue);
 								patternText.Center = new Point(patternText.Location.X + (patternText.Width / 2.0), patternText.Location.Y + (patternText.Height / 2.0));
 							}
 							break;
 						case (int)MyuTextInfo.VOriginType.Center:
 							if (patternText.Rotate != 0.0)
 							{
-								patternText.Location = new Point(myuText.X - patternText.Width, myuText.Y - ((double)myuText.Height / 2.0));
+								patternText.Location = new Point(myuText.X - patternText.Width, myuText.Y - ((double)myuText.Height / 2.0) - pitchValue);
 								patternText.Center = new Point(patternText.Location.X + (patternText.Width / 2.0), patternText.Location.Y + (patternText.Height / 2.0));
 								RotateTransform myuRotate = new RotateTransform(patternText.Rotate, patternText.Center.X, patternText.Center.Y);
 								patternText.Location = myuRotate.Transform(patternText.Location);
 							}
 							else
 							{
-								patternText.Location = new Point(myuText.X - patternText.Width, myuText.Y - ((double)myuText.Height / 2.0));
+								patternText.Location = new Point(myuText.X - patternText.Width, myuText.Y - ((double)myuText.Height / 2.0) - pitchValue);
 								patternText.Center = new Point(patternText.Location.X + (patternText.Width / 2.0), patternText.Location.Y + (patternText.Height / 2.0));
 							}
 							break;
 						case (int)MyuTextInfo.VOriginType.Top:
 							if (patternText.Rotate != 0.0)
 							{
-								patternText.Location = new Point(myuText.X - patternText.Width, myuText.Y - (double)myuText.Height);
+								patternText.Location = new Point(myuText.X - patternText.Width, myuText.Y - (double)myuText.Height - pitchValue);
 								patternText.Center = new Point(patternText.Location.X + (patternText.Width / 2.0), patternText.Location.Y + (patternText.Height / 2.0));
 								RotateTransform myuRotate = new RotateTransform(patternText.Rotate, patternText.Center.X, patternText.Center.Y);
 								patternText.Location = myuRotate.Transform(patternText.Location);
 							}
 							else
 							{
-								patternText.Location = new Point(myuText.X - patternText.Width, myuText.Y - (double)myuText.Height);
+								patternText.Location = new Point(myuText.X - patternText.Width, myuText.Y - (double)myuText.Height - pitchValue);
 								patternText.Center = new Point(patternText.Location.X + (patternText.Width / 2.0), patternText.Location.Y + (patternText.Height / 2.0));
 							}
 							break;
@@ -1385,7 +1385,7 @@ namespace Seldevik.FileConverter
 
 			Vector myuV1 = myuPoint2 - myuPoint1;
 
-			double fixLen = Math.Abs(notch.X - myuPoint1.X);
+			double fixLen = GetRadiusPoint(new Point(notch.X, notch.Y), myuPoint1);
 
 			Vector v3 = new Vector(1.0, 0.0);
 

@@ -364,14 +364,9 @@ namespace Seldevik.MyuConvert
             var amxPathDir = System.IO.Path.GetFullPath(amxFile);
             var amxFilePath = System.IO.Path.GetDirectoryName(amxPathDir);
 
-            // BaseDirectory normally ends with a separator, so this yields the "sii" entry inside
-            // the application folder. An app directory of C:\App\ gives C:\App\sii. This value
-            // fills the third native argument.
-            var siiFilePath = System.AppDomain.CurrentDomain.BaseDirectory + @"sii";
-
             // The input passed on is the temporary copy, so the caller's pax file is left
             // unchanged.
-            var ret = ConverterInterop.ConvertPax2Amx(tmppax, amxPathDir, siiFilePath, spaEnvPath);
+            var ret = ConverterInterop.ConvertPax2Amx(tmppax, amxPathDir, myuEnvPath, spaEnvPath);
             if (ret != ConverterInterop.ResultSuccess)
                 throw CreateException(ret);
         }

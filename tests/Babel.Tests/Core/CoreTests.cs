@@ -76,6 +76,13 @@ namespace Babel.Tests.Core
         }
 
         [Fact]
+        public void MD5HashCtypt_HashesPlainText()
+        {
+            // MD5 of the text as UTF-16, as the other ciphers here read their text.
+            Assert.Equal("+GLuTFbDohFMJOlrjl8Rng==", MD5Encrypt.MD5HashCtypt("plain text!"));
+        }
+
+        [Fact]
         public void ArcToBezier_SixtyDegreeSpanStaysOnTheCircle()
         {
             // As PatternBuilder.CreateArc turns an AAMA arc into one Bezier per 60-degree span.

@@ -590,6 +590,7 @@ namespace Seldevik.Babel
                 renderTarget.DrawDrawing(drawing, rulerType);     
                 drawing.Geometry.Dispose();
             }
+            brush.Dispose();
 
             foreach (var place in Design.Places)
             {
@@ -643,7 +644,9 @@ namespace Seldevik.Babel
 
                 designDrawingGroup.Children.Add(drawingPlace);
                 renderTarget.DrawDrawing(drawingPlace, rulerType);
-                foreach (var drawing in drawingPlace.Children.OfType<D2GeometryDrawing>()) drawing.Geometry.Dispose();
+                foreach (var drawing in drawingPlace.Children.OfType<D2GeometryDrawing>()) { drawing.Geometry.Dispose(); drawing.Stroke.Dispose(); }
+                foreach (var drawing in drawingPlace.Children.OfType<D2TextDrawing>()) { drawing.Brush.Dispose(); drawing.Format.Dispose(); }
+                foreach (var drawing in drawingPlace.Children.OfType<D2LineDrawing>()) drawing.Stroke.Dispose();
             }
             
 
@@ -739,6 +742,7 @@ namespace Seldevik.Babel
                             {
                                 var d = DrawNotch(renderTarget, notch);
                                 renderTarget.DrawDrawing(d, rulerType);
+                                ((D2LineDrawing)d).Stroke.Dispose();
                             }
                         }
                     }
@@ -750,6 +754,7 @@ namespace Seldevik.Babel
                             var d = DrawDrillHole(renderTarget, drillHole);
                             renderTarget.DrawDrawing(d, rulerType);
                             ((D2GeometryDrawing)d).Geometry.Dispose();
+                            ((D2GeometryDrawing)d).Stroke.Dispose();
                         }
                     }
                     renderTarget.Transform = (RawMatrix3x2)(Matrix3x2.Translation(offsetVector) * baseTransform);

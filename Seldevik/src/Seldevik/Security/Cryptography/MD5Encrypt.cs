@@ -1,5 +1,6 @@
 using System;
 using System.Security.Cryptography;
+using System.Text;
 
 namespace Seldevik.Security.Cryptography
 {
@@ -7,7 +8,7 @@ namespace Seldevik.Security.Cryptography
     {
         public static string MD5HashCtypt(string plainText)
         {
-            byte[] message = Convert.FromBase64String(plainText);
+            byte[] message = Encoding.Unicode.GetBytes(plainText);
             MD5CryptoServiceProvider encryptionService = new MD5CryptoServiceProvider();
             return Convert.ToBase64String(encryptionService.ComputeHash(message));
         }
